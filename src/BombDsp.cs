@@ -1,0 +1,19 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class BombDsp : MonoBehaviour {
+    private PlayerManager playerManager;
+
+    // Use this for initialization
+    void Start()
+    {
+		playerManager = FindObjectOfType<PlayerManager>();
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        // Rewritten every frame, so the text always follows playerBombs.
+        GetComponent<Text>().text = playerManager.playerBombs.ToString();
+    }
+}
