@@ -1,0 +1,228 @@
+// Stand-in for the Unity engine: 2D physics. Each fixed step moves the rigidbodies by their
+// velocity, then sends the trigger and collision messages of the collider pairs that overlap.
+// No gravity and no collision response; every layer meets every layer.
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public class Rigidbody2D : Component
+    {
+        [SerializeField] private Vector2 m_Velocity;
+        private Vector2? movePosition;
+
+        public Vector2 velocity { get { return m_Velocity; } set { m_Velocity = value; } }
+        public Vector2 position { get { return transform.position; } set { transform.position = new Vector3(value.x, value.y, transform.position.z); } }
+        public void MovePosition(Vector2 position) { movePosition = position; }
+
+        internal void Step(float dt)
+        {
+            if (movePosition.HasValue) { position = movePosition.Value; movePosition = null; }
+            else if (m_Velocity.x != 0f || m_Velocity.y != 0f) position = position + m_Velocity * dt;
+        }
+    }
+
+    public abstract class Collider2D : Behaviour
+    {
+        [SerializeField] private bool m_IsTrigger;
+        [SerializeField] private Vector2 m_Offset;
+
+        public bool isTrigger { get { return m_IsTrigger; } set { m_IsTrigger = value; } }
+        public Vector2 offset { get { return m_Offset; } set { m_Offset = value; } }
+        public Rigidbody2D attachedRigidbody { get { return GetComponentInParent<Rigidbody2D>(); } }
+
+        /// <summary>World box around the shape.</summary>
+        public Bounds bounds
+        {
+            get
+            {
+                Vector2[] corners = Corners().Select(p => (Vector2)transform.TransformPoint(p + m_Offset)).ToArray();
+                float minX = corners.Min(p => p.x), maxX = corners.Max(p => p.x);
+                float minY = corners.Min(p => p.y), maxY = corners.Max(p => p.y);
+                return new Bounds(new Vector3((minX + maxX) / 2, (minY + maxY) / 2), new Vector3(maxX - minX, maxY - minY));
+            }
+        }
+
+        internal abstract IEnumerable<Vector2> Corners();
+
+        internal virtual bool Contains(Vector2 p)
+        {
+            Bounds b = bounds;
+            return p.x >= b.min.x && p.x <= b.max.x && p.y >= b.min.y && p.y <= b.max.y;
+        }
+
+        internal virtual bool Overlaps(Collider2D other)
+        {
+            if (other is CircleCollider2D) return other.Overlaps(this);
+            Bounds a = bounds, b = other.bounds;
+            return a.min.x < b.max.x && b.min.x < a.max.x && a.min.y < b.max.y && b.min.y < a.max.y;
+        }
+
+        /// <summary>Where along the segment (0 to 1) it first enters the shape, or -1.</summary>
+        internal virtual float Cross(Vector2 from, Vector2 to)
+        {
+            Bounds b = bounds;
+            float t0 = 0f, t1 = 1f;
+            float[] p = { from.x, from.y }, d = { to.x - from.x, to.y - from.y };
+            float[] lo = { b.min.x, b.min.y }, hi = { b.max.x, b.max.y };
+            for (int i = 0; i < 2; i++)
+            {
+                if (d[i] == 0f) { if (p[i] < lo[i] || p[i] > hi[i]) return -1f; continue; }
+                float a = (lo[i] - p[i]) / d[i], c = (hi[i] - p[i]) / d[i];
+                if (a > c) { float s = a; a = c; c = s; }
+                t0 = Mathf.Max(t0, a);
+                t1 = Mathf.Min(t1, c);
+                if (t0 > t1) return -1f;
+            }
+            return t0;
+        }
+    }
+
+    public class BoxCollider2D : Collider2D
+    {
+        [SerializeField] private Vector2 m_Size = new Vector2(1, 1);
+        public Vector2 size { get { return m_Size; } set { m_Size = value; } }
+        internal override IEnumerable<Vector2> Corners()
+        {
+            Vector2 h = m_Size / 2f;
+            return new[] { new Vector2(-h.x, -h.y), new Vector2(h.x, -h.y), new Vector2(-h.x, h.y), new Vector2(h.x, h.y) };
+        }
+    }
+
+    public class PolygonCollider2D : Collider2D
+    {
+        [SerializeField] private Vector2[] m_Points = { new Vector2(-0.5f, -0.5f), new Vector2(0.5f, -0.5f), new Vector2(0.5f, 0.5f), new Vector2(-0.5f, 0.5f) };
+        public Vector2[] points { get { return m_Points; } set { m_Points = value; } }
+        internal override IEnumerable<Vector2> Corners() { return m_Points; }
+    }
+
+    public class CircleCollider2D : Collider2D
+    {
+        [SerializeField] private float m_Radius = 0.5f;
+        public float radius { get { return m_Radius; } set { m_Radius = value; } }
+
+        Vector2 Center { get { return transform.TransformPoint(offset); } }
+        float WorldRadius { get { Vector3 s = transform.lossyScale; return m_Radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Abs(s.y)); } }
+
+        internal override IEnumerable<Vector2> Corners()
+        {
+            return new[] { new Vector2(-m_Radius, -m_Radius), new Vector2(m_Radius, m_Radius) };
+        }
+
+        internal override bool Contains(Vector2 p) { return Vector2.Distance(p, Center) <= WorldRadius; }
+
+        internal override bool Overlaps(Collider2D other)
+        {
+            if (other is CircleCollider2D c) return Vector2.Distance(Center, c.Center) < WorldRadius + c.WorldRadius;
+            Bounds b = other.bounds;
+            Vector2 o = Center;
+            Vector2 nearest = new Vector2(Mathf.Clamp(o.x, b.min.x, b.max.x), Mathf.Clamp(o.y, b.min.y, b.max.y));
+            return Vector2.Distance(o, nearest) < WorldRadius;
+        }
+
+        internal override float Cross(Vector2 from, Vector2 to)
+        {
+            Vector2 d = to - from, f = from - Center;
+            float a = d.x * d.x + d.y * d.y, b = 2 * (f.x * d.x + f.y * d.y), c = f.x * f.x + f.y * f.y - WorldRadius * WorldRadius;
+            if (c <= 0f) return 0f;
+            float disc = b * b - 4 * a * c;
+            if (a == 0f || disc < 0f) return -1f;
+            float t = (-b - Mathf.Sqrt(disc)) / (2 * a);
+            return t >= 0f && t <= 1f ? t : -1f;
+        }
+    }
+
+    public class Collision2D
+    {
+        public Collider2D collider { get; internal set; }
+        public Collider2D otherCollider { get; internal set; }
+        public GameObject gameObject { get { return collider.gameObject; } }
+        public Transform transform { get { return collider.transform; } }
+        public Rigidbody2D rigidbody { get { return collider.attachedRigidbody; } }
+    }
+
+    public struct RaycastHit2D
+    {
+        public Collider2D collider { get; internal set; }
+        public Vector2 point { get; internal set; }
+        public Transform transform { get { return collider == null ? null : collider.transform; } }
+        public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
+    }
+
+    public static class LayerMask
+    {
+        static readonly List<string> names = new List<string> { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
+        /// <summary>The index of a named layer; a name not met before gets the next free index.</summary>
+        public static int NameToLayer(string layerName)
+        {
+            if (!names.Contains(layerName)) names.Add(layerName);
+            return names.IndexOf(layerName);
+        }
+    }
+
+    public static class Physics2D
+    {
+        static readonly HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
+
+        internal static IEnumerable<Collider2D> Colliders()
+        {
+            return Object.FindObjectsOfType<Collider2D>().Where(c => c.enabled);
+        }
+
+        /// <summary>The first collider that the segment from start to end crosses.</summary>
+        public static RaycastHit2D Linecast(Vector2 start, Vector2 end)
+        {
+            RaycastHit2D hit = new RaycastHit2D();
+            float best = float.MaxValue;
+            foreach (Collider2D c in Colliders())
+            {
+                float t = c.Cross(start, end);
+                if (t >= 0f && t < best) { best = t; hit.collider = c; hit.point = start + (end - start) * t; }
+            }
+            return hit;
+        }
+
+        internal static void Step(float dt)
+        {
+            foreach (Rigidbody2D body in Object.FindObjectsOfType<Rigidbody2D>()) body.Step(dt);
+
+            Collider2D[] all = Colliders().ToArray();
+            HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
+            for (int i = 0; i < all.Length; i++)
+                for (int j = i + 1; j < all.Length; j++)
+                {
+                    Collider2D a = all[i], b = all[j];
+                    Rigidbody2D ra = a.attachedRigidbody, rb = b.attachedRigidbody;
+                    if ((ra == null && rb == null) || (ra != null && ra == rb) || !a.Overlaps(b)) continue;
+                    now.Add((a, b));
+                }
+            touching.RemoveWhere(p => !now.Contains(p));
+            foreach ((Collider2D a, Collider2D b) in now)
+            {
+                if (!a || !b || !a.enabled || !b.enabled) continue;
+                bool entered = touching.Add((a, b));
+                if (a.isTrigger || b.isTrigger)
+                {
+                    string message = entered ? "OnTriggerEnter2D" : "OnTriggerStay2D";
+                    Tell(a, message, b);
+                    Tell(b, message, a);
+                }
+                else if (entered)
+                {
+                    Tell(a, "OnCollisionEnter2D", new Collision2D { collider = b, otherCollider = a });
+                    Tell(b, "OnCollisionEnter2D", new Collision2D { collider = a, otherCollider = b });
+                }
+            }
+        }
+
+        static void Tell(Collider2D self, string message, object arg)
+        {
+            if (!self) return;
+            Host.Send(self.gameObject, message, arg);
+            Rigidbody2D body = self.attachedRigidbody;
+            if (body != null && body.gameObject != self.gameObject) Host.Send(body.gameObject, message, arg);
+        }
+
+        internal static void Reset() { touching.Clear(); }
+    }
+}
