@@ -36,7 +36,8 @@ namespace UnityEngine
         static readonly List<KeyValuePair<float, Object>> timedDestroy = new List<KeyValuePair<float, Object>>();
         static readonly List<Timer> invokes = new List<Timer>();
         static readonly List<Routine> routines = new List<Routine>();
-        static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+        static readonly Dictionary<(Type, string, Type), MethodInfo> methods = new Dictionary<(Type, string, Type), MethodInfo>();
+        static readonly List<Behaviour> toStart = new List<Behaviour>();
         static object pendingScene;
 
         class Timer { public MonoBehaviour owner; public string method; public float due; public float repeat; }
@@ -137,10 +138,10 @@ namespace UnityEngine
 
         static void RunStarts()
         {
-            while (true)
+            while (toStart.Count > 0)
             {
-                List<Behaviour> fresh = behaviours.OfType<Behaviour>().Where(b => b.live && !b.started && !b.destroyed).ToList();
-                if (fresh.Count == 0) return;
+                List<Behaviour> fresh = new List<Behaviour>(toStart);
+                toStart.Clear();
                 foreach (Behaviour b in fresh)
                 {
                     if (b.started || !b.live || b.destroyed) continue;
@@ -152,10 +153,10 @@ namespace UnityEngine
 
         static void Broadcast(string message)
         {
-            foreach (Component c in behaviours.ToList())
+            foreach (Component c in behaviours.ToArray())
             {
                 Behaviour b = c as Behaviour;
-                if (b == null || !b.live || !b.started || b.destroyed) continue;
+                if (b == null || !b.live || !b.started || b.destroyed || Method(b.GetType(), message, null) == null) continue;
                 Call(b, message);
             }
         }
@@ -164,7 +165,7 @@ namespace UnityEngine
 
         internal static MethodInfo Method(Type type, string name, Type arg)
         {
-            string key = type.FullName + "." + name + "/" + arg;
+            var key = (type, name, arg);
             if (methods.TryGetValue(key, out MethodInfo found)) return found;
             for (Type t = type; t != null && found == null; t = t.BaseType)
             {
@@ -225,7 +226,7 @@ namespace UnityEngine
 
         internal static void Added(Component c)
         {
-            behaviours.Add(c);
+            if (c is Behaviour) behaviours.Add(c);
             GameObject go = c.gameObject;
             if (building == 0 && go.activeInHierarchy && !IsAsset(go)) AwakeComponent(c);
         }
@@ -245,6 +246,7 @@ namespace UnityEngine
         {
             if (b.live == live) return;
             b.live = live;
+            if (live && !b.started) toStart.Add(b);
             Call(b, live ? "OnEnable" : "OnDisable");
         }
 
@@ -397,7 +399,7 @@ namespace UnityEngine
                 Component cc = (Component)Activator.CreateInstance(c.GetType(), true);
                 cc.owner = copy;
                 copy.components.Add(cc);
-                behaviours.Add(cc);
+                if (cc is Behaviour) behaviours.Add(cc);
                 map[c] = cc;
             }
             foreach (Transform child in source.transform)
@@ -549,6 +551,7 @@ namespace UnityEngine
             }
             objects.Clear();
             behaviours.Clear();
+            toStart.Clear();
             pendingDestroy.Clear();
             timedDestroy.Clear();
             invokes.Clear();

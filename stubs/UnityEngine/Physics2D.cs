@@ -182,22 +182,39 @@ namespace UnityEngine
             return hit;
         }
 
+        /// <summary>A collider's world shape, worked out once a step.</summary>
+        class Shape
+        {
+            public Collider2D collider;
+            public Rigidbody2D body;
+            public Bounds box;
+            public CircleCollider2D circle;
+        }
+
+        static bool Overlap(Shape a, Shape b)
+        {
+            if (a.circle == null && b.circle == null)
+                return a.box.min.x < b.box.max.x && b.box.min.x < a.box.max.x && a.box.min.y < b.box.max.y && b.box.min.y < a.box.max.y;
+            return a.circle != null ? a.circle.Overlaps(b.collider) : b.circle.Overlaps(a.collider);
+        }
+
         internal static void Step(float dt)
         {
             foreach (Rigidbody2D body in Object.FindObjectsOfType<Rigidbody2D>()) body.Step(dt);
 
-            Collider2D[] all = Colliders().ToArray();
-            HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
-            for (int i = 0; i < all.Length; i++)
-                for (int j = i + 1; j < all.Length; j++)
+            List<Shape> shapes = Colliders().Select(c => new Shape { collider = c, body = c.attachedRigidbody, box = c.bounds, circle = c as CircleCollider2D })
+                .OrderBy(s => s.box.min.x).ToList();
+            List<(Collider2D, Collider2D)> now = new List<(Collider2D, Collider2D)>();
+            for (int i = 0; i < shapes.Count; i++)
+                for (int j = i + 1; j < shapes.Count && shapes[j].box.min.x <= shapes[i].box.max.x; j++)
                 {
-                    Collider2D a = all[i], b = all[j];
-                    Rigidbody2D ra = a.attachedRigidbody, rb = b.attachedRigidbody;
-                    if ((ra == null && rb == null) || (ra != null && ra == rb) || !a.Overlaps(b)) continue;
-                    now.Add((a, b));
+                    Shape a = shapes[i], b = shapes[j];
+                    if ((a.body == null && b.body == null) || (a.body != null && a.body == b.body) || !Overlap(a, b)) continue;
+                    now.Add(a.collider.id < b.collider.id ? (a.collider, b.collider) : (b.collider, a.collider));
                 }
-            touching.RemoveWhere(p => !now.Contains(p));
-            foreach ((Collider2D a, Collider2D b) in now)
+            HashSet<(Collider2D, Collider2D)> current = new HashSet<(Collider2D, Collider2D)>(now);
+            touching.RemoveWhere(p => !current.Contains(p));
+            foreach ((Collider2D a, Collider2D b) in now.OrderBy(p => p.Item1.id).ThenBy(p => p.Item2.id))
             {
                 if (!a || !b || !a.enabled || !b.enabled) continue;
                 bool entered = touching.Add((a, b));
