@@ -1,0 +1,118 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>J13: ship damage, shields, death, lives and respawn.</summary>
+public class ShipDamageTests : Stage
+{
+    readonly StageScene stage;
+    PlayerManager pm;
+    checkLaika laika;
+    Slider healthBar, shieldBar;
+    Text healthText, shieldText, livesText;
+
+    public ShipDamageTests() { stage = new StageScene(); }
+
+    /// <summary>Starts the stage with ship 1 (150 shields, 50 armour) at a difficulty, with the HUD and the Laika check.</summary>
+    void StartStage(int difficulty = 2)
+    {
+        stage.ships[0].GetComponent<playerHealth>().dmgColor = Color.red;
+        StartScene("Game", () =>
+        {
+            Object.FindObjectOfType<PlayerManager>().setGameDifficulty(difficulty);
+            stage.Build(1, 0);
+            GameObject canvas = GameObject.Find("Canvas");
+            healthBar = Host.Child(canvas, "HealthBar").AddComponent<Slider>();
+            healthBar.gameObject.AddComponent<HealthBar>().slider = healthBar;
+            shieldBar = Host.Child(canvas, "ShieldBar").AddComponent<Slider>();
+            shieldBar.gameObject.AddComponent<ShieldBar>().slider = shieldBar;
+            healthText = Host.Child(canvas, "HealthDsp").AddComponent<Text>();
+            healthText.gameObject.AddComponent<HealthDsp>();
+            shieldText = Host.Child(canvas, "ShieldsDsp").AddComponent<Text>();
+            shieldText.gameObject.AddComponent<ShieldsDsp>();
+            livesText = GameObject.Find("Canvas/Lives").GetComponent<Text>();
+            laika = new GameObject("LaikaChecker").AddComponent<checkLaika>();
+        });
+        pm = PlayerManager.playerManager;
+    }
+
+    /// <summary>An enemy shot prefab: a trigger with a body and its damage.</summary>
+    static GameObject EnemyShot(int damage, bool invulnerable = false)
+    {
+        GameObject shot = Host.Prefab("EnemyShot");
+        shot.tag = "enemyProjectile";
+        shot.AddComponent<SpriteRenderer>();
+        shot.AddComponent<Rigidbody2D>();
+        shot.AddComponent<BoxCollider2D>().isTrigger = true;
+        shot.AddComponent<enemyProjectile>().damage = damage;
+        if (invulnerable) shot.AddComponent<isInvulnerable>();
+        return shot;
+    }
+
+    /// <summary>Puts a shot on the ship and runs a frame: the trigger meets it there.</summary>
+    static GameObject Hit(GameObject prefab)
+    {
+        GameObject shot = (GameObject)Object.Instantiate(prefab, StageScene.Ship().transform.position, Quaternion.identity);
+        Host.Frames(1);
+        return shot;
+    }
+
+    (int, int) ShieldsArmour() { return (pm.playerShields, pm.playerHealth); }
+
+    [Fact]
+    public void ShotsDrainShieldsThenArmourAndTheLastDeathLoadsLose()
+    {
+        StartStage();
+        Host.Seconds(1.1f);
+        Assert.Equal((150, 50), ShieldsArmour());
+        Assert.Equal(("150", "50", "x2"), (shieldText.text, healthText.text, livesText.text));
+        Assert.Equal((150f, 50f), (shieldBar.maxValue, healthBar.maxValue));
+        Assert.True(laika.untouched);
+
+        GameObject shot = Hit(EnemyShot(100));
+        Assert.False(shot);
+        Assert.Equal((50, 50), ShieldsArmour());
+        Assert.False(laika.untouched);
+        Host.Seconds(0.6f);
+        Assert.Equal((50f, "50"), (shieldBar.value, shieldText.text));
+        Assert.Equal(50f / 150f, GameObject.Find("Shield").GetComponent<SpriteRenderer>().color.a, 3);
+        Assert.NotNull(GameObject.Find("ShieldHit(Clone)"));
+
+        Hit(EnemyShot(100));
+        Assert.Equal((0, 50), ShieldsArmour());
+        Host.Seconds(0.6f);
+        Hit(EnemyShot(30));
+        Assert.Equal((0, 20), ShieldsArmour());
+        Assert.Equal(Color.red, StageScene.Ship().GetComponent<SpriteRenderer>().color);
+        Host.Seconds(0.6f);
+        Assert.Equal(Color.white, StageScene.Ship().GetComponent<SpriteRenderer>().color);
+        Assert.Equal((20f, "20"), (healthBar.value, healthText.text));
+
+        Hit(EnemyShot(30));
+        Assert.Equal((0, 2, 1), (pm.playerHealth, pm.crntLifes, pm.stDeaths));
+        Assert.Null(StageScene.Ship());
+        Assert.NotNull(GameObject.Find("ShipExplosion(Clone)"));
+        Host.Seconds(1.9f);
+        Assert.Null(StageScene.Ship());
+        Host.Seconds(0.2f);
+        Assert.NotNull(StageScene.Ship());
+        Assert.Equal((150, 50, "x1"), (pm.playerShields, pm.playerHealth, livesText.text));
+
+        for (int life = 1; life >= 0; life--)
+        {
+            Host.Seconds(1.1f);
+            Hit(EnemyShot(1000));
+            Host.Seconds(0.6f);
+            Hit(EnemyShot(1000));
+            Assert.Equal(life, pm.crntLifes);
+            Host.Seconds(2.1f);
+        }
+        Assert.Null(StageScene.Ship());
+        Assert.Equal(("x0", 3), (livesText.text, pm.stDeaths));
+        Assert.Equal("Game", SceneManager.GetActiveScene().name);
+        Host.Seconds(2f);
+        Assert.Equal("Lose", SceneManager.GetActiveScene().name);
+        Assert.Empty(Host.errors);
+    }
+}
