@@ -57,17 +57,18 @@ public class ArmorRegenerator : MonoBehaviour {
 				takeStamp = false;
 			}
 
+			// Any hit once restoring is allowed cancels regeneration and restarts the quiet-period
+			// wait; checked before restoring, so a hit is never restored over.
+			if (checkForDmg && playerManager.playerHealth < arStamp) {
+				canRestore = false;
+				takeStamp = true;
+			}
+
 			// Dead ships and ships at full health are never healed.
 			if (playerManager.playerHealth < maxHealth && playerManager.playerHealth > 0 && canRestore && restoreCD) {
 
 				restoreHealth ();
 				
-			}
-
-			// Any hit after a heal cancels regeneration and restarts the quiet-period wait.
-			if (checkForDmg && playerManager.playerHealth < arStamp) {
-				canRestore = false;
-				takeStamp = true;
 			}
 
 		}
@@ -110,6 +111,7 @@ public class ArmorRegenerator : MonoBehaviour {
 
 		if (playerManager.playerHealth >= arStamp) {
 			canRestore = true;
+			checkForDmg = true;
 		}
 		else if (playerManager.playerHealth < arStamp) {
 			takeStamp = true;

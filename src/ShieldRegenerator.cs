@@ -57,17 +57,18 @@ public class ShieldRegenerator : MonoBehaviour {
 				takeStamp = false;
 			}
 			
+			// Any loss once restoring is allowed cancels regeneration and restarts the quiet-period
+			// wait; checked before restoring, so a loss is never restored over.
+			if (checkForDmg && playerManager.playerShields < shStamp) {
+				canRestore = false;
+				takeStamp = true;
+			}
+			
 			// Empty shields are never regenerated; only a partially charged shield recovers.
 			if (playerManager.playerShields < maxShields && playerManager.playerShields > 0 && canRestore && restoreCD) {
 				
 				restoreShields ();
 				
-			}
-			
-			// Any loss after a restore cancels regeneration and restarts the quiet-period wait.
-			if (checkForDmg && playerManager.playerShields < shStamp) {
-				canRestore = false;
-				takeStamp = true;
 			}
 			
 		}
@@ -110,6 +111,7 @@ public class ShieldRegenerator : MonoBehaviour {
 		
 		if (playerManager.playerShields >= shStamp) {
 			canRestore = true;
+			checkForDmg = true;
 		}
 		else if (playerManager.playerShields < shStamp) {
 			takeStamp = true;

@@ -115,4 +115,54 @@ public class ShipDamageTests : Stage
         Assert.Equal("Lose", SceneManager.GetActiveScene().name);
         Assert.Empty(Host.errors);
     }
+
+    [Theory]
+    [InlineData(true, true)]
+    [InlineData(false, true)]
+    [InlineData(true, false)]
+    public void ABoughtRegeneratorGivesBackAfterItsQuietTimeAndAHitRestartsIt(bool shields, bool bought)
+    {
+        GameObject ship = stage.ships[0];
+        if (shields)
+        {
+            ShieldRegenerator regen = ship.AddComponent<ShieldRegenerator>();
+            (regen.upgID, regen.shieldDelta, regen.restoreTime, regen.noDmgTime, regen.shield) = (18, 10, 0.5f, 1f, Host.Prefab("ShieldUp"));
+        }
+        else
+        {
+            ArmorRegenerator regen = ship.AddComponent<ArmorRegenerator>();
+            (regen.upgID, regen.healthDelta, regen.restoreTime, regen.noDmgTime, regen.heart) = (20, 10, 0.5f, 1f, Host.Prefab("Heart"));
+        }
+        StartStage();
+        Object.FindObjectOfType<WpnDataManager>().spcUpgrades[shields ? 18 : 20] = bought;
+        System.Func<int> value = () => shields ? pm.playerShields : pm.playerHealth;
+        Host.Seconds(2f);
+        if (!shields)
+        {
+            Hit(EnemyShot(150));
+            Host.Seconds(0.6f);
+        }
+        Hit(EnemyShot(shields ? 100 : 20));
+        int left = value();
+        Host.Seconds(0.9f);
+        Assert.Equal(left, value());
+        Host.Seconds(0.3f);
+        if (!bought)
+        {
+            Host.Seconds(5f);
+            Assert.Equal(left, value());
+            return;
+        }
+        Assert.Equal(left + 10, value());
+        Assert.NotNull(GameObject.Find(shields ? "ShieldUp(Clone)" : "Heart(Clone)"));
+
+        Hit(EnemyShot(20));
+        Host.Seconds(0.9f);
+        Assert.Equal(left - 10, value());
+        Host.Seconds(0.3f);
+        Assert.Equal(left, value());
+        Host.Seconds(0.5f);
+        Assert.Equal(left + 10, value());
+        Assert.Empty(Host.errors);
+    }
 }
