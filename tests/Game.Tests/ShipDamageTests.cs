@@ -14,13 +14,12 @@ public class ShipDamageTests : Stage
 
     public ShipDamageTests() { stage = new StageScene(); }
 
-    /// <summary>Starts the stage with ship 1 (150 shields, 50 armour) at a difficulty, with the HUD and the Laika check.</summary>
-    void StartStage(int difficulty = 2)
+    /// <summary>Starts the stage with ship 1 (150 shields, 50 armour, 3 lives), with the HUD and the Laika check.</summary>
+    void StartStage()
     {
         stage.ships[0].GetComponent<playerHealth>().dmgColor = Color.red;
         StartScene("Game", () =>
         {
-            Object.FindObjectOfType<PlayerManager>().setGameDifficulty(difficulty);
             stage.Build(1, 0);
             GameObject canvas = GameObject.Find("Canvas");
             healthBar = Host.Child(canvas, "HealthBar").AddComponent<Slider>();
@@ -56,6 +55,19 @@ public class ShipDamageTests : Stage
         GameObject shot = (GameObject)Object.Instantiate(prefab, StageScene.Ship().transform.position, Quaternion.identity);
         Host.Frames(1);
         return shot;
+    }
+
+    /// <summary>A crash on the ship: an asteroid's crashDmg, or a mine's blast child with blastDmg.</summary>
+    static GameObject Crash(int dmg, bool blast = false)
+    {
+        GameObject rock = new GameObject(blast ? "Mine" : "Rock");
+        rock.transform.position = StageScene.Ship().transform.position;
+        GameObject hitter = blast ? Host.Child(rock, "Blast") : rock;
+        hitter.AddComponent<BoxCollider2D>().isTrigger = true;
+        if (blast) hitter.AddComponent<blastDmg>().dmg = dmg;
+        else hitter.AddComponent<crashDmg>().dmgDealt = dmg;
+        Host.Frames(1);
+        return rock;
     }
 
     (int, int) ShieldsArmour() { return (pm.playerShields, pm.playerHealth); }
@@ -163,6 +175,61 @@ public class ShipDamageTests : Stage
         Assert.Equal(left, value());
         Host.Seconds(0.5f);
         Assert.Equal(left + 10, value());
+        Assert.Empty(Host.errors);
+    }
+
+    [Fact]
+    public void CrashesAndBlastsTakeShieldsBeforeArmourWithNoHitWindow()
+    {
+        StartStage();
+        Host.Seconds(1.1f);
+        Crash(100);
+        Assert.Equal((50, 50), ShieldsArmour());
+        Crash(100);
+        Assert.Equal((0, 50), ShieldsArmour());
+        GameObject mine = Crash(30, true);
+        Assert.Equal((0, 20), ShieldsArmour());
+        Assert.Equal(Color.red, StageScene.Ship().GetComponent<SpriteRenderer>().color);
+        Assert.False(laika.untouched);
+        Host.Seconds(1f);
+        Assert.False(mine);
+        Crash(20);
+        Assert.Equal((0, 2), (pm.playerHealth, pm.crntLifes));
+        Assert.Null(StageScene.Ship());
+        Assert.Empty(Host.errors);
+    }
+
+    [Fact]
+    public void SpawnAndHitInvulnerabilityHoldOffHitsAndAnInvulnerableShotStays()
+    {
+        StartStage();
+        Host.Frames(2);
+        GameObject early = Hit(EnemyShot(40));
+        Crash(40);
+        Host.Seconds(0.8f);
+        Assert.Equal((150, 50), ShieldsArmour());
+        Assert.True(early);
+        Assert.True(laika.untouched);
+        Host.Seconds(0.2f);
+        Assert.Equal((110, 50), ShieldsArmour());
+        Assert.False(early);
+
+        GameObject second = Hit(EnemyShot(40));
+        Host.Seconds(0.4f);
+        Assert.Equal((110, 50), ShieldsArmour());
+        Assert.True(second);
+        Host.Seconds(0.2f);
+        Assert.Equal((70, 50), ShieldsArmour());
+        Assert.False(second);
+
+        Host.Seconds(0.5f);
+        GameObject beam = Hit(EnemyShot(40, invulnerable: true));
+        Assert.Equal((30, 50), ShieldsArmour());
+        Host.Seconds(0.55f);
+        Assert.Equal((0, 50), ShieldsArmour());
+        Host.Seconds(0.5f);
+        Assert.Equal((0, 10), ShieldsArmour());
+        Assert.True(beam);
         Assert.Empty(Host.errors);
     }
 }
