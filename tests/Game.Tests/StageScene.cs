@@ -20,6 +20,7 @@ public class StageScene
     {
         for (int i = 0; i < weapons.Length; i++) weapons[i] = Shot("Weapon" + i, i, "playerProjectile");
         basicProjectile = Shot("BasicShot", 0, "playerProjectile");
+        basicProjectile.AddComponent<unlimitedAmmo>();
         for (int i = 0; i < 3; i++) msleBombs[i] = Shot("Missile" + i, i, "playerProjectile");
         for (int i = 3; i < 6; i++) msleBombs[i] = Host.Prefab("Bomb" + i);
         for (int i = 0; i < units.Length; i++) units[i] = Host.Prefab("Unit" + i);
