@@ -15,7 +15,10 @@ public class GunTests : Stage
     weaponsHolder holder;
     WpnManager mounts;
 
-    /// <summary>Each weapon prefab gets its own script and sub-prefabs; each module's upgID is its weapon's row.</summary>
+    /// <summary>
+    /// Each weapon prefab gets its own script and sub-prefabs, each module's upgID being its weapon's row; the
+    /// particle shot also carries freezingShot, the splitter's splinters modData and dmgMod. Ship 1 gets ExpandedCargo.
+    /// </summary>
     public GunTests()
     {
         stage = new StageScene();
