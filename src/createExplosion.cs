@@ -17,6 +17,8 @@ public class createExplosion : MonoBehaviour
         wpnDataManager = FindObjectOfType<WpnDataManager>();
 
         upgraded = wpnDataManager.spcUpgrades[upgID];
+
+        updateMsleDmg();
     }
 
     public void updateMsleDmg()
