@@ -8,7 +8,7 @@ using Object = UnityEngine.Object;
 /// <summary>J12: missiles and bombs.</summary>
 public class MissileAndBombTests : Stage
 {
-    const int FireSnd = 1, NoAmmoSnd = 2, BombSnd = 5;
+    const int FireSnd = 1, NoAmmoSnd = 2, BombFireSnd = 3, BombNoAmmoSnd = 4, BombSnd = 5;
     StageScene stage;
     PlayerManager pm;
     WpnDataManager data;
@@ -36,7 +36,7 @@ public class MissileAndBombTests : Stage
         expansive.explosion = Host.Prefab("ExpansiveExplosion");
         expansiveBlast rings = expansive.explosion.AddComponent<expansiveBlast>();
         rings.coordinates = new[] { Host.Child(rings.gameObject, "Ring1"), Host.Child(rings.gameObject, "Ring2") };
-        for (int i = 0; i < 3; i++) Host.Child(rings.coordinates[i / 2], "Spot" + i).transform.localPosition = new Vector3(i - 1, 0);
+        for (int i = 0; i < 3; i++) Host.Child(rings.coordinates[i / 2], "Spot" + i).transform.localPosition = new Vector3(i - 1, 1);
         rings.blast = Trigger(Host.Prefab("ExpansiveBlast"), 0.5f);
         rings.blast.AddComponent<damageBlast>();
         rings.delaySecs = 0.1f;
@@ -80,7 +80,7 @@ public class MissileAndBombTests : Stage
         foreach (GameObject ship in stage.ships)
         {
             playerBomb launcher = ship.transform.Find("BombLauncher").GetComponent<playerBomb>();
-            (launcher.fireSnd, launcher.noAmmoSnd) = (FireSnd, NoAmmoSnd);
+            (launcher.fireSnd, launcher.noAmmoSnd) = (BombFireSnd, BombNoAmmoSnd);
         }
     }
 
@@ -120,6 +120,20 @@ public class MissileAndBombTests : Stage
         return hp;
     }
 
+    static GameObject Shot(float x, float y)
+    {
+        GameObject shot = Trigger(new GameObject("EnemyShot"), 0.5f);
+        shot.transform.position = new Vector3(x, y);
+        shot.AddComponent<Rigidbody2D>();
+        shot.AddComponent<isDestructible>();
+        return shot;
+    }
+
+    static string[] Sounds()
+    {
+        return Object.FindObjectOfType<MusicManager>().GetComponent<AudioSource>().oneShots.Select(c => c.name).ToArray();
+    }
+
     static void Press(string button)
     {
         Host.SetButton(button, true);
@@ -148,6 +162,149 @@ public class MissileAndBombTests : Stage
         Assert.Equal(start - data.msleBombStats[5].damage[0], enemy.health);
         Assert.Equal(5, Object.FindObjectsOfType<rmvBomb03>().Length);
         Assert.Equal(("7", "3"), (missileText.text, bombText.text));
+        Assert.Empty(Host.errors);
+    }
+
+    /// <summary>Each missile at damage level 2 with its module bought, fired at an enemy.</summary>
+    [Theory]
+    [InlineData(1)]
+    [InlineData(2)]
+    [InlineData(3)]
+    public void EachMissileDoesItsTableDamageAndItsModuleItsPart(int ship)
+    {
+        enHealth enemy = null;
+        Play(ship, () =>
+        {
+            enemy = Enemy(10f, 8f, 3f);
+            data.msleBmbUpgrades[ship - 1, 0] = 2;
+            data.spcUpgrades[11 + ship] = true;
+        });
+        float start = enemy.health, table = data.msleBombStats[ship - 1].damage[2];
+        float impact = data.weaponStats[ship - 1].damage[0];
+        Press("FireMissile");
+        if (ship == 1)
+        {
+            // Three blasts at the explosion's three spots, each a third stronger with the module.
+            Host.Seconds(1f);
+            Assert.Equal(start - impact - 3 * table * 1.33f, enemy.health, 0.01f);
+            Assert.Null(Object.FindObjectOfType<expansiveBlast>());
+        }
+        else if (ship == 2)
+        {
+            while (!Object.FindObjectOfType<damageZone>()) Host.Frames(1);
+            Assert.Equal(start - impact, enemy.health);
+            Assert.Null(Object.FindObjectOfType<createGasCloud>());
+            // The cloud hurts once a cooldown (0.5 s) while the enemy stays in it.
+            Host.Seconds(0.9f);
+            Assert.Equal(start - impact - 2 * table, enemy.health);
+            Host.Seconds(13f);
+            Assert.NotNull(Object.FindObjectOfType<damageZone>());
+            Host.Seconds(1.2f);
+            Assert.Null(Object.FindObjectOfType<damageZone>());
+        }
+        else
+        {
+            Host.Seconds(1f);
+            Assert.Equal(start - impact - table, enemy.health);
+            Assert.Equal(new Vector2(2f, 2f), (Vector2)GameObject.Find("PowerExplosion(Clone)").transform.localScale);
+        }
+        Assert.Empty(Host.errors);
+    }
+
+    /// <summary>Each ship's bomb at damage level 1 with its module bought.</summary>
+    [Theory]
+    [InlineData(1)]
+    [InlineData(2)]
+    [InlineData(3)]
+    public void EachBombDoesItsTableDamageClearsShotsAndItsModuleItsPart(int ship)
+    {
+        enHealth enemy = null, far = null;
+        GameObject shot = null;
+        Play(ship, () =>
+        {
+            enemy = Enemy(10f, 8f, 20f);
+            far = Enemy(2f, 12f);
+            shot = Shot(5f, 5f);
+            Trigger(new GameObject("Shredder"), 1f).AddComponent<Shredder>().transform.position = new Vector3(10f, 14f);
+            data.msleBmbUpgrades[ship + 2, 0] = 1;
+            data.spcUpgrades[14 + ship] = true;
+        });
+        float start = enemy.health, table = data.msleBombStats[ship + 2].damage[1];
+        Press("FireBomb");
+        if (ship == 1)
+        {
+            // Four beams and half again with the module, every one crossing the wide enemy.
+            Host.Seconds(2f);
+            Assert.Equal(start - 6 * table, enemy.health);
+            Assert.Null(Object.FindObjectOfType<beamShower>());
+        }
+        else if (ship == 2)
+        {
+            Host.Frames(1);
+            bomb02 wall = Object.FindObjectOfType<bomb02>();
+            Assert.True(wall.missiles.activeSelf);
+            Assert.Null(Object.FindObjectOfType<bomb2Gen>());
+            Host.Seconds(1f);
+            Assert.Equal(start - table, enemy.health);
+            Host.Seconds(0.5f);
+            Assert.False(wall);
+        }
+        else
+        {
+            Host.Frames(1);
+            Assert.Equal((start - table, 5000f - table), (enemy.health, far.health));
+            float midX = 10f, midY = (1.2625f + 12.75f) / 2f;
+            Assert.Equal(new[] { (1f, 12.75f), (1f, 1.2625f), (midX, midY), (19f, 12.75f), (19f, 1.2625f) },
+                Object.FindObjectsOfType<rmvBomb03>().Select(b => (b.transform.position.x, b.transform.position.y)).OrderBy(p => p.x).ThenByDescending(p => p.y).ToArray());
+            GameObject late = Shot(5f, 5f);
+            Host.Seconds(1f);
+            // The second blast clears shots again and shows a green blast, but hurts nobody.
+            Assert.False(late);
+            Assert.Equal(start - table, enemy.health);
+            Color green = Object.FindObjectsOfType<SpriteRenderer>().Single(r => r.name == "MoabBlast(Clone)" && r.color != Color.white).color;
+            Assert.True(green.r == 0f && green.g >= 1f && green.b == 0f);
+            Assert.Equal(3, Sounds().Count(n => n == "sfx" + BombSnd));
+        }
+        Assert.False(shot);
+        Assert.Empty(Host.errors);
+    }
+
+    /// <summary>The ship's missile ammo comes from its missile's row, its bomb ammo from its bomb's row.</summary>
+    [Theory]
+    [InlineData(1, 1, 2, "6", "8")]
+    [InlineData(2, 2, 1, "8", "6")]
+    [InlineData(3, 1, 2, "12", "8")]
+    public void AmmoComesFromTheShipsMissileAndBombTiers(int ship, int missileTier, int bombTier, string missiles, string bombs)
+    {
+        Play(ship, () =>
+        {
+            data.msleBmbUpgrades[ship - 1, 1] = missileTier;
+            data.msleBmbUpgrades[ship + 2, 1] = bombTier;
+        });
+        Assert.Equal((missiles, bombs), (missileText.text, bombText.text));
+        Assert.Equal((int.Parse(missiles), int.Parse(bombs)), (pm.maxMsles, pm.maxBombs));
+    }
+
+    [Fact]
+    public void HeldTriggersFireAtTheCooldownAndAnEmptyPressOnlyClicksAtTheCooldown()
+    {
+        Play(3);
+        (pm.playerMissiles, pm.playerBombs) = (2, 1);
+        TouchControl.triggerFireMissile = true;
+        try { Host.Seconds(1.4f); }
+        finally { TouchControl.triggerFireMissile = false; }
+        // Two missiles 0.5 s apart, then a dry click; both missiles are removed above their height.
+        Assert.Equal((2, 1, 0), (Sounds().Count(n => n == "sfx" + FireSnd), Sounds().Count(n => n == "sfx" + NoAmmoSnd), pm.playerMissiles));
+        Host.Seconds(0.5f);
+        Assert.Null(Object.FindObjectOfType<destroyMsle>());
+
+        // One bomb on the first press; the held button then only clicks, once a cooldown (1 s).
+        Host.SetButton("FireBomb", true);
+        Host.Seconds(2.5f);
+        Host.SetButton("FireBomb", false);
+        Assert.Equal((1, 2, 0), (Sounds().Count(n => n == "sfx" + BombFireSnd), Sounds().Count(n => n == "sfx" + BombNoAmmoSnd), pm.playerBombs));
+        Assert.Equal(5, Object.FindObjectsOfType<rmvBomb03>().Length);
+        Assert.Equal("0", bombText.text);
         Assert.Empty(Host.errors);
     }
 }
