@@ -12,7 +12,7 @@ public class ShipDamageTests : Stage
     Slider healthBar, shieldBar;
     Text healthText, shieldText, livesText;
 
-    public ShipDamageTests() { stage = new StageScene(); }
+    public ShipDamageTests() { stage = new StageScene(shieldCollider: true); }
 
     /// <summary>Starts the stage with ship 1 (150 shields, 50 armour, 3 lives), with the HUD and the Laika check.</summary>
     void StartStage()

@@ -22,16 +22,21 @@ public abstract class Stage : IDisposable
         Host.SetScenes(TitleScene.BuildList);
     }
 
-    /// <summary>Starts a scene whose objects build() makes, with the persistent managers in it.</summary>
+    /// <summary>
+    /// Loads a scene whose objects build() makes. A run with no managers alive comes through the
+    /// title scene first, as the game does, so the persistent managers have started by then.
+    /// </summary>
     protected void StartScene(string name, Action build)
     {
-        SceneManager.sceneLoaded += (scene, mode) =>
+        if (PlayerManager.playerManager == null)
         {
-            if (scene.name != name) return;
-            if (PlayerManager.playerManager == null) TitleScene.BuildManagers();
-            build();
-        };
-        Host.StartScene(name);
+            SceneManager.sceneLoaded += (scene, mode) => { if (scene.name == "01_Title" && name != "01_Title") TitleScene.Build(); };
+            Host.StartScene("01_Title");
+            Host.Frames(1);
+        }
+        SceneManager.sceneLoaded += (scene, mode) => { if (scene.name == name) build(); };
+        SceneManager.LoadScene(name);
+        Host.Frames(1);
     }
 
     public void Dispose()

@@ -16,7 +16,11 @@ public class StageScene
     public readonly GameObject[] units = new GameObject[25];
     public GameObject basicProjectile;
 
-    public StageScene()
+    /// <summary>
+    /// shieldCollider: the shield's circle collider is on the "Shield" child, where playerShield
+    /// meets hits, rather than on the ship, where the missiles' own-ship check knows it.
+    /// </summary>
+    public StageScene(bool shieldCollider = false)
     {
         for (int i = 0; i < weapons.Length; i++) weapons[i] = Shot("Weapon" + i, i, "playerProjectile");
         basicProjectile = Shot("BasicShot", 0, "playerProjectile");
@@ -25,7 +29,7 @@ public class StageScene
         for (int i = 3; i < 6; i++) msleBombs[i] = Host.Prefab("Bomb" + i);
         for (int i = 0; i < units.Length; i++) units[i] = Host.Prefab("Unit" + i);
         GameObject explosion = Host.Prefab("ShipExplosion");
-        for (int i = 0; i < 3; i++) ships[i] = Ship(i + 1, explosion);
+        for (int i = 0; i < 3; i++) ships[i] = Ship(i + 1, explosion, shieldCollider);
     }
 
     /// <summary>A placeholder shot: playerProjectile with the weapon's table row, a trigger and a body.</summary>
@@ -40,11 +44,12 @@ public class StageScene
         return shot;
     }
 
-    GameObject Ship(int type, GameObject explosion)
+    GameObject Ship(int type, GameObject explosion, bool shieldCollider)
     {
         GameObject ship = Host.Prefab("Ship" + type);
         ship.AddComponent<SpriteRenderer>();
         ship.AddComponent<Rigidbody2D>();
+        if (!shieldCollider) ship.AddComponent<CircleCollider2D>();
         ship.AddComponent<PolygonCollider2D>();
         ship.AddComponent<PlayerShip>().shipType = type;
         controlAnimation ctrl = ship.AddComponent<controlAnimation>();
@@ -72,7 +77,7 @@ public class StageScene
         ctrl.lsrwScript.basicProjectile = basicProjectile;
         GameObject shield = Host.Child(ship, "Shield");
         shield.AddComponent<SpriteRenderer>();
-        shield.AddComponent<CircleCollider2D>();
+        if (shieldCollider) shield.AddComponent<CircleCollider2D>();
         ctrl.psScript = shield.AddComponent<playerShield>();
         ctrl.psScript.shieldDmgObj = Host.Prefab("ShieldHit");
         ctrl.psScript.shieldDmgObj.AddComponent<SpriteRenderer>();
