@@ -88,16 +88,16 @@ public class MoveShip : MonoBehaviour {
 				horizMove = 0;
 			}
 
-			// The step is speed times the frame delta. MovePosition keeps the physics body in step
-			// with the move.
-			rBody.MovePosition(rBody.position + movement * speed * Time.deltaTime);
+			// The step is speed times the frame delta.
+			Vector2 newPos = rBody.position + movement * speed * Time.deltaTime;
 
 			// Clamping keeps the ship at least padding units inside the globalVars bounds; with
 			// minX -8 and padding 1, x can go no lower than -7.
-			float newX = Mathf.Clamp(transform.position.x, globalVars.Instance.minX + padding, globalVars.Instance.maxX - padding);
-			float newY = Mathf.Clamp(transform.position.y, globalVars.Instance.minY + padding,globalVars.Instance.maxY - padding);
+			float newX = Mathf.Clamp(newPos.x, globalVars.Instance.minX + padding, globalVars.Instance.maxX - padding);
+			float newY = Mathf.Clamp(newPos.y, globalVars.Instance.minY + padding,globalVars.Instance.maxY - padding);
 
-			transform.position = new Vector3(newX, newY, transform.position.z);
+			// MovePosition keeps the physics body in step with the move.
+			rBody.MovePosition(new Vector2(newX, newY));
 		}
 
 

@@ -78,12 +78,11 @@ public class TouchMove : MonoBehaviour
 
             // Movement uses dir directly, so the zeroed hInput and vInput values have no effect
             // and diagonal moves still happen.
-            rBody.MovePosition(rBody.position + dir * moveSpeed * Time.deltaTime);
-            // Clamping runs after MovePosition, so the position is pulled back inside the bounds
-            // on the same step.
-            float new_X = Mathf.Clamp(transform.position.x, globalVars.Instance.minX + xPadding, globalVars.Instance.maxX - xPadding);
-            float new_Y = Mathf.Clamp(transform.position.y, globalVars.Instance.minY + yPadding, globalVars.Instance.maxY - yPadding);
-            transform.position = new Vector3(new_X, new_Y, transform.position.z);
+            Vector2 newPos = rBody.position + dir * moveSpeed * Time.deltaTime;
+            // The destination is clamped before MovePosition, so the ship stays inside the bounds.
+            float new_X = Mathf.Clamp(newPos.x, globalVars.Instance.minX + xPadding, globalVars.Instance.maxX - xPadding);
+            float new_Y = Mathf.Clamp(newPos.y, globalVars.Instance.minY + yPadding, globalVars.Instance.maxY - yPadding);
+            rBody.MovePosition(new Vector2(new_X, new_Y));
         }
     }
 
