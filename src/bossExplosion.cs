@@ -58,13 +58,12 @@ public class bossExplosion : MonoBehaviour {
             
         }
 
-        // Neither branch runs when cooldown is exactly 0, so the countdown has to pass below zero
-        // before the final explosion.
+        // The countdown ends at or below zero with the final explosion.
         if (healthDepleted && cooldown > 0.0) {
             genExplosion();
         }
 
-        if (healthDepleted && cooldown < 0.0) {
+        if (healthDepleted && cooldown <= 0.0) {
             genFinalExplosion();
         }
 	}
