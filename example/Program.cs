@@ -45,8 +45,10 @@ public static class Program
             if (target == null) continue;
             var m = target.GetType().GetMethods().FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length);
             if (m == null) continue;
-            m.Invoke(target, args);
             found = true;
+            // As Unity's console would, an exception from the game's code is shown and the game goes on.
+            try { m.Invoke(target, args); }
+            catch (System.Reflection.TargetInvocationException e) { Debug.LogError(e.InnerException); }
         }
         // The difficulty buttons also set the run's difficulty through the LevelManager.
         if (method == "setDifficulty" && value != null) UnityEngine.Object.FindObjectOfType<LevelManager>().setGameDifficulty((int)value);
