@@ -90,21 +90,20 @@ public class BossesAToGTests : Stage
         Host.Seed(seed);
         StartScene("Game", () => scene.Build(1, zone));
         Host.Frames(1);
-        return boss = Object.FindObjectOfType<Boss>().gameObject;
+        Boss found = Object.FindObjectOfType<Boss>();
+        return boss = found ? found.gameObject : null;
     }
 
     /// <summary>Runs seconds of play, noting the live objects of each name.</summary>
     void Play(float seconds)
     {
-        var sw = System.Diagnostics.Stopwatch.StartNew(); long f = 0;
         for (int i = 0; i < seconds / Host.frameLength; i++)
         {
-            long t0 = sw.ElapsedMilliseconds; Host.Frames(1); f += sw.ElapsedMilliseconds - t0;
+            Host.Frames(1);
             watch();
             foreach (var g in Object.FindObjectsOfType<Transform>().GroupBy(t => t.name))
                 peak[g.Key] = Math.Max(g.Count(), peak.GetValueOrDefault(g.Key));
         }
-        Console.WriteLine($"DBG play {sw.ElapsedMilliseconds} frames {f} objs {Object.FindObjectsOfType<Transform>().Length}");
     }
 
     void Seen(params string[] names)
@@ -112,18 +111,17 @@ public class BossesAToGTests : Stage
         foreach (string name in names) Assert.True(peak.ContainsKey(name), name + " never seen");
     }
 
-    /// <summary>Holds fire with the ship under the boss until the boss is gone.</summary>
-    void ShootDown()
+    /// <summary>Holds fire with the ship under the boss for some seconds or until the boss is gone.</summary>
+    void ShootDown(float seconds = 10)
     {
         Host.SetButton("Fire1", true);
-        for (int i = 0; i < 500 && boss; i++)
+        for (int i = 0; i < seconds / Host.frameLength && boss; i++)
         {
             GameObject ship = StageScene.Ship();
             if (ship) ship.transform.position = new Vector2(boss.transform.position.x, 2f);
             Host.Frames(1);
         }
         Host.SetButton("Fire1", false);
-        if (boss) Console.WriteLine($"DBG se {boss.GetComponent<bossExplosion>().startExplosion} cd {boss.GetComponent<bossExplosion>().cooldown} en {boss.GetComponent<bossExplosion>().enabled} hp {boss.GetComponent<enHealth>().health} ship {StageScene.Ship()} pos {boss.transform.position} ammo {PlayerManager.playerManager.playerAmmo} {string.Join(",", Host.errors)}");
     }
 
     Action BA()
@@ -155,12 +153,15 @@ public class BossesAToGTests : Stage
         b.fireEffect = Child(b.gameObject, "FireEffect", 0, 1, false);
         b.warning = Part("Warning", typeof(warningSnd));
         b.warning.GetComponent<warningSnd>().singleSnd = 13;
+        b.warning.GetComponent<warningSnd>().alertSnd = 12;
         float low = 99;
         watch = () => { if (boss) low = Math.Min(low, boss.transform.position.y); };
         return () =>
         {
             Seen("Spread(Clone)", "Bomb(Clone)", "HelperA(Clone)", "HelperB(Clone)", "Warning(Clone)", "FireEffect");
             Assert.True(peak.ContainsKey("HelperAShot(Clone)") || peak.ContainsKey("HelperBShot(Clone)"));
+            Assert.Contains(Object.FindObjectOfType<MusicManager>().GetComponent<AudioSource>().oneShots, c => c.name == "sfx13");
+            // The ram goes down to the bottom bound plus half the boss's width.
             Assert.InRange(low, globalVars.Instance.minY + 2, globalVars.Instance.minY + 2.12f);
         };
     }
@@ -180,6 +181,7 @@ public class BossesAToGTests : Stage
         {
             Seen("Sweep(Clone)", "Eye(Clone)", "Helper(Clone)", "HelperShot(Clone)");
             Assert.Equal(2, peak["Helper(Clone)"]);
+            // The eye lock waits for half health.
             Assert.False(peak.ContainsKey("EyeLock(Clone)"));
             boss.GetComponent<enHealth>().getDamaged(150);
             Play(2);
@@ -215,7 +217,9 @@ public class BossesAToGTests : Stage
         mh.lifeAfterDeath = 1.5f;
         mh.blastGraphic = Child(mine, "BlastGraphic", 0, 0, false);
         mh.blastDmg = Child(mine, "BlastDmg", 0, 0, false);
-        mh.blastDmg.AddComponent<BoxCollider2D>().size = new Vector2(3, 3);
+        BoxCollider2D blast = mh.blastDmg.AddComponent<BoxCollider2D>();
+        blast.size = new Vector2(3, 3);
+        blast.isTrigger = true;
         mh.blastDmg.AddComponent<blastDmg>().dmg = 20;
         return mine;
     }
@@ -250,7 +254,7 @@ public class BossesAToGTests : Stage
         return () =>
         {
             Seen("Mine(Clone)", "Arc(Clone)", "MissileWarning(Clone)", "Smoke(Clone)");
-            Assert.True(peak.Keys.Count(k => k.StartsWith("Missile") && !k.Contains("Warning")) > 0);
+            Assert.Contains(peak.Keys, k => k is "MissileL(Clone)" or "MissileR(Clone)" or "MissileD(Clone)");
             Assert.Equal(1, peak["RotChangers(Clone)"]);
         };
     }
@@ -273,24 +277,30 @@ public class BossesAToGTests : Stage
         b.laserCtrls = Host.Prefab("LaserCtrls");
         laserCtrl stop = Child(b.laserCtrls, "Center", 10, 11, false).AddComponent<laserCtrl>();
         stop.stopLaser = true;
-        foreach (float x in new[] { -1.5f, 21.5f })
-        {
-            laserCtrl edge = Child(b.laserCtrls, "Edge", x, 11).AddComponent<laserCtrl>();
-            edge.center = stop.center = stop.gameObject;
-        }
+        stop.center = stop.gameObject;
+        foreach (float x in new[] { -1.5f, 21.5f }) Child(b.laserCtrls, "Edge", x, 11).AddComponent<laserCtrl>().center = stop.gameObject;
         foreach (laserCtrl c in b.laserCtrls.GetComponentsInChildren<laserCtrl>(true)) c.gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
         b.warning = Part("LaserWarning");
         b.hMsleGO = Shot("HMissile", typeof(hommingMsle));
         for (int i = 0; i < 6; i++) b.spwnPnts[i] = Child(b.gameObject, "Pnt" + i, i - 2.5f, 0);
         b.guardBot = Part("GuardBot", typeof(atGuardBot));
         b.guardBot.GetComponent<atGuardBot>().projectile = Shot("GuardShot");
-        b.guardBot.GetComponent<atGuardBot>().attackRate = 5;
-        b.maxHelpers = 3;
+        b.guardBot.GetComponent<atGuardBot>().attackRate = 2;
+        b.maxHelpers = 2;
+        bool swept = false;
+        watch = () =>
+        {
+            atBF01 live = boss.GetComponent<atBF01>();
+            // The laser is on only on the way from an edge checkpoint to the centre one, with horizontalMove held.
+            if (live.laserG0.activeSelf) Assert.True(live.moveC && !boss.GetComponent<horizontalMove>().canMove);
+            swept |= live.laserG0.activeSelf;
+        };
         return () =>
         {
-            Seen("BossShield", "SweepLaser", "LaserWarning(Clone)", "HMissile(Clone)", "GuardBot(Clone)", "GuardShot(Clone)");
+            Seen("BossShield", "SweepLaser", "Center", "LaserWarning(Clone)", "HMissile(Clone)", "GuardBot(Clone)", "GuardShot(Clone)");
             Assert.Equal(1, peak["LaserCtrls(Clone)"]);
-            Assert.True(peak["GuardBot(Clone)"] <= 4);
+            Assert.Equal(2, peak["GuardBot(Clone)"]);
+            Assert.True(swept);
         };
     }
 
@@ -305,9 +315,20 @@ public class BossesAToGTests : Stage
         b.chaserMsleGO = Shot("Chaser", typeof(timedHomming));
         b.sGunG0 = Shot("SideShot");
         b.sGunPods = new[] { Child(b.gameObject, "SPodL", -2, 0), Child(b.gameObject, "SPodR", 2, 0) };
+        bool beamsOn = false, beamsOff = false;
+        watch = () =>
+        {
+            // While the beams are on the boss sweeps with the basic move; they go off after beamLife.
+            bool lit = boss.transform.Find("TwinBeams").gameObject.activeSelf;
+            if (lit) Assert.True(boss.GetComponent<horizontalMove>().hasBasicMove);
+            beamsOff |= beamsOn && !lit;
+            beamsOn |= lit;
+        };
         return () =>
         {
             Seen("TwinBeams", "BeamWarning(Clone)", "MGun(Clone)", "Chaser(Clone)", "SideShot(Clone)");
+            Assert.Same(boss.transform, GameObject.Find("BeamWarning(Clone)").transform.parent);
+            Assert.True(beamsOff);
         };
     }
 
@@ -317,8 +338,8 @@ public class BossesAToGTests : Stage
     [InlineData(2, 1)]
     [InlineData(3, 1)]
     [InlineData(4, 1)]
-    [InlineData(5, 2)]
-    [InlineData(6, 13)]
+    [InlineData(5, 3)]
+    [InlineData(6, 16)]
     public void BossOfItsZoneLaunchesItsAttacksAndFallsToTheShipsShots(int zone, int seed)
     {
         Action check = new Func<Action>[] { BA, BB, BC, BD, BE, BF, BG }[zone]();
@@ -330,5 +351,85 @@ public class BossesAToGTests : Stage
         Assert.Single(Object.FindObjectsOfType<Transform>(), t => t.name == "FinalBlast(Clone)");
         Assert.True(Object.FindObjectOfType<ZoneManager>().zoneStatus[zone, 3]);
         Assert.Empty(Host.errors);
+    }
+
+    static GameObject Spawn(GameObject prefab, float x, float y, float vx = 0, float vy = 0)
+    {
+        GameObject go = Object.Instantiate(prefab, new Vector3(x, y), Quaternion.identity);
+        go.GetComponent<Rigidbody2D>().velocity = new Vector2(vx, vy);
+        return go;
+    }
+
+    [Fact]
+    public void MinesBlowOnTheirSecondHitOrNearTheBottomAndTheBlastHitsTheShipOnce()
+    {
+        Begin(7, 0);
+        Host.Seconds(1.1f); // the ship's spawn invulnerability
+        PlayerManager pm = PlayerManager.playerManager;
+        float shields = pm.playerShields;
+        GameObject prefab = Mine();
+        prefab.GetComponent<enemyProjectile>().lifeIsTimed = false;
+        prefab.GetComponent<mineHealth>().lifeAfterDeath = 0.5f;
+        prefab.GetComponent<mineHealth>().invisColor = Color.clear;
+        mineHealth shotMine = Spawn(prefab, 4, 8).GetComponent<mineHealth>();
+        Spawn(scene.weapons[0], 4, 6);
+        Host.Seconds(0.3f);
+        Assert.False(shotMine.blastGraphic.activeSelf);
+        Spawn(scene.weapons[0], 4, 6);
+        Host.Seconds(0.3f);
+        Assert.True(shotMine.blastGraphic.activeSelf && shotMine.blastDmg.activeSelf);
+        Assert.Equal(Color.clear, shotMine.GetComponent<SpriteRenderer>().color);
+        Assert.Equal(shields, pm.playerShields);
+        Host.Seconds(0.3f);
+        Assert.False(shotMine);
+
+        mineHealth falling = Spawn(prefab, 11.5f, 4, 0, -4).GetComponent<mineHealth>();
+        Host.Seconds(0.6f);
+        Assert.True(falling.blastDmg.activeSelf);
+        Assert.Equal(shields - 20, pm.playerShields);
+        Host.Seconds(1.5f);
+        Assert.Equal(shields - 20, pm.playerShields);
+        Assert.False(falling);
+        Assert.Empty(Host.errors);
+    }
+
+    [Fact]
+    public void WheelsAndArcsFollowTheirCourse()
+    {
+        Begin(7, 0);
+        GameObject wheel = Part("Wheel", typeof(moveWheel));
+        wheel.GetComponent<moveWheel>().speed = 20;
+        wheel.GetComponent<moveWheel>().duration = 0.5f;
+        GameObject toRight = Spawn(wheel, -12, 6), toLeft = Spawn(wheel, 32, 6);
+        toRight.GetComponent<moveWheel>().right = true;
+        Object.Instantiate(RotChangers());
+        GameObject arc = Shot("Arc", typeof(canChangeRotation));
+        GameObject arcL = Spawn(arc, 3, 8, -4), arcR = Spawn(arc, 17, 8, 4), plain = Spawn(Shot("Plain"), 17, 10, 4);
+        Host.Seconds(0.8f);
+        Assert.Equal(new Vector3(0, 6), toRight.transform.position);
+        Assert.Equal(new Vector3(20, 6), toLeft.transform.position);
+        Assert.Equal(270, arcL.transform.eulerAngles.z, 2);
+        Assert.Equal(90, arcR.transform.eulerAngles.z, 2);
+        Assert.Equal(0, plain.transform.eulerAngles.z);
+        Host.Seconds(0.5f);
+        Assert.True(toRight.transform.position.x < 0 && toLeft.transform.position.x > 20);
+        Host.Seconds(0.7f);
+        Assert.False(toRight || toLeft);
+    }
+
+    [Fact]
+    public void ShieldOfAtBF01TakesTheShipsShotsInsteadOfTheBoss()
+    {
+        BF();
+        Begin(5, 1);
+        boss.GetComponent<atBF01>().enabled = false; // no attack loop: the shield is raised here as activateShield does
+        enHealth health = boss.GetComponent<enHealth>();
+        GameObject shield = boss.transform.Find("BossShield").gameObject;
+        shield.SetActive(true);
+        ShootDown(1.5f);
+        Assert.Equal(300, health.health);
+        shield.SetActive(false);
+        ShootDown(1);
+        Assert.True(health.health < 300);
     }
 }

@@ -44,7 +44,6 @@ public class StageScene
         GameObject ship = Host.Prefab("Ship" + type);
         ship.AddComponent<SpriteRenderer>();
         ship.AddComponent<Rigidbody2D>();
-        ship.AddComponent<CircleCollider2D>();
         ship.AddComponent<PolygonCollider2D>();
         ship.AddComponent<PlayerShip>().shipType = type;
         controlAnimation ctrl = ship.AddComponent<controlAnimation>();
@@ -72,8 +71,10 @@ public class StageScene
         ctrl.lsrwScript.basicProjectile = basicProjectile;
         GameObject shield = Host.Child(ship, "Shield");
         shield.AddComponent<SpriteRenderer>();
+        shield.AddComponent<CircleCollider2D>();
         ctrl.psScript = shield.AddComponent<playerShield>();
         ctrl.psScript.shieldDmgObj = Host.Prefab("ShieldHit");
+        ctrl.psScript.shieldDmgObj.AddComponent<SpriteRenderer>();
         return ship;
     }
 
