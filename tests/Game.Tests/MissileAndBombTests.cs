@@ -87,7 +87,8 @@ public class MissileAndBombTests : Stage
     /// <summary>Starts the stage with ship 1 to 3 and the HUD counters; set() runs on the live managers before their first frame.</summary>
     void Play(int ship, Action set = null)
     {
-        stage = new StageScene();
+        // The missiles know the ship by its own colliders, so the shield's circle sits on the ship.
+        stage = new StageScene(shieldCollider: false);
         Arm();
         // The managers come from earlier scenes, where their Start has run.
         Host.Build(TitleScene.BuildManagers);

@@ -18,9 +18,10 @@ public class StageScene
 
     /// <summary>
     /// shieldCollider: the shield's circle collider is on the "Shield" child, where playerShield
-    /// meets hits, rather than on the ship, where the missiles' own-ship check knows it.
+    /// meets hits and a blast meets the ship once; false puts it on the ship, where the missiles'
+    /// own-ship check knows it.
     /// </summary>
-    public StageScene(bool shieldCollider = false)
+    public StageScene(bool shieldCollider = true)
     {
         for (int i = 0; i < weapons.Length; i++) weapons[i] = Shot("Weapon" + i, i, "playerProjectile");
         basicProjectile = Shot("BasicShot", 0, "playerProjectile");

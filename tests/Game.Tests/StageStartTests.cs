@@ -57,14 +57,14 @@ public class StageStartTests : Stage
     public void ImmunityTurnsTheCollidersOffAndBlinksForItsTimeThenRestoresThem()
     {
         immunity shield = stage.ships[0].AddComponent<immunity>();
-        shield.shipShields = stage.ships[0].GetComponent<CircleCollider2D>();
+        shield.shipShields = stage.ships[0].GetComponentInChildren<CircleCollider2D>();
         shield.shipArmor = stage.ships[0].GetComponent<PolygonCollider2D>();
         shield.immuneTime = 1f;
         shield.delta = 0.05f;
         GameObject ship = StartStage(1, 0);
         Host.Seconds(0.32f);
 
-        Assert.False(ship.GetComponent<CircleCollider2D>().enabled);
+        Assert.False(ship.GetComponentInChildren<CircleCollider2D>().enabled);
         Assert.False(ship.GetComponent<PolygonCollider2D>().enabled);
         float alpha = ship.GetComponent<SpriteRenderer>().color.a;
         Assert.InRange(alpha, 0.45f, 0.95f);
@@ -72,7 +72,7 @@ public class StageStartTests : Stage
         Assert.NotEqual(alpha, ship.GetComponent<SpriteRenderer>().color.a);
 
         Host.Seconds(0.6f);
-        Assert.True(ship.GetComponent<CircleCollider2D>().enabled);
+        Assert.True(ship.GetComponentInChildren<CircleCollider2D>().enabled);
         Assert.True(ship.GetComponent<PolygonCollider2D>().enabled);
         Assert.Equal(1f, ship.GetComponent<SpriteRenderer>().color.a);
         Assert.Null(ship.GetComponent<immunity>());
