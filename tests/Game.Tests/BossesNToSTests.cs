@@ -67,10 +67,10 @@ public class BossesNToSTests : Stage
         return script;
     }
 
-    /// <summary>Starts the stage of the zone, framed by Shredders, with Random seeded; returns its live boss.</summary>
-    T Play<T>(int zone, int seed) where T : atFighter
+    /// <summary>Starts the stage of the zone, framed by Shredders, with Random seeded; returns its live T (the boss).</summary>
+    T Play<T>(int zone, int seed) where T : Component
     {
-        Host.Seed(int.Parse(Environment.GetEnvironmentVariable("SEED") ?? seed.ToString()));
+        Host.Seed(seed);
         StartScene("Game", () =>
         {
             stage.Build(1, zone);
@@ -110,8 +110,6 @@ public class BossesNToSTests : Stage
             Host.SetAxisRaw("Horizontal", Math.Abs(dx) < 0.3f ? 0f : Math.Sign(dx));
             Host.Frames(1);
         }
-        if (go) Console.WriteLine("HP " + go.GetComponent<enHealth>().health + " shots " + Object.FindObjectsOfType<playerProjectile>().Length + " ship " + StageScene.Ship() + " ammo " + PlayerManager.playerManager.playerAmmo + " " + string.Join(",", Object.FindObjectsOfType<playerProjectile>().Take(5).Select(x => x.transform.position)) + " boss " + go.transform.position);
-        Console.WriteLine("KILLED after " + Time.time + " objs " + Object.FindObjectsOfType<Transform>().Length);
         Assert.False(go);
         Assert.True(GameObject.Find("FinalExplosion(Clone)"));
         Assert.True(Object.FindObjectOfType<ZoneManager>().zoneStatus[zone, 3]);
@@ -139,7 +137,6 @@ public class BossesNToSTests : Stage
 
         int glowing = 0;
         Dictionary<string, int> seen = Watch(5f, () => glowing += boss.glow.activeSelf ? 1 : 0);
-        Console.WriteLine("SEEN " + string.Join(", ", seen.Where(k => k.Value > 1 || k.Key.Contains("C")).Select(k => k.Key + "=" + k.Value)) + " errs " + string.Join("; ", Host.errors));
         Assert.True(seen["Spread"] >= 7 && seen["Spread"] % 7 == 0);
         Assert.True(seen["Asteroid"] > 0 && seen["Halo"] > 0);
         Assert.True(seen["Shadow"] > 0 && seen["Warning"] >= seen["Shadow"] && glowing >= 24);
@@ -166,7 +163,6 @@ public class BossesNToSTests : Stage
 
         int balls = 0;
         Dictionary<string, int> seen = Watch(5f, () => balls = Math.Max(balls, Object.FindObjectsOfType<fireBall>().Length));
-        Console.WriteLine("SEEN " + string.Join(", ", seen.Where(k => k.Value > 1 || k.Key.Contains("C")).Select(k => k.Key + "=" + k.Value)) + " errs " + string.Join("; ", Host.errors));
         Assert.Equal(1, seen["Walls"]);
         Assert.True(seen["IceBall"] > 0 && balls <= 2 && seen["IceWall"] > 0);
         Assert.True(seen["Diamond"] >= 11 && seen["Diamond"] % 11 == 0);
@@ -181,7 +177,7 @@ public class BossesNToSTests : Stage
         iceBarrier ice = wall.GetComponent<iceBarrier>();
         ice.shard = Shot("IceShard", 5f);
         ice.fadeFactor = 0.1f;
-        ice.breakPnt = 0.2f;
+        ice.breakPnt = 0.25f;
         ice.life = 0.5f;
         ice.spawnPnts = new[] { Pod(wall, "Pnt1", -1f, 0f), Pod(wall, "Pnt2", 0f, 0f), Pod(wall, "Pnt3", 1f, 0f) };
         return wall;
@@ -200,8 +196,8 @@ public class BossesNToSTests : Stage
         return bomb;
     }
 
-    [Fact]
-    public void BP01FiresItsGunATriLaserAndSweepsItsPods()
+    /// <summary>atBP01 with its gun, tri-laser row (spawnLaser, timedDisable), glow and laser pods.</summary>
+    void BP01()
     {
         atBP01 b = Boss<atBP01>(15, 0.4f);
         GameObject p = b.gameObject;
@@ -218,6 +214,12 @@ public class BossesNToSTests : Stage
         b.glow = Pod(p, "Glow", active: false);
         b.laserPods = LaserPods();
         b.warnTime = 0.3f;
+    }
+
+    [Fact]
+    public void BP01FiresItsGunATriLaserAndSweepsItsPods()
+    {
+        BP01();
         atBP01 boss = Play<atBP01>(15, 15);
 
         laserPod[] pods = Object.FindObjectsOfType<laserPod>().OrderBy(l => l.name).ToArray();
@@ -229,7 +231,6 @@ public class BossesNToSTests : Stage
             far[1] = Math.Min(far[1], pods[1].transform.position.x);
             foreach (laserPod pod in pods) tilt = Math.Max(tilt, Math.Abs(pod.transform.localRotation.z));
         });
-        Console.WriteLine("SEEN " + string.Join(", ", seen.Where(k => k.Value > 1 || k.Key.Contains("C")).Select(k => k.Key + "=" + k.Value)) + " errs " + string.Join("; ", Host.errors) + far[0] + " " + far[1] + " " + tilt);
         Assert.True(seen["Gun"] > 0 && seen["Warning"] > 0);
         Assert.True(seen["DmgLaser"] > 0 && seen["Laser"] == 2 * seen["DmgLaser"]);
         Assert.True((far[0] >= 10f || far[1] <= 10f) && tilt >= 0.35f);
@@ -250,8 +251,8 @@ public class BossesNToSTests : Stage
         return pods;
     }
 
-    [Fact]
-    public void BQ01FiresBeamsTrackersZigZagsAndABlackHole()
+    /// <summary>atBQ01 with its beam, tracker, zigzags, black hole and pods.</summary>
+    void BQ01()
     {
         atBQ01 b = Boss<atBQ01>(16, 0.4f);
         GameObject p = b.gameObject;
@@ -261,16 +262,22 @@ public class BossesNToSTests : Stage
         b.zigZagRGO = Shot("ZigZag", 4f);
         b.bHoleGO = Shot("BlackHole", 3f, typeof(blackHole));
         b.bHoleGO.GetComponent<blackHole>().suckSpeed = 3f;
+        b.cd4 = 2f;
         b.laserPod = Pod(p, "LaserPod");
-        b.bHolePod = Pod(p, "BHolePod");
+        b.bHolePod = Pod(p, "BHolePod", 2f);
         b.warning = Part("Warning", typeof(warningSnd));
         b.glow = Pod(p, "Glow", active: false);
         b.attackRate2 = 5f;
         b.warnTime = 0.3f;
+    }
+
+    [Fact]
+    public void BQ01FiresBeamsTrackersZigZagsAndABlackHole()
+    {
+        BQ01();
         atBQ01 boss = Play<atBQ01>(16, 16);
 
         Dictionary<string, int> seen = Watch(5f);
-        Console.WriteLine("SEEN " + string.Join(", ", seen.Where(k => k.Value > 1 || k.Key.Contains("C")).Select(k => k.Key + "=" + k.Value)) + " errs " + string.Join("; ", Host.errors));
         Assert.True(seen["Beam"] > 0 && seen["Tracker"] > 0);
         Assert.True(seen["ZigZag"] > 0 && seen["Warning"] >= seen["ZigZag"] && seen["BlackHole"] > 0);
         ShootDown(boss, 16);
@@ -309,17 +316,17 @@ public class BossesNToSTests : Stage
             if (!boss.sideThrowersGO.activeSelf && !boss.glowSide.activeSelf) Assert.Equal(2f, move.speed);
             shielded |= boss.shieldGO.activeSelf;
         });
-        Console.WriteLine("SEEN " + string.Join(", ", seen.Where(k => k.Value > 1 || k.Key.Contains("C")).Select(k => k.Key + "=" + k.Value)) + " errs " + string.Join("; ", Host.errors));
         Assert.True(seen["Tracker"] > 0 && seen["Insect"] > 0);
         Assert.True(seen["SideFlame"] > 0 && shielded && seen["MainFlame"] > 0);
         ShootDown(boss, 17);
     }
 
-    /// <summary>A thrower that spawns a flame every 0.1 s while it shows.</summary>
+    /// <summary>A thrower that spawns a flame (falling at 8) every 0.1 s while it shows.</summary>
     static GameObject Thrower(GameObject go, string flame)
     {
         rptdSpawn spawn = go.AddComponent<rptdSpawn>();
-        spawn.GO = Shot(flame, 6f);
+        spawn.GO = Shot(flame, 0f, typeof(speedUp));
+        spawn.GO.GetComponent<speedUp>().initSpeed = 8f;
         spawn.spawnDelay = 0.1f;
         return go;
     }
@@ -357,10 +364,9 @@ public class BossesNToSTests : Stage
         Dictionary<string, int> seen = Watch(6f, () =>
         {
             lowest = Math.Min(lowest, boss.transform.position.y);
-            if (!boss) { Console.WriteLine("GONE " + Time.time + " " + boss.transform.position + " " + string.Join(",", boss.transform.Cast<Transform>().Select(t => t.name))); return; }
-            if (boss.windSwooshGO.activeSelf == boss.GetComponent<horizontalMove>().canMove) Console.WriteLine("T " + Time.time + " " + boss.windSwooshGO.activeSelf + " " + boss.chargeL.activeSelf + boss.chargeR.activeSelf + boss.glow.activeSelf + boss.transform.position);
+            Assert.True(boss.windSwooshGO.activeSelf != boss.GetComponent<horizontalMove>().canMove);
+            Assert.Equal(boss.windSwooshGO.activeSelf, boss.GetComponent<Rotation>().enabled);
         });
-        Console.WriteLine("SEEN " + string.Join(", ", seen.Where(k => k.Value > 1 || k.Key.Contains("C")).Select(k => k.Key + "=" + k.Value)) + " errs " + string.Join("; ", Host.errors) + " " + lowest);
         Assert.Equal(1, seen["Wall"]);
         Assert.True(seen["Blade"] > 0 && seen["Laser"] > 0 && seen["Laser"] % 2 == 0 && seen["UShot"] > 0);
         Assert.True(seen["Warning"] > 0 && lowest <= 3.01f);
@@ -374,5 +380,125 @@ public class BossesNToSTests : Stage
         follow.waypoints = waypoints.Select(w => w.transform).ToArray();
         follow.speed = 0.3f;
         return go;
+    }
+
+    /// <summary>The live clones of the prefab of this name.</summary>
+    static GameObject[] Live(string name)
+    {
+        return Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).Where(g => g.name == name + "(Clone)").ToArray();
+    }
+
+    [Fact]
+    public void IceWallsBreakOnTheFourthHitAndIceBombsSplitIntoShardsThatTurnSideways()
+    {
+        GameObject wallPrefab = IceWall(), bombPrefab = IceBomb();
+        Play<PlayerShip>(0, 0);
+        GameObject wall = Object.Instantiate(wallPrefab, new Vector3(3f, 8f), Quaternion.identity);
+        for (int hit = 0; hit < 4; hit++)
+        {
+            Assert.True(wall.GetComponent<BoxCollider2D>().enabled);
+            Object.Instantiate(stage.weapons[0], new Vector3(3f, 6f), Quaternion.identity);
+            Host.Seconds(0.3f);
+        }
+        Assert.False(wall.GetComponent<BoxCollider2D>().enabled);
+        Assert.Equal(0f, wall.GetComponent<SpriteRenderer>().color.a);
+        Assert.Equal(3, Live("IceShard").Length);
+        Assert.All(Live("IceShard"), s => Assert.True(s.GetComponent<Rigidbody2D>().velocity.y == -5f && s.GetComponent<Rigidbody2D>().velocity.x != 0f));
+        Host.Seconds(0.3f);
+        Assert.False(wall);
+
+        GameObject bomb = Object.Instantiate(bombPrefab, new Vector3(15f, 9f), Quaternion.identity);
+        bomb.GetComponent<Rigidbody2D>().velocity = new Vector2(0f, -4f);
+        Host.Seconds(0.4f);
+        Assert.False(bomb);
+        Rigidbody2D left = Live("ShardL").Single().GetComponent<Rigidbody2D>(), right = Live("ShardR").Single().GetComponent<Rigidbody2D>();
+        Assert.True(left.velocity == new Vector2(-3f, -3f) && right.velocity == new Vector2(3f, -3f));
+        Host.Seconds(0.8f);
+        Assert.True(left.velocity == new Vector2(-3f, 0f) && right.velocity == new Vector2(3f, 0f));
+        Assert.True(left.position.y > 5.9f && left.position.x < 13f && right.position.x > 17f);
+        Assert.Empty(Host.errors);
+    }
+
+    [Fact]
+    public void LaserPodsSweepToTheCentreAndBackAndTheTriLaserRowLastsItsLifeTime()
+    {
+        BP01();
+        atBP01 boss = Play<atBP01>(15, 15);
+        boss.enabled = false;
+        laserPod l = GameObject.Find("laserPodL").GetComponent<laserPod>(), r = GameObject.Find("laserPodR").GetComponent<laserPod>();
+        l.goRight();
+        r.rotateRightPod();
+        float far = 0f, tilt = 0f;
+        Watch(1.5f, () =>
+        {
+            far = Math.Max(far, l.transform.position.x);
+            tilt = Math.Min(tilt, r.transform.localRotation.z);
+            Assert.True(l.move == l.beam.activeSelf && r.rotate == r.beam.activeSelf);
+        });
+        Assert.True(far >= 10f && far < 10.5f && l.transform.position.x == 2f && !l.move);
+        Assert.True(tilt <= -0.35f && r.transform.localRotation.z >= 0f && !r.rotate);
+
+        Transform row = boss.triLaserG0.transform;
+        for (int shown = 0; shown < 2; shown++)
+        {
+            row.gameObject.SetActive(true);
+            Host.Frames(1);
+            Assert.Equal(new[] { "DmgLaser(Clone)", "Laser(Clone)", "Laser(Clone)" }, row.Cast<Transform>().Select(t => t.name));
+            Assert.Equal(new[] { 0f, -3f, 3f }, row.Cast<Transform>().Select(t => (float)Math.Round(t.position.x - row.position.x, 3)));
+            Host.Seconds(0.5f);
+            Assert.False(row.gameObject.activeSelf);
+            Assert.Equal(0, row.childCount);
+        }
+        Assert.Empty(Host.errors);
+    }
+
+    [Fact]
+    public void BlackHolesTrapTaggedPlayerShotsAndHalfHealthHalvesTheirCooldownOnce()
+    {
+        BQ01();
+        atBQ01 boss = Play<atBQ01>(16, 16);
+        boss.enabled = false;
+        GameObject hole = Object.Instantiate(boss.bHoleGO, new Vector3(3f, 7f), Quaternion.identity);
+        GameObject trapped = Object.Instantiate(stage.weapons[0], new Vector3(3f, 5f), Quaternion.identity);
+        GameObject passing = Object.Instantiate(stage.weapons[0], new Vector3(3.2f, 5f), Quaternion.identity);
+        passing.tag = "Untagged";
+        Host.Seconds(0.5f);
+        Assert.True(trapped.GetComponent<Rigidbody2D>().velocity == Vector2.zero && trapped.transform.position == hole.transform.position);
+        Assert.True(passing.transform.position.y > 9f);
+
+        boss.enabled = true;
+        enHealth health = boss.GetComponent<enHealth>();
+        foreach (float cd in new[] { 2f, 1f, 1f })
+        {
+            health.getDamaged(cd == 2f ? 74f : 2f);
+            Host.Frames(1);
+            Assert.Equal(cd, boss.cd4);
+        }
+        Assert.Empty(Host.errors);
+    }
+
+    [Fact]
+    public void ThrowersSpawnWhileShownAndUShotsWeaveAcrossTheirWidth()
+    {
+        GameObject thrower = Thrower(Host.Prefab("Thrower"), "Flame");
+        GameObject weave = Shot("UShot", 0f, typeof(uShot));
+        weave.GetComponent<uShot>().wideness = 4f;
+        weave.GetComponent<uShot>().hSpeed = 4f;
+        Play<PlayerShip>(0, 0);
+        GameObject t = Object.Instantiate(thrower, new Vector3(3f, 15f), Quaternion.identity);
+        Host.Seconds(0.55f);
+        Assert.Equal(10, Live("Flame").Length); // the first showing repeats from OnEnable and from Start
+        t.SetActive(false);
+        Host.Seconds(0.55f);
+        Assert.Equal(10, Live("Flame").Length);
+        t.SetActive(true);
+        Host.Seconds(0.55f);
+        Assert.Equal(15, Live("Flame").Length);
+
+        Transform u = Object.Instantiate(weave, new Vector3(15f, 8f), Quaternion.identity).transform;
+        float lo = 15f, hi = 15f;
+        Watch(2.5f, () => { lo = Math.Min(lo, u.position.x); hi = Math.Max(hi, u.position.x); });
+        Assert.True(lo == 13f && hi == 17f);
+        Assert.Empty(Host.errors);
     }
 }
