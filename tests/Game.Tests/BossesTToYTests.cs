@@ -1,0 +1,299 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+/// <summary>J15, part 2: the bosses atBT01 to atBY01 (zones 19 to 24) and their parts.</summary>
+public class BossesTToYTests : Stage
+{
+    StageScene stage;
+    readonly HashSet<string> seen = new HashSet<string>();
+
+    public BossesTToYTests() { stage = new StageScene(); }
+
+    /// <summary>A placeholder prefab with a sprite and the given scripts.</summary>
+    static GameObject P(string name, params Type[] scripts)
+    {
+        GameObject go = Host.Prefab(name);
+        go.AddComponent<SpriteRenderer>();
+        foreach (Type t in scripts) go.AddComponent(t);
+        return go;
+    }
+
+    /// <summary>An enemy shot: a body, a trigger, enemyProjectile, then the given scripts.</summary>
+    static GameObject S(string name, params Type[] scripts)
+    {
+        GameObject go = P(name);
+        go.AddComponent<Rigidbody2D>();
+        go.AddComponent<BoxCollider2D>().isTrigger = true;
+        go.AddComponent<enemyProjectile>().speed = 4f;
+        go.AddComponent<isInvulnerable>(); // the ship leaves it, so that the test can count it
+        foreach (Type t in scripts) go.AddComponent(t);
+        return go;
+    }
+
+    /// <summary>A part of a boss or prefab, at a local position, shown or hidden.</summary>
+    static GameObject C(GameObject parent, string name, float x = 0, float y = 0, bool on = true)
+    {
+        GameObject go = Host.Child(parent, name);
+        go.transform.localPosition = new Vector3(x, y);
+        go.SetActive(on);
+        return go;
+    }
+
+    void Seen(params string[] names) { Assert.Empty(names.Except(seen)); }
+    static int N(string name) { return Object.FindObjectsOfType<Transform>().Count(t => t.name == name + "(Clone)"); }
+    static GameObject Live(string name) { return GameObject.Find(name); }
+    static T Boss<T>() where T : Component { return Object.FindObjectOfType<T>(); }
+
+    /// <summary>Runs frames, noting the name of every active object met.</summary>
+    void Play(float seconds, Func<bool> until = null)
+    {
+        for (int i = 0; i < seconds / 0.02f && (until == null || !until()); i++)
+        {
+            Host.Frames(1);
+            foreach (Transform t in Object.FindObjectsOfType<Transform>()) seen.Add(t.name);
+        }
+    }
+
+    /// <summary>The boss prefab of a zone: sprite, collider, Boss, enHealth, bossExplosion, horizontalMove and its script.</summary>
+    T Make<T>(int zone, out GameObject b) where T : Component
+    {
+        b = stage.units[zone] = Host.Prefab("Boss" + zone);
+        b.AddComponent<SpriteRenderer>().sprite = new Sprite("boss", 6, 3);
+        b.AddComponent<BoxCollider2D>().size = new Vector2(6, 3);
+        b.AddComponent<Boss>();
+        (b.AddComponent<enHealth>().health, b.GetComponent<enHealth>().damageTime) = (300, 0.1f);
+        bossExplosion ex = b.AddComponent<bossExplosion>();
+        (ex.explosionGO, ex.finalExplosionGO, ex.cooldown, ex.explosionRate) = (P("Explosion"), P("FinalExplosion"), 0.2f, 2);
+        b.AddComponent<horizontalMove>().speed = 0.2f;
+        return (T)(object)(ex.script = b.AddComponent<T>());
+    }
+
+    void Start(int zone, int seed = 1)
+    {
+        Host.Seed(seed);
+        StartScene("Game", () => stage.Build(1, zone));
+    }
+
+    // ---- The six bosses' prefabs, each with the checks of its attacks after some seconds ----
+
+    Action BuildT()
+    {
+        atBT01 t = Make<atBT01>(19, out GameObject b);
+        (t.wingAGO, t.wingBGO) = (P("WingA", typeof(wingRestore)), P("WingB", typeof(wingRestore)));
+        (t.wingAGO.GetComponent<wingRestore>().minDistance, t.wingBGO.GetComponent<wingRestore>().minDistance) = (2, 2);
+        t.wingBGO.GetComponent<wingRestore>().rightWing = true;
+        (t.glow1, t.glow2, t.glow3) = (C(b, "Glow1", on: false), C(b, "Glow2", on: false), C(b, "Glow3", on: false));
+        t.warning = P("Warning", typeof(warningSnd));
+        (t.wingPod1, t.wingPod2, t.warnPod) = (C(b, "Pod1", -3, -1), C(b, "Pod2", 3, -1), C(b, "WarnPod", 0, -2));
+        (t.baseWingA, t.baseWingB) = (C(b, "BaseWingA", -3), C(b, "BaseWingB", 3));
+        t.baseWingA.AddComponent<SpriteRenderer>(); t.baseWingA.AddComponent<leftWing>();
+        t.baseWingB.AddComponent<SpriteRenderer>(); t.baseWingB.AddComponent<rightWing>();
+        GameObject spread = S("SentrySpread"), laser = S("SentryLaser", typeof(timedLife)), tracker = S("SentryTracker");
+        laser.GetComponent<timedLife>().lifeTime = 0.5f;
+        t.sentryArray = Host.Prefab("Sentries");
+        for (int i = 0; i < 3; i++)
+        {
+            float y = i == 2 ? 3 : 8; // the third sentry flies below both thresholds
+            GameObject s = C(t.sentryArray, "Sentry" + i);
+            s.AddComponent<Rigidbody2D>();
+            WaypointFollower wf = s.AddComponent<WaypointFollower>();
+            (wf.waypoints, wf.speed) = (new[] { C(t.sentryArray, "WpA" + i, 4 * i - 8, y - 7).transform, C(t.sentryArray, "WpB" + i, 4 * i - 4, y - 7).transform }, 0.05f);
+            sentry st = s.AddComponent<sentry>();
+            (st.startPos, st.spreadGO, st.laserGO, st.trackerGO) = (new Vector2(4 * i + 2, y), spread, laser, tracker);
+        }
+        (t.cd1, t.cd2, t.cd3, t.cd4, t.cd5, t.warnTime, t.glowOffTime) = (1.5f, 1.5f, 0.4f, 0.4f, 0.4f, 0.2f, 0.3f);
+        (t.spreadThreshold, t.trackerThreshold, t.warnSnd) = (5, 5, 3);
+        return () =>
+        {
+            Seen("Warning(Clone)", "Glow1", "Glow2", "Glow3", "SentryLaser(Clone)");
+            Assert.True(seen.Contains("WingA(Clone)") || seen.Contains("WingB(Clone)"));
+            Assert.True(N("SentrySpread") > 0 && N("SentrySpread") % 8 == 0);
+            Assert.True(N("SentryTracker") > 0 && N("SentryTracker") % 2 == 0);
+        };
+    }
+
+    Action BuildU()
+    {
+        atBU01 u = Make<atBU01>(20, out GameObject b);
+        (u.laserOrbGO, u.laserGO, u.spreadGO) = (S("LaserOrb"), S("RainLaser"), S("Star"));
+        u.flameBallGO = S("FlameBall", typeof(hommingMsle), typeof(beginHomming), typeof(flameBall));
+        (u.flameBallGO.GetComponent<hommingMsle>().enabled, u.flameBallGO.GetComponent<beginHomming>().speedDelta) = (false, 1f);
+        u.flameSparkGO = S("FlameSpark", typeof(flameSpark));
+        flameSpark fs = u.flameSparkGO.GetComponent<flameSpark>();
+        (fs.xThreshold, fs.accelSpeed, fs.reactionTime, fs.minY, fs.groundY) = (2, 8, 0.2f, 3, 1);
+        (u.flameSparkPnt, u.spreadPnt, u.glow) = (C(b, "SparkPnt", 0, -1), C(b, "StarPnt", 0, -1), C(b, "Glow", on: false));
+        (u.warningGO, u.basicWarnGO) = (P("Warning", typeof(warningSnd)), P("LaneWarning"));
+        u.flameBallOrigin = Enumerable.Range(0, 4).Select(i => C(b, "BallPnt" + i, i - 1.5f, -1)).ToArray();
+        u.fBarrage = b.AddComponent<flameBarrage>();
+        (u.fBarrage.enabled, u.fBarrage.flameGO, u.fBarrage.maxShots, u.fBarrage.timeBetweenShots) = (false, S("Flame"), 5, 0.1f);
+        (u.cd1, u.cd2, u.cd4, u.cd5, u.cd6, u.attackRate5, u.laserWarn, u.warnTime) = (0.3f, 0.3f, 0.3f, 0.3f, 0.3f, 10, 0.3f, 0.3f);
+        return () =>
+        {
+            Seen("Warning(Clone)", "LaneWarning(Clone)", "RainLaser(Clone)", "Star(Clone)");
+            Assert.True(N("LaserOrb") > 0 && N("LaserOrb") % 7 == 0);
+            Assert.True(N("FlameBall") > 0 && N("FlameBall") % 4 == 0);
+            Assert.All(Object.FindObjectsOfType<beginHomming>(), f => Assert.True(f.GetComponent<hommingMsle>().enabled));
+            // A spark stops over the ship's x, then rushes at where the ship was.
+            Assert.Contains(Object.FindObjectsOfType<flameSpark>(), s => s.GetComponent<enemyProjectile>().speed == 0 && s.transform.position.y < 5);
+        };
+    }
+
+    Action BuildV()
+    {
+        atBV01 v = Make<atBV01>(21, out GameObject b);
+        v.clawLGO = Claw("ClawL");
+        v.clawRGO = Claw("ClawR");
+        (v.clawLpos, v.clawRpos) = (new Vector2(4, 8), new Vector2(16, 8));
+        (v.bombGO, v.fangGO, v.sWarningGO, v.warningGO) = (S("Bomb"), S("Fang"), P("FangWarning"), P("Warning", typeof(warningSnd)));
+        v.healingMod = C(b, "HealingMod", 2.5f, -2.5f, false);
+        v.healingMod.AddComponent<BoxCollider2D>().isTrigger = true;
+        v.healingMod.AddComponent<regenHealth>().heart = P("Heart");
+        v.helperGO = P("Helper", typeof(atFighter));
+        (v.helperGO.GetComponent<atFighter>().projectile, v.helperGO.GetComponent<atFighter>().attackRate) = (S("HelperShot"), 2);
+        v.mouthPnt = C(b, "Mouth", 0, -1);
+        (v.fangPntL, v.fangPntR) = (new[] { C(b, "FangL", -2, -1) }, new[] { C(b, "FangR", 2, -1) });
+        (v.cd1, v.cd2, v.cd3, v.cd5, v.cd6, v.attackRate2, v.clawWarnTime, v.bombSpeed) = (0.3f, 0.3f, 0.3f, 0.3f, 0.3f, 10, 0.2f, 4);
+        (v.regenDuration, v.fangWarnTime, v.maxHelpers, v.growlSnd) = (1, 0.2f, 3, 6);
+        return () =>
+        {
+            Seen("HealingMod", "Warning(Clone)", "FangWarning(Clone)", "Bomb(Clone)");
+            Assert.InRange(N("Helper"), 1, 2);
+            Assert.True(N("Fang") > 0 && N("Fang") % 2 == 0);
+            Assert.Contains(Object.FindObjectsOfType<enemyProjectile>(), f => f.transform.localScale.x == -3.6f);
+            Assert.Equal(2, Object.FindObjectsOfType<disableClaw>().Length);
+        };
+    }
+
+    /// <summary>A claw: its waypoints down and home, and the claw that the follower drives, stopped by disableClaw at home.</summary>
+    static GameObject Claw(string name)
+    {
+        GameObject root = Host.Prefab(name), claw = C(root, "Claw");
+        claw.AddComponent<Rigidbody2D>();
+        WaypointFollower wf = claw.AddComponent<WaypointFollower>();
+        (wf.waypoints, wf.speed, wf.enabled) = (new[] { C(root, "Down", 0, -5).transform, C(root, "Home").transform }, 0.25f, false);
+        claw.AddComponent<disableClaw>().lastPnt = wf.waypoints[1];
+        return root;
+    }
+
+    Action BuildW()
+    {
+        atBW01 w = Make<atBW01>(22, out GameObject b);
+        (w.normalGO, w.sideGO, w.haloGO, w.warningGO) = (S("Normal"), S("Side"), S("Halo"), P("Warning", typeof(warningSnd)));
+        w.normalPnt = C(b, "NormalPnt", 0, -1);
+        w.shieldGO = C(b, "Shield", 0, -2, false);
+        w.shieldGO.AddComponent<BoxCollider2D>().size = new Vector2(6, 1);
+        (w.shieldGO.AddComponent<shieldReflect>().deflectGO, w.shieldGO.GetComponent<shieldReflect>().heightAdjust) = (P("Deflect"), 8.5f);
+        (w.rayGO, w.glowGO, w.shieldGlowGO) = (C(b, "Ray", on: false), C(b, "Glow", on: false), C(b, "ShieldGlow", on: false));
+        (w.attackRate, w.cd1, w.cd2, w.cd3, w.cd4, w.cd5, w.shieldDuration) = (10, 0.3f, 0.3f, 0.3f, 0.3f, 0.3f, 1);
+        (w.rayWarnTime, w.rayDuration, w.shieldWarnTime, w.shieldWarnSnd) = (0.2f, 1, 0.2f, 3);
+        return () =>
+        {
+            Seen("Shield", "ShieldGlow", "Ray", "Glow", "Warning(Clone)", "Side(Clone)", "Halo(Clone)");
+            Assert.True(N("Normal") > 0 && N("Normal") % 7 == 0);
+        };
+    }
+
+    Action BuildX()
+    {
+        atBX01 x = Make<atBX01>(23, out GameObject b);
+        b.AddComponent<Rotation>().rotDegressPerSec = 10;
+        (x.lasersGO, x.glowGO, x.beams) = (C(b, "Lasers", on: false), C(b, "Glow", on: false), C(b, "Beams"));
+        (x.spreadGO, x.trackerGO, x.warningGO) = (S("XSpread"), S("XTracker"), P("Warning", typeof(warningSnd)));
+        (x.walls, x.blastGO) = (P("Walls"), P("Blast"));
+        x.orbGO = S("Orb", typeof(XOrb));
+        XOrb orb = x.orbGO.GetComponent<XOrb>();
+        (orb.speed, orb.extentGO, orb.glowGO) = (3, C(x.orbGO, "Extent", on: false), C(x.orbGO, "OrbGlow", on: false));
+        x.spreadPnts = new[] { C(b, "SP0", -2, -1), C(b, "SP1", 2, -1) };
+        (x.cd1, x.cd2, x.cd3, x.cd5, x.attackRate2, x.lasersDuration, x.laserWarnTime, x.blastWarn, x.blastSnd) = (0.3f, 0.3f, 0.3f, 3, 10, 0.5f, 0.2f, 0.2f, 4);
+        return () =>
+        {
+            Seen("Walls(Clone)", "Lasers", "Glow", "OrbGlow", "Warning(Clone)", "XSpread(Clone)");
+            Assert.True(N("XTracker") > 0 && N("XTracker") % 2 == 0);
+            Assert.Null(Live("Beams"));
+            Assert.All(Object.FindObjectsOfType<XOrb>(), o => Assert.NotNull(o.transform.Find("Blast(Clone)")));
+        };
+    }
+
+    Action BuildY()
+    {
+        atBY01 y = Make<atBY01>(24, out GameObject b);
+        (y.gBallGO, y.trackerGO, y.hommingGO) = (S("GBall"), S("Decoy"), S("Homing", typeof(hommingMsle)));
+        (y.warningGO, y.basicWarnGO, y.glow) = (P("Warning", typeof(warningSnd)), P("LaneWarning"), C(b, "Glow", on: false));
+        y.laserHolderGO = C(b, "LaserHolder", on: false);
+        laserRotation lr = C(y.laserHolderGO, "Laser").AddComponent<laserRotation>();
+        (lr.rotDegressPerSec, lr.maxCtr) = (90, 20);
+        y.redOrbGO = Orb("RedOrb");
+        y.redOrbGO.AddComponent<OrbDisablerR>().orb = y.redOrbGO.transform.GetChild(0).gameObject;
+        y.blueOrbGO = Orb("BlueOrb");
+        y.blueOrbGO.AddComponent<OrbDisablerB>().orb = y.blueOrbGO.transform.GetChild(0).gameObject;
+        (y.gBallPnt, y.redPnt, y.bluePnt) = (C(b, "GBallPnt", 0, -1), C(b, "RedPnt", -5, -1), C(b, "BluePnt", 5, -1));
+        (y.rShPnt, y.bShPnt) = (C(b, "RShPnt", -2, 1), C(b, "BShPnt", 2, 1));
+        (y.rShoulder, y.bShoulder) = (C(b, "RShoulder", -2), C(b, "BShoulder", 2));
+        y.rShoulder.AddComponent<OrbRed>();
+        y.bShoulder.AddComponent<OrbBlue>();
+        foreach (GameObject sh in new[] { y.rShoulder, y.bShoulder })
+            (b.AddComponent<shoulderSwitch>().activeShoulder, b.GetComponents<shoulderSwitch>().Last().inactiveShoulder) = (sh, C(b, sh.name + "Off", on: false));
+        shieldWatcher sw = b.AddComponent<shieldWatcher>();
+        (sw.LOrb, sw.ROrb, sw.shield) = (y.rShoulder, y.bShoulder, C(b, "Shield"));
+        (y.cd1, y.cd2, y.cd3, y.cd4, y.gBallWarnTime, y.laserWarnTime, y.hommingDelay, y.gBallSnd) = (0.3f, 0.3f, 0.3f, 1, 0.2f, 0.2f, 0.3f, 5);
+        return () =>
+        {
+            Seen("LaserHolder", "Glow", "Warning(Clone)");
+            Assert.True(N("GBall") > 0 && N("GBall") % 13 == 0);
+            Assert.True(N("Decoy") % 2 == 0 && N("Homing") > 0 && N("Homing") % 2 == 0);
+            Assert.True(N("OrbShot") >= 4);
+            Assert.Equal((1, 1), (N("RedOrb"), N("BlueOrb")));
+        };
+    }
+
+    /// <summary>A shoulder orb: a holder with its disabler (added by the caller) and the orb, with health and two cannons.</summary>
+    static GameObject Orb(string name)
+    {
+        GameObject root = Host.Prefab(name), orb = C(root, "Orb");
+        orb.AddComponent<SpriteRenderer>();
+        orb.AddComponent<BoxCollider2D>();
+        (orb.AddComponent<enHealth>().health, orb.GetComponent<enHealth>().simpleDeath) = (50, true);
+        orb.AddComponent<simpleExplosion>().explosionGO = P("OrbExplosion");
+        atCannonOrb cannon = orb.AddComponent<atCannonOrb>();
+        (cannon.shotGO, cannon.cd, cannon.angles) = (S("OrbShot"), 0.5f, new Vector3[2]);
+        cannon.origins = new[] { C(orb, "Gun0", -0.5f), C(orb, "Gun1", 0.5f) };
+        return root;
+    }
+
+    Action Build(int zone)
+    {
+        return zone switch { 19 => BuildT(), 20 => BuildU(), 21 => BuildV(), 22 => BuildW(), 23 => BuildX(), _ => BuildY() };
+    }
+
+    [Theory]
+    [InlineData(19, 3)]
+    [InlineData(20, 2)]
+    [InlineData(21, 1)]
+    [InlineData(22, 2)]
+    [InlineData(23, 2)]
+    [InlineData(24, 5)]
+    public void TheZonesBossAttacksThenFallsToTheShipsShots(int zone, int seed)
+    {
+        Action attacksSeen = Build(zone);
+        Start(zone, seed);
+        Play(4f);
+        Assert.NotNull(Boss<Boss>().GetComponent(stage.units[zone].GetComponent<bossExplosion>().script.GetType()));
+        attacksSeen();
+        Assert.Empty(Host.errors);
+
+        Host.SetButton("Fire1", true);
+        enHealth hp = Boss<Boss>().GetComponent<enHealth>();
+        Host.Seconds(1f);
+        Assert.InRange(hp.health, 1, 299);
+        Play(8f, () => !Boss<Boss>());
+        Assert.Null(Boss<Boss>());
+        Assert.True(N("Explosion") >= 10);
+        Assert.Equal(1, N("FinalExplosion"));
+        Assert.True(Object.FindObjectOfType<ZoneManager>().zoneStatus[zone, 3]);
+        Assert.Empty(Host.errors);
+    }
+}
