@@ -8,7 +8,7 @@ using Object = UnityEngine.Object;
 /// <summary>J15, part 2: the bosses atBT01 to atBY01 (zones 19 to 24) and their parts.</summary>
 public class BossesTToYTests : Stage
 {
-    StageScene stage;
+    readonly StageScene stage;
     readonly HashSet<string> seen = new HashSet<string>();
 
     public BossesTToYTests() { stage = new StageScene(); }
@@ -103,9 +103,9 @@ public class BossesTToYTests : Stage
             WaypointFollower wf = s.AddComponent<WaypointFollower>();
             (wf.waypoints, wf.speed) = (new[] { C(t.sentryArray, "WpA" + i, 4 * i - 8, y - 7).transform, C(t.sentryArray, "WpB" + i, 4 * i - 4, y - 7).transform }, 0.05f);
             sentry st = s.AddComponent<sentry>();
-            (st.startPos, st.spreadGO, st.laserGO, st.trackerGO) = (new Vector2(4 * i + 2, y), spread, laser, tracker);
+            (st.startPos, st.spreadGO, st.laserGO, st.trackerGO, st.laserPod) = (new Vector2(4 * i + 2, y), spread, laser, tracker, C(s, "LaserPod"));
         }
-        (t.cd1, t.cd2, t.cd3, t.cd4, t.cd5, t.warnTime, t.glowOffTime) = (1.5f, 1.5f, 0.4f, 0.4f, 0.4f, 0.2f, 0.3f);
+        (t.cd1, t.cd2, t.cd3, t.cd4, t.cd5, t.warnTime, t.glowOffTime) = (1.5f, 1.5f, 0.4f, 1, 0.4f, 0.2f, 0.3f);
         (t.spreadThreshold, t.trackerThreshold, t.warnSnd) = (5, 5, 3);
         return () =>
         {
@@ -130,6 +130,7 @@ public class BossesTToYTests : Stage
         u.flameBallOrigin = Enumerable.Range(0, 4).Select(i => C(b, "BallPnt" + i, i - 1.5f, -1)).ToArray();
         u.fBarrage = b.AddComponent<flameBarrage>();
         (u.fBarrage.enabled, u.fBarrage.flameGO, u.fBarrage.maxShots, u.fBarrage.timeBetweenShots) = (false, S("Flame"), 5, 0.1f);
+        (u.flameGO, u.energyGO) = (u.fBarrage.flameGO, P("Energy"));
         (u.cd1, u.cd2, u.cd4, u.cd5, u.cd6, u.attackRate5, u.laserWarn, u.warnTime) = (0.3f, 0.3f, 0.3f, 0.3f, 0.3f, 10, 0.3f, 0.3f);
         return () =>
         {
@@ -184,15 +185,15 @@ public class BossesTToYTests : Stage
         atBW01 w = Make<atBW01>(22, out GameObject b);
         (w.normalGO, w.sideGO, w.haloGO, w.warningGO) = (S("Normal"), S("Side"), S("Halo"), P("Warning", typeof(warningSnd)));
         w.normalPnt = C(b, "NormalPnt", 0, -1);
-        w.shieldGO = C(b, "Shield", 0, -2, false);
+        w.shieldGO = C(b, "BossShield", 0, -2, false);
         w.shieldGO.AddComponent<BoxCollider2D>().size = new Vector2(6, 1);
         (w.shieldGO.AddComponent<shieldReflect>().deflectGO, w.shieldGO.GetComponent<shieldReflect>().heightAdjust) = (P("Deflect"), 8.5f);
         (w.rayGO, w.glowGO, w.shieldGlowGO) = (C(b, "Ray", on: false), C(b, "Glow", on: false), C(b, "ShieldGlow", on: false));
-        (w.attackRate, w.cd1, w.cd2, w.cd3, w.cd4, w.cd5, w.shieldDuration) = (10, 0.3f, 0.3f, 0.3f, 0.3f, 0.3f, 1);
+        (w.attackRate, w.cd1, w.cd2, w.cd3, w.cd4, w.cd5, w.shieldDuration) = (10, 0.3f, 0.3f, 0.3f, 2, 0.3f, 1);
         (w.rayWarnTime, w.rayDuration, w.shieldWarnTime, w.shieldWarnSnd) = (0.2f, 1, 0.2f, 3);
         return () =>
         {
-            Seen("Shield", "ShieldGlow", "Ray", "Glow", "Warning(Clone)", "Side(Clone)", "Halo(Clone)");
+            Seen("BossShield", "ShieldGlow", "Ray", "Glow", "Warning(Clone)", "Side(Clone)", "Halo(Clone)");
             Assert.True(N("Normal") > 0 && N("Normal") % 7 == 0);
         };
     }
@@ -238,7 +239,7 @@ public class BossesTToYTests : Stage
         foreach (GameObject sh in new[] { y.rShoulder, y.bShoulder })
             (b.AddComponent<shoulderSwitch>().activeShoulder, b.GetComponents<shoulderSwitch>().Last().inactiveShoulder) = (sh, C(b, sh.name + "Off", on: false));
         shieldWatcher sw = b.AddComponent<shieldWatcher>();
-        (sw.LOrb, sw.ROrb, sw.shield) = (y.rShoulder, y.bShoulder, C(b, "Shield"));
+        (sw.LOrb, sw.ROrb, sw.shield) = (y.rShoulder, y.bShoulder, C(b, "BossShield"));
         (y.cd1, y.cd2, y.cd3, y.cd4, y.gBallWarnTime, y.laserWarnTime, y.hommingDelay, y.gBallSnd) = (0.3f, 0.3f, 0.3f, 1, 0.2f, 0.2f, 0.3f, 5);
         return () =>
         {
@@ -293,7 +294,147 @@ public class BossesTToYTests : Stage
         Assert.Null(Boss<Boss>());
         Assert.True(N("Explosion") >= 10);
         Assert.Equal(1, N("FinalExplosion"));
+        Assert.Empty(Object.FindObjectsOfType<enHealth>()); // its small ships went with it
         Assert.True(Object.FindObjectOfType<ZoneManager>().zoneStatus[zone, 3]);
+        Assert.Empty(Host.errors);
+    }
+
+    // ---- The rules that the bosses' parts rest on ----
+
+    [Fact]
+    public void AtBT01sLaunchedWingDocksAgainAfterASecondWithinReachAndItsLaserOrderHoldsTheSentries()
+    {
+        BuildT();
+        Start(19, 3);
+        Play(6, () => N("WingA") + N("WingB") > 0);
+        GameObject wing = Live("WingA(Clone)") ?? Live("WingB(Clone)");
+        SpriteRenderer docked = Live(wing.GetComponent<wingRestore>().rightWing ? "BaseWingB" : "BaseWingA").GetComponent<SpriteRenderer>();
+        Assert.Equal(0f, docked.color.a);
+        Host.Seconds(0.5f);
+        Assert.Equal(0f, docked.color.a);
+        wing.transform.position += Vector3.down * 6; // where its flight animation takes it
+        Host.Seconds(0.7f);
+        Assert.Equal(0f, docked.color.a);
+        wing.transform.position += Vector3.up * 6;
+        Host.Frames(1);
+        Assert.Equal(1f, docked.color.a);
+
+        Func<IEnumerable<float>> speeds = () => Object.FindObjectsOfType<WaypointFollower>().Select(f => f.speed);
+        Play(6, () => speeds().Contains(0f));
+        Assert.Equal(new[] { 0f, 0f, 0f }, speeds());
+        Assert.Equal(3, N("SentryLaser"));
+        Host.Seconds(0.55f);
+        Assert.Equal(new[] { 0.05f, 0.05f, 0.05f }, speeds());
+        Assert.Empty(Host.errors);
+    }
+
+    [Fact]
+    public void AtBU01BreathesFireOnlyAtHalfHealthFromTheCentreThenMovesOn()
+    {
+        BuildU();
+        Start(20, 2);
+        Play(3);
+        Assert.DoesNotContain("Glow", seen);
+        atBU01 u = Boss<atBU01>();
+        u.GetComponent<enHealth>().getDamaged(151);
+        Play(6, () => Live("Glow"));
+        int balls = N("FlameBall"), sparks = N("FlameSpark");
+        Play(4, () => N("Flame") > 0);
+        Assert.Equal(new Vector3(10, 11), u.transform.position);
+        Assert.False(u.GetComponent<horizontalMove>().canMove);
+        Host.Seconds(0.5f);
+        Assert.Equal(5, N("Flame"));
+        Assert.True(u.GetComponent<horizontalMove>().canMove);
+        Assert.False(u.fBarrage.enabled);
+        Assert.Equal((balls, sparks), (N("FlameBall"), N("FlameSpark")));
+        Assert.Empty(Host.errors);
+    }
+
+    [Fact]
+    public void AtBV01sClawSweepsAndStopsAtHomeAndItsHealingModHealsTwiceAShotsDamage()
+    {
+        BuildV();
+        Start(21, 1);
+        Func<WaypointFollower> moving = () => Object.FindObjectsOfType<WaypointFollower>().FirstOrDefault(f => f.enabled);
+        Play(6, () => moving() != null);
+        WaypointFollower claw = moving();
+        Vector3 home = claw.transform.position;
+        Play(2, () => claw.transform.position.y <= home.y - 5);
+        Play(2, () => !claw.enabled);
+        Assert.False(claw.enabled);
+        Assert.Equal(home, claw.transform.position);
+
+        Play(6, () => Live("HealingMod"));
+        enHealth hp = Boss<atBV01>().GetComponent<enHealth>();
+        float health = hp.health;
+        Object.Instantiate(stage.weapons[0], Live("HealingMod").transform.position, Quaternion.identity);
+        Host.Frames(1);
+        Assert.Equal((health + 60, 1), (hp.health, N("Heart")));
+        Play(1.1f, () => !Live("HealingMod"));
+        Assert.Null(Live("HealingMod"));
+        Assert.Empty(Host.errors);
+    }
+
+    [Fact]
+    public void AtBW01sShieldDeflectsAtItsHeightAndItsRaySlowsItUntilItEnds()
+    {
+        BuildW();
+        Start(22, 2);
+        Play(6, () => Live("BossShield"));
+        GameObject shot = Object.Instantiate(stage.weapons[0], Live("BossShield").transform.position + Vector3.right, Quaternion.identity);
+        Host.Frames(1);
+        Assert.True(new Vector3(shot.transform.position.x, 8.5f) == Live("Deflect(Clone)").transform.position);
+        Play(6, () => Live("Ray"));
+        horizontalMove move = Boss<horizontalMove>();
+        Assert.Equal((true, 0.1f), (move.hasBasicMove, move.speed));
+        Play(2, () => !Live("Ray"));
+        Assert.Equal((false, 0.2f), (move.hasBasicMove, move.speed));
+        Assert.Empty(Host.errors);
+    }
+
+    [Fact]
+    public void AtBX01KeepsItsOrbsAtFullSpeedAndStopsTurningWhileItsLasersFire()
+    {
+        BuildX();
+        Start(23, 2);
+        Host.Frames(2);
+        Assert.All(Object.FindObjectsOfType<XOrb>(), o => Assert.Equal(8f, Mathf.Abs(o.GetComponent<Rigidbody2D>().velocity.y)));
+        Play(6, () => Live("Glow"));
+        Rotation turn = Boss<Rotation>();
+        Assert.False(turn.enabled);
+        Play(2, () => turn.enabled);
+        Assert.Contains("Lasers", seen);
+        Assert.Null(Live("Lasers"));
+        Assert.Empty(Host.errors);
+    }
+
+    [Fact]
+    public void AtBY01sShotOrbsHideTheirShouldersAndShieldAndComeBackAfterTheirCooldown()
+    {
+        BuildY();
+        Start(24, 5);
+        Host.Seconds(0.5f);
+        foreach (string orb in new[] { "RedOrb", "BlueOrb" })
+        {
+            for (int i = 0; i < 2; i++) Object.Instantiate(stage.weapons[0], Live(orb + "(Clone)/Orb").transform.position, Quaternion.identity);
+            Host.Frames(3);
+            Assert.Null(Live(orb + "(Clone)"));
+            Assert.Null(Live(orb == "RedOrb" ? "RShoulder" : "BShoulder"));
+            Assert.NotNull(Live(orb == "RedOrb" ? "RShoulderOff" : "BShoulderOff"));
+            Assert.Equal(orb == "RedOrb", Live("BossShield") != null);
+        }
+        Host.Seconds(0.9f);
+        Assert.Equal((0, 0), (N("RedOrb"), N("BlueOrb")));
+        Play(1, () => N("RedOrb") + N("BlueOrb") == 2);
+        Host.Frames(1);
+        Assert.Equal(new[] { true, true, true, false, false }, new[] { "RShoulder", "BShoulder", "BossShield", "RShoulderOff", "BShoulderOff" }.Select(n => Live(n) != null));
+
+        Play(6, () => Live("LaserHolder"));
+        laserRotation laser = Object.FindObjectOfType<laserRotation>();
+        Assert.Equal(Object.FindObjectsOfType<warningSnd>().Last().transform.position.x == 18, laser.clockWiseRotation);
+        Play(1, () => !Live("LaserHolder"));
+        Assert.NotEqual(0f, laser.transform.eulerAngles.z);
+        Assert.Null(Live("LaserHolder"));
         Assert.Empty(Host.errors);
     }
 }
