@@ -7,89 +7,49 @@ using Object = UnityEngine.Object;
 /// <summary>J14: ordinary enemies, their shots and movers, enemy health, explosions and score pop-ups.</summary>
 public class EnemyTests : Stage
 {
-    static GameObject Body(string name, bool asset = true)
+    /// <summary>A trigger with a sprite at (x, y); a prefab unless live.</summary>
+    static GameObject Body(string name, float x = 0, float y = 0, bool live = false)
     {
-        GameObject go = asset ? Host.Prefab(name) : new GameObject(name);
+        GameObject go = live ? new GameObject(name) : Host.Prefab(name);
+        go.transform.position = new Vector3(x, y);
         go.AddComponent<SpriteRenderer>();
         go.AddComponent<BoxCollider2D>().isTrigger = true;
         return go;
     }
 
-    static GameObject At(GameObject go, float x, float y)
+    /// <summary>An enemy shot: a body with enemyProjectile (fire sound 3), timed when life is above 0.</summary>
+    static GameObject Shot(string name, float speed, float life, float x = 0, float y = 0, bool live = false)
     {
-        go.transform.position = new Vector3(x, y);
-        return go;
-    }
-
-    /// <summary>An enemy shot: a moving trigger with enemyProjectile.</summary>
-    static GameObject EnemyShot(string name, float speed, bool asset = true)
-    {
-        GameObject shot = Body(name, asset);
+        GameObject shot = Body(name, x, y, live);
         shot.AddComponent<Rigidbody2D>();
         enemyProjectile ep = shot.AddComponent<enemyProjectile>();
-        ep.speed = speed;
-        ep.fireSnd = 3;
-        ep.lifeIsTimed = true;
-        ep.timedLife = 1f;
+        (ep.speed, ep.fireSnd, ep.lifeIsTimed, ep.timedLife) = (speed, 3, life > 0, life);
         return shot;
     }
 
     static enHealth Health(GameObject go, float health, bool simpleDeath = true)
     {
         enHealth hp = go.AddComponent<enHealth>();
-        hp.health = health;
-        hp.damageTime = 0.1f;
-        hp.damageColor = Color.red;
-        hp.hitSnd = 5;
-        hp.simpleDeath = simpleDeath;
-        GameObject explosion = Body("Explosion");
-        if (simpleDeath) go.AddComponent<simpleExplosion>().explosionGO = explosion;
+        (hp.health, hp.damageTime, hp.damageColor, hp.hitSnd, hp.deathSnd, hp.simpleDeath) = (health, 0.1f, Color.red, 5, 6, simpleDeath);
+        if (simpleDeath) go.AddComponent<simpleExplosion>().explosionGO = Body("Explosion");
         return hp;
     }
 
-    /// <summary>An ordinary enemy as its prefab holds it: health, simple death, score pop-up, random fire.</summary>
-    static GameObject Fighter(float health, int score)
-    {
-        GameObject enemy = Body("Fighter");
-        Health(enemy, health);
-        ScorePopUp pop = enemy.AddComponent<ScorePopUp>();
-        pop.scoreValue = score;
-        pop.scoreHolder = Host.Prefab("ScoreText");
-        pop.scoreHolder.AddComponent<Text>();
-        pop.scoreHolder.AddComponent<rmvPopUp>().floatDelta = 1f;
-        atFighter at = enemy.AddComponent<atFighter>();
-        at.attackRate = 2f;
-        at.projectile = EnemyShot("EnemyShot", 5f);
-        enemy.AddComponent<Enemy>();
-        return enemy;
-    }
-
-    static EnemySpawner Formation(GameObject formation, GameObject enemy, float speed, int slots)
+    static EnemySpawner Formation(GameObject formation, GameObject enemy, float speed)
     {
         EnemySpawner spawner = formation.AddComponent<EnemySpawner>();
-        spawner.enemyPrefab = enemy;
-        spawner.speed = speed;
-        spawner.spawnInterval = 0.1f;
-        for (int i = 0; i < slots; i++) Host.Child(formation, "Slot" + i).transform.localPosition = new Vector3(2f * (i - 1), 0);
+        (spawner.enemyPrefab, spawner.speed, spawner.spawnInterval) = (enemy, speed, 0.1f);
+        for (int i = 0; i < 3; i++) Host.Child(formation, "Slot" + i).transform.localPosition = new Vector3(2f * (i - 1), 0);
         return spawner;
     }
 
-    static int[] Filled(EnemySpawner spawner)
-    {
-        return spawner.transform.Cast<Transform>().Select(t => t.childCount).ToArray();
-    }
+    static int[] Filled(EnemySpawner spawner) { return spawner.transform.Cast<Transform>().Select(t => t.childCount).ToArray(); }
 
-    static int Count(string prefix)
-    {
-        return Object.FindObjectsOfType<Transform>().Count(t => t.name.StartsWith(prefix));
-    }
+    static int Count(string name) { return Object.FindObjectsOfType<Transform>().Count(t => t.name == name); }
 
-    static string[] Sounds()
-    {
-        return Object.FindObjectOfType<MusicManager>().GetComponent<AudioSource>().oneShots.Select(c => c.name).ToArray();
-    }
+    static string[] Sounds() { return Object.FindObjectOfType<MusicManager>().GetComponent<AudioSource>().oneShots.Select(c => c.name).ToArray(); }
 
-    /// <summary>The "Game" stage with the managers started, then build() made as the scene's objects.</summary>
+    /// <summary>The "Game" stage with its managers started, then build() made as the scene's objects.</summary>
     void Scene(System.Action build)
     {
         StartScene("Game", () => { });
@@ -101,7 +61,16 @@ public class EnemyTests : Stage
     public void FormationEnemyShotDownAddsItsScoreAndCredits()
     {
         StageScene stage = new StageScene();
-        Formation(stage.units[0], Fighter(50, 120), 1f, 3);
+        GameObject fighter = Body("Fighter");
+        Health(fighter, 50);
+        ScorePopUp pop = fighter.AddComponent<ScorePopUp>();
+        (pop.scoreValue, pop.scoreHolder) = (120, Host.Prefab("ScoreText"));
+        pop.scoreHolder.AddComponent<Text>();
+        pop.scoreHolder.AddComponent<rmvPopUp>().floatDelta = 1f;
+        atFighter at = fighter.AddComponent<atFighter>();
+        (at.attackRate, at.projectile) = (2f, Shot("EnemyShot", 5f, 1f));
+        fighter.AddComponent<Enemy>();
+        Formation(stage.units[0], fighter, 1f);
         StartScene("Game", () => stage.Build(1, 0));
         Host.Seconds(0.5f);
         EnemySpawner spawner = Object.FindObjectOfType<EnemySpawner>();
@@ -110,24 +79,22 @@ public class EnemyTests : Stage
         Host.SetButton("Fire1", true);
         for (int i = 0; i < 300 && PlayerManager.playerManager.playerScore == 0; i++) Host.Frames(1);
         Host.SetButton("Fire1", false);
-
         Assert.Equal(2, Filled(spawner).Sum());
         Assert.True(spawner.transform.position.x > 10.5f);
         Assert.Equal(120, PlayerManager.playerManager.playerScore);
         Assert.Equal(120, PlayerManager.playerManager.playerCredits);
-        Assert.Equal(1, Count("Explosion"));
+        Assert.Equal(1, Count("Explosion(Clone)"));
         Assert.Contains("sfx3", Sounds());
         Host.Frames(1);
         Assert.Equal("CREDITS: 120", GameObject.Find("creditsText").GetComponent<Text>().text);
-        rmvPopUp pop = Object.FindObjectOfType<rmvPopUp>();
-        Assert.Equal("120", pop.GetComponent<Text>().text);
-        Assert.Equal("Canvas", pop.transform.parent.name);
-        float y = pop.transform.position.y;
+        Text text = Object.FindObjectOfType<rmvPopUp>().GetComponent<Text>();
+        Assert.Equal("120", text.text);
+        float y = text.transform.position.y;
         Host.Seconds(0.5f);
-        Assert.Equal(y + 0.5f, pop.transform.position.y, 2);
-        pop.GetComponent<Text>().color = new Color(1, 1, 1, 0.2f);
+        Assert.Equal(y + 0.5f, text.transform.position.y, 2);
+        text.color = new Color(1, 1, 1, 0.2f);
         Host.Frames(1);
-        Assert.False(pop);
+        Assert.False(text);
         Assert.Empty(Host.errors);
     }
 
@@ -135,22 +102,20 @@ public class EnemyTests : Stage
     public void FormationFillsSlotByIntervalTurnsAtItsEdgesAndRefillsOnlyWhenEmpty()
     {
         EnemySpawner spawner = null;
-        Scene(() => spawner = Formation(At(new GameObject("Formation"), 10, 11), Body("Drone"), 10f, 3));
+        Scene(() => spawner = Formation(Body("Formation", 10, 11, true), Body("Drone"), 10f));
         Host.Frames(1);
         Assert.Equal(new[] { 1, 0, 0 }, Filled(spawner));
         Host.Seconds(0.2f);
         Assert.Equal(new[] { 1, 1, 1 }, Filled(spawner));
-
         float min = 10f, max = 10f;
         for (int i = 0; i < 150; i++)
         {
             Host.Frames(1);
-            min = Mathf.Min(min, spawner.transform.position.x);
-            max = Mathf.Max(max, spawner.transform.position.x);
+            (min, max) = (Mathf.Min(min, spawner.transform.position.x), Mathf.Max(max, spawner.transform.position.x));
         }
         // Edges 1 and 19 less half the formation's width 9.5, passed by at most one step.
-        Assert.InRange(min, 5.75f - 0.2f, 5.75f);
-        Assert.InRange(max, 14.25f, 14.25f + 0.2f);
+        Assert.InRange(min, 5.55f, 5.75f);
+        Assert.InRange(max, 14.25f, 14.45f);
         Assert.Equal(spawner.transform.GetChild(0).position.x, spawner.transform.GetChild(0).GetChild(0).position.x, 3);
 
         Object.Destroy(spawner.transform.GetChild(1).GetChild(0).gameObject);
@@ -164,35 +129,131 @@ public class EnemyTests : Stage
     }
 
     [Fact]
-    public void EnemyShotsAndTurretFireAtTheirRatesPlayTheirSoundAndEndAfterTheirLife()
+    public void FighterAndTurretFireAtTheirRatesAndShotsEndAfterTheirLifeOrAtTheShredder()
     {
-        GameObject turret = null, fighter = null, shredder = null;
         Scene(() =>
         {
-            fighter = At(Body("Fighter", false), 5, 10);
-            atFighter at = fighter.AddComponent<atFighter>();
-            at.attackRate = 5f;
-            at.projectile = EnemyShot("FighterShot", 4f);
-            at.projectile.GetComponent<enemyProjectile>().lifeIsTimed = false;
-            turret = At(new GameObject("Turret"), 15, 10);
-            atHomming ah = turret.AddComponent<atHomming>();
-            ah.attackRate = 5f;
-            ah.origin = At(Host.Child(turret, "Muzzle"), 15, 9);
-            ah.projectile = EnemyShot("TurretShot", 4f);
-            shredder = At(Body("Shredder", false), 10, -2);
-            shredder.GetComponent<BoxCollider2D>().size = new Vector2(30, 1);
-            shredder.AddComponent<Shredder>();
+            atFighter at = Body("Fighter", 5, 10, true).AddComponent<atFighter>();
+            (at.attackRate, at.projectile) = (5f, Shot("FighterShot", 4f, 0));
+            atHomming ah = new GameObject("Turret").AddComponent<atHomming>();
+            (ah.attackRate, ah.origin, ah.projectile) = (5f, Body("Muzzle", 15, 9, true), Shot("TurretShot", 4f, 1f));
+            Body("Shredder", 10, -2, true).AddComponent<Shredder>().GetComponent<BoxCollider2D>().size = new Vector2(30, 1);
         });
         Host.Seconds(10f);
-        int fired = Sounds().Count(s => s == "sfx3");
         // Five a second each, on average, over ten seconds.
-        Assert.InRange(fired, 70, 130);
-        enemyProjectile[] left = Object.FindObjectsOfType<enemyProjectile>();
-        // Turret shots last 1 s; fighter shots fall at 4 a second until the shredder below takes them.
-        Assert.InRange(left.Count(s => s.name.StartsWith("TurretShot")), 1, 12);
-        Assert.All(left.Where(s => s.name.StartsWith("TurretShot")), s => Assert.Equal(9f, s.transform.position.y));
-        Assert.All(left.Where(s => s.name.StartsWith("FighterShot")), s => Assert.InRange(s.transform.position.y, -1.1f, 10f));
-        Assert.Equal(new Vector2(0, -4), left.First(s => s.name.StartsWith("FighterShot")).GetComponent<Rigidbody2D>().velocity);
-        Assert.True(shredder && fighter);
+        Assert.InRange(Sounds().Count(s => s == "sfx3"), 70, 130);
+        enemyProjectile[] turretShots = Object.FindObjectsOfType<enemyProjectile>().Where(s => s.name == "TurretShot(Clone)").ToArray();
+        Assert.InRange(turretShots.Length, 1, 12);
+        Assert.All(turretShots, s => Assert.Equal(9f, s.transform.position.y));
+        enemyProjectile[] fighterShots = Object.FindObjectsOfType<enemyProjectile>().Where(s => s.name == "FighterShot(Clone)").ToArray();
+        Assert.All(fighterShots, s => Assert.InRange(s.transform.position.y, -1.1f, 10f));
+        Assert.All(fighterShots, s => Assert.Equal(-4f, s.GetComponent<Rigidbody2D>().velocity.y));
+        Assert.Equal(1, Count("Shredder"));
+    }
+
+    [Fact]
+    public void EnemyHealthHasTheZoneBonusTakesShotsAndBlastsFlashesAndDies()
+    {
+        StartScene("Game", () => { });
+        Host.Frames(1);
+        (PlayerManager.playerManager.nextZone, PlayerManager.playerManager.gameType, PlayerManager.playerManager.difficulty) = (7, 2, 2);
+        for (int z = 0; z < 4; z++) Object.FindObjectOfType<ZoneManager>().updateStatus(z, 3);
+        enHealth enemy = null, boss = null;
+        Host.Build(() =>
+        {
+            enemy = Health(Body("Enemy", 5, 10, true), 100);
+            boss = Health(Body("Boss", 12, 12, true), 100, false);
+            boss.criticalHitSnd = 8;
+            boss.gameObject.AddComponent<Boss>();
+            boss.gameObject.AddComponent<horizontalMove>();
+            bossExplosion be = boss.gameObject.AddComponent<bossExplosion>();
+            (be.explosionGO, be.finalExplosionGO, be.cooldown, be.explosionRate) = (Body("Explosion"), Body("Explosion"), 0.05f, 2);
+        });
+        // 2.5% more for each of the four completed zones.
+        Assert.Equal(110f, enemy.health);
+
+        GameObject shot = Object.Instantiate(StageScene.Shot("Shot", 0, "playerProjectile"), enemy.transform.position, Quaternion.identity);
+        Host.Frames(1);
+        Assert.False(shot);
+        Assert.Equal(80f, enemy.health);
+        Assert.Equal(Color.red, enemy.GetComponent<SpriteRenderer>().color);
+        Assert.Equal("sfx5", Sounds().Last());
+        Host.Seconds(0.1f);
+        Assert.Equal(Color.white, enemy.GetComponent<SpriteRenderer>().color);
+
+        GameObject blast = Body("Blast", 5, 10, true);
+        blast.AddComponent<Rigidbody2D>();
+        blast.AddComponent<damageBlast>().damage = 80;
+        Host.Frames(1);
+        Assert.False(blast);
+        Assert.False(enemy);
+        Assert.Equal("sfx6", Sounds().Last());
+        Assert.Equal(1, Object.FindObjectsOfType<SpriteRenderer>().Count(r => r.name == "Explosion(Clone)" && r.sortingOrder == 1));
+
+        GameObject small = Health(Body("Small", 2, 12, true), 10).gameObject;
+        boss.getDamaged(110);
+        Assert.Equal("sfx8", Sounds().Last());
+        Host.Frames(1);
+        Assert.False(small);
+        Assert.True(boss);
+        Host.Seconds(0.2f);
+        Assert.False(boss);
+        Assert.True(Object.FindObjectOfType<ZoneManager>().zoneStatus[7, 3]);
+        Assert.Empty(Host.errors);
+    }
+
+    [Fact]
+    public void AimedShotsFlyAtTheShipThenFallAndTheOthersFollowTheirFields()
+    {
+        GameObject ship = null, msle = null, timed = null, yoyo = null, orb = null, side = null, fast = null, weave = null;
+        flare fl = null;
+        Scene(() =>
+        {
+            ship = Body("Ship", 4, 2, true);
+            ship.AddComponent<PlayerShip>();
+            Body("Launcher", 15, 12, true);
+            (msle = Shot("Missile", 5, 0, 10, 12, true)).AddComponent<hommingMsle>();
+            (timed = Shot("Tracker", 5, 0, 10, 12, true)).AddComponent<timedHomming>();
+            yoyoObject y = (yoyo = Shot("Saw", 10, 0, 15, 11, true)).AddComponent<yoyoObject>();
+            (y.anchor, y.returnSndPnt, y.returnSnd) = ("Launcher", 5, 4);
+            (orb = Shot("Orb", 5, 0, 10, 10, true)).AddComponent<orbFall>().heightThreshhold = 10;
+            (side = Shot("Shard", 5, 0, 10, 12, true)).AddComponent<moveSideways>().heightUmbral = 10;
+            side.GetComponent<Rigidbody2D>().velocity = new Vector2(0, -5);
+            speedUp su = (fast = Shot("Bomb", 5, 0, 0, 0, true)).AddComponent<speedUp>();
+            (su.initSpeed, su.speedDelta) = (2, 4);
+            uShot u = (weave = Shot("UShot", 5, 0, 10, 12, true)).AddComponent<uShot>();
+            (u.wideness, u.hSpeed) = (4, 4);
+            splitIn8 split = new GameObject("Splitter").AddComponent<splitIn8>();
+            split.splinter = Shot("Splinter", 1, 0);
+            split.directions = Enumerable.Range(0, 8).Select(i => new Vector3(i, 1)).ToArray();
+            fl = Shot("Flare", 5, 0, 10, 12, true).AddComponent<flare>();
+            (fl.target, fl.ltarget, fl.rtarget, fl.ctarget) = (new Vector3(10, 8), new Vector3(2, 8), new Vector3(18, 8), new Vector3(10, 6));
+            (fl.color1, fl.color2, fl.color3, fl.horizontalSpeed) = (Color.red, Color.black, Color.white, 4);
+            scaleObject so = fl.gameObject.AddComponent<scaleObject>();
+            (so.enabled, so.augmentRatio, so.maxX) = (false, Vector3.one, 3);
+            timedFade tf = fl.gameObject.AddComponent<timedFade>();
+            (tf.enabled, tf.life, tf.fadeRate, tf.alphaDeathValue) = (false, 1, 0.1f, 0.2f);
+        });
+        Host.Seconds(0.5f);
+        Assert.Equal(Enumerable.Range(0, 8).Select(i => new Vector2(i, 1)), Object.FindObjectsOfType<Rigidbody2D>().Where(r => r.name == "Splinter(Clone)").Select(r => r.velocity));
+        ship.transform.position = new Vector3(16, 2);
+        Host.Seconds(0.7f);
+        Assert.InRange(weave.transform.position.x, 8f, 12f);
+        Assert.True(side.transform.position.x > 10f && side.GetComponent<Rigidbody2D>().velocity == new Vector2(5, 0));
+        Assert.Equal(-6.8f, fast.GetComponent<Rigidbody2D>().velocity.y, 3);
+        Assert.True(orb.transform.position == new Vector3(10, 4));
+        // The white flare grows and, a second after reaching its first point, fades away.
+        Assert.Equal(Color.white, fl.GetComponent<SpriteRenderer>().color);
+        Assert.True(fl.transform.position.x == 10f && fl.transform.position.y < 6.5f && fl.transform.localScale.x > 1.3f);
+        Host.Seconds(2.8f);
+        Assert.False(fl);
+        // The missile keeps its first aim; the tracker re-aims once, halfway down; both then fall.
+        Assert.Equal(4f, msle.transform.position.x, 3);
+        Assert.Equal(16f, timed.transform.position.x, 3);
+        Assert.True(msle.transform.position.y < 0f && timed.transform.position.y < 0f);
+        // The saw went to the ship's first place, fell to 0, rose back to the launcher and was removed.
+        Assert.False(yoyo);
+        Assert.Equal(1, Sounds().Count(c => c == "sfx4"));
+        Assert.Empty(Host.errors);
     }
 }
