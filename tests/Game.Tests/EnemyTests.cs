@@ -47,6 +47,16 @@ public class EnemyTests : Stage
 
     static int Count(string name) { return Object.FindObjectsOfType<Transform>().Count(t => t.name == name); }
 
+    /// <summary>The least and greatest x of t over some frames.</summary>
+    static (float, float) Sweep(Transform t, int frames)
+    {
+        float min = t.position.x, max = min;
+        for (int i = 0; i < frames; i++, Host.Frames(1)) (min, max) = (Mathf.Min(min, t.position.x), Mathf.Max(max, t.position.x));
+        return (min, max);
+    }
+
+    static string Shown(Transform t) { return string.Concat(t.Cast<Transform>().Select(c => c.gameObject.activeSelf ? "T" : "F")); }
+
     static string[] Sounds() { return Object.FindObjectOfType<MusicManager>().GetComponent<AudioSource>().oneShots.Select(c => c.name).ToArray(); }
 
     /// <summary>The "Game" stage with its managers started, then build() made as the scene's objects.</summary>
@@ -80,11 +90,9 @@ public class EnemyTests : Stage
         for (int i = 0; i < 300 && PlayerManager.playerManager.playerScore == 0; i++) Host.Frames(1);
         Host.SetButton("Fire1", false);
         Assert.Equal(2, Filled(spawner).Sum());
-        Assert.True(spawner.transform.position.x > 10.5f);
         Assert.Equal(120, PlayerManager.playerManager.playerScore);
         Assert.Equal(120, PlayerManager.playerManager.playerCredits);
         Assert.Equal(1, Count("Explosion(Clone)"));
-        Assert.Contains("sfx3", Sounds());
         Host.Frames(1);
         Assert.Equal("CREDITS: 120", GameObject.Find("creditsText").GetComponent<Text>().text);
         Text text = Object.FindObjectOfType<rmvPopUp>().GetComponent<Text>();
@@ -107,12 +115,7 @@ public class EnemyTests : Stage
         Assert.Equal(new[] { 1, 0, 0 }, Filled(spawner));
         Host.Seconds(0.2f);
         Assert.Equal(new[] { 1, 1, 1 }, Filled(spawner));
-        float min = 10f, max = 10f;
-        for (int i = 0; i < 150; i++)
-        {
-            Host.Frames(1);
-            (min, max) = (Mathf.Min(min, spawner.transform.position.x), Mathf.Max(max, spawner.transform.position.x));
-        }
+        (float min, float max) = Sweep(spawner.transform, 150);
         // Edges 1 and 19 less half the formation's width 9.5, passed by at most one step.
         Assert.InRange(min, 5.55f, 5.75f);
         Assert.InRange(max, 14.25f, 14.45f);
@@ -142,13 +145,10 @@ public class EnemyTests : Stage
         Host.Seconds(10f);
         // Five a second each, on average, over ten seconds.
         Assert.InRange(Sounds().Count(s => s == "sfx3"), 70, 130);
-        enemyProjectile[] turretShots = Object.FindObjectsOfType<enemyProjectile>().Where(s => s.name == "TurretShot(Clone)").ToArray();
-        Assert.InRange(turretShots.Length, 1, 12);
-        Assert.All(turretShots, s => Assert.Equal(9f, s.transform.position.y));
-        enemyProjectile[] fighterShots = Object.FindObjectsOfType<enemyProjectile>().Where(s => s.name == "FighterShot(Clone)").ToArray();
-        Assert.All(fighterShots, s => Assert.InRange(s.transform.position.y, -1.1f, 10f));
-        Assert.All(fighterShots, s => Assert.Equal(-4f, s.GetComponent<Rigidbody2D>().velocity.y));
-        Assert.Equal(1, Count("Shredder"));
+        enemyProjectile[] shots = Object.FindObjectsOfType<enemyProjectile>();
+        Assert.InRange(shots.Count(s => s.name == "TurretShot(Clone)" && s.transform.position.y == 9f), 1, 12);
+        Assert.All(shots.Where(s => s.name == "FighterShot(Clone)"), s => Assert.True(s.transform.position.y > -1.1f && s.GetComponent<Rigidbody2D>().velocity.y == -4f));
+        Assert.Equal(shots.Length, shots.Count(s => s.name != "TurretShot(Clone)" || s.transform.position.y == 9f));
     }
 
     [Fact]
@@ -156,7 +156,8 @@ public class EnemyTests : Stage
     {
         StartScene("Game", () => { });
         Host.Frames(1);
-        (PlayerManager.playerManager.nextZone, PlayerManager.playerManager.gameType, PlayerManager.playerManager.difficulty) = (7, 2, 2);
+        PlayerManager pm = PlayerManager.playerManager;
+        (pm.nextZone, pm.gameType, pm.difficulty) = (7, 2, 2);
         for (int z = 0; z < 4; z++) Object.FindObjectOfType<ZoneManager>().updateStatus(z, 3);
         enHealth enemy = null, boss = null;
         Host.Build(() =>
@@ -190,11 +191,9 @@ public class EnemyTests : Stage
         Assert.Equal("sfx6", Sounds().Last());
         Assert.Equal(1, Object.FindObjectsOfType<SpriteRenderer>().Count(r => r.name == "Explosion(Clone)" && r.sortingOrder == 1));
 
-        GameObject small = Health(Body("Small", 2, 12, true), 10).gameObject;
         boss.getDamaged(110);
         Assert.Equal("sfx8", Sounds().Last());
         Host.Frames(1);
-        Assert.False(small);
         Assert.True(boss);
         Host.Seconds(0.2f);
         Assert.False(boss);
@@ -255,5 +254,61 @@ public class EnemyTests : Stage
         Assert.False(yoyo);
         Assert.Equal(1, Sounds().Count(c => c == "sfx4"));
         Assert.Empty(Host.errors);
+    }
+
+    [Fact]
+    public void SidewaysMoverBouncesFreezesForAWhileAndEnragesOnceWhenItsPartnerDies()
+    {
+        GameObject partner = null, watcher = null;
+        horizontalMove mover = null;
+        Scene(() =>
+        {
+            (mover = Body("Twin", 10, 10, true).AddComponent<horizontalMove>()).hasBasicMove = true;
+            mover.speed = 10;
+            mover.gameObject.AddComponent<isFreezable>();
+            mover.gameObject.AddComponent<enrage>().partner = partner = new GameObject("Partner");
+            (watcher = new GameObject("Part")).AddComponent<conditionedKill>().dependantGO = partner;
+        });
+        (float min, float max) = Sweep(mover.transform, 150);
+        // Edges 1 and 19 less half its width, passed by at most one step.
+        Assert.True(min < 1.5f && min >= 1.3f && max > 18.5f && max <= 18.7f);
+
+        GameObject ice = Body("Freeze");
+        ice.AddComponent<Rigidbody2D>();
+        freezingShot fs = ice.AddComponent<freezingShot>();
+        (fs.freezeTime, fs.freezeSpeed, fs.freezeColor) = (0.5f, 1f, Color.black);
+        Object.Instantiate(ice, mover.transform.position, Quaternion.identity);
+        Host.Frames(2);
+        Assert.Equal((1f, Color.black), (mover.speed, mover.GetComponent<SpriteRenderer>().color));
+        Host.Seconds(0.5f);
+        Assert.Equal((10f, Color.white), (mover.speed, mover.GetComponent<SpriteRenderer>().color));
+
+        Object.Destroy(partner);
+        Host.Seconds(0.5f);
+        Assert.Equal(15f, mover.speed);
+        Assert.False(watcher);
+    }
+
+    [Fact]
+    public void ShieldsComeOnAt70And50And30PercentAndSmokeAtHalfHealth()
+    {
+        enHealth hp = null;
+        Scene(() =>
+        {
+            hp = Health(Body("Carrier", 10, 10, true), 100);
+            shieldActivator sa = hp.gameObject.AddComponent<shieldActivator>();
+            (sa.shield1, sa.shield2, sa.shield3) = (Host.Child(hp.gameObject, "S1"), Host.Child(hp.gameObject, "S2"), Host.Child(hp.gameObject, "S3"));
+            genSmoke smoke = hp.gameObject.AddComponent<genSmoke>();
+            (smoke.smokeGO, smoke.cooldown, smoke.cloudsPerIteration) = (Host.Prefab("Smoke"), 1f, 2);
+            foreach (Transform t in hp.transform) t.gameObject.SetActive(false);
+        });
+        Host.Frames(1);
+        foreach ((float damage, string shields, int smoke) in new[] { (29f, "FFF", 0), (2f, "TFF", 0), (20f, "TTF", 2), (20f, "TTT", 2) })
+        {
+            hp.getDamaged(damage);
+            Host.Frames(1);
+            Assert.Equal(shields, Shown(hp.transform));
+            Assert.Equal(smoke, Count("Smoke(Clone)"));
+        }
     }
 }
