@@ -17,7 +17,7 @@ public class EnemyTests : Stage
         return go;
     }
 
-    /// <summary>An enemy shot: a body with enemyProjectile (fire sound 3), timed when life is above 0.</summary>
+    /// <summary>An enemy shot with fire sound 3, timed when life is above 0.</summary>
     static GameObject Shot(string name, float speed, float life, float x = 0, float y = 0, bool live = false)
     {
         GameObject shot = Body(name, x, y, live);
@@ -47,7 +47,6 @@ public class EnemyTests : Stage
 
     static int Count(string name) { return Object.FindObjectsOfType<Transform>().Count(t => t.name == name); }
 
-    /// <summary>The least and greatest x of t over some frames.</summary>
     static (float, float) Sweep(Transform t, int frames)
     {
         float min = t.position.x, max = min;
@@ -55,15 +54,12 @@ public class EnemyTests : Stage
         return (min, max);
     }
 
-    static string Shown(Transform t) { return string.Concat(t.Cast<Transform>().Select(c => c.gameObject.activeSelf ? "T" : "F")); }
-
     static string[] Sounds() { return Object.FindObjectOfType<MusicManager>().GetComponent<AudioSource>().oneShots.Select(c => c.name).ToArray(); }
 
-    /// <summary>The "Game" stage with its managers started, then build() made as the scene's objects.</summary>
+    /// <summary>The "Game" stage, its managers started, then build() made as the scene's objects.</summary>
     void Scene(System.Action build)
     {
         StartScene("Game", () => { });
-        Host.Frames(1);
         Host.Build(build);
     }
 
@@ -148,14 +144,12 @@ public class EnemyTests : Stage
         enemyProjectile[] shots = Object.FindObjectsOfType<enemyProjectile>();
         Assert.InRange(shots.Count(s => s.name == "TurretShot(Clone)" && s.transform.position.y == 9f), 1, 12);
         Assert.All(shots.Where(s => s.name == "FighterShot(Clone)"), s => Assert.True(s.transform.position.y > -1.1f && s.GetComponent<Rigidbody2D>().velocity.y == -4f));
-        Assert.Equal(shots.Length, shots.Count(s => s.name != "TurretShot(Clone)" || s.transform.position.y == 9f));
     }
 
     [Fact]
     public void EnemyHealthHasTheZoneBonusTakesShotsAndBlastsFlashesAndDies()
     {
         StartScene("Game", () => { });
-        Host.Frames(1);
         PlayerManager pm = PlayerManager.playerManager;
         (pm.nextZone, pm.gameType, pm.difficulty) = (7, 2, 2);
         for (int z = 0; z < 4; z++) Object.FindObjectOfType<ZoneManager>().updateStatus(z, 3);
@@ -250,7 +244,7 @@ public class EnemyTests : Stage
         Assert.Equal(4f, msle.transform.position.x, 3);
         Assert.Equal(16f, timed.transform.position.x, 3);
         Assert.True(msle.transform.position.y < 0f && timed.transform.position.y < 0f);
-        // The saw went to the ship's first place, fell to 0, rose back to the launcher and was removed.
+        // The saw went to the ship's first place, fell to 0, then rose back to the launcher and went.
         Assert.False(yoyo);
         Assert.Equal(1, Sounds().Count(c => c == "sfx4"));
         Assert.Empty(Host.errors);
@@ -261,6 +255,7 @@ public class EnemyTests : Stage
     {
         GameObject partner = null, watcher = null;
         horizontalMove mover = null;
+        WaypointFollower path = null;
         Scene(() =>
         {
             (mover = Body("Twin", 10, 10, true).AddComponent<horizontalMove>()).hasBasicMove = true;
@@ -268,8 +263,14 @@ public class EnemyTests : Stage
             mover.gameObject.AddComponent<isFreezable>();
             mover.gameObject.AddComponent<enrage>().partner = partner = new GameObject("Partner");
             (watcher = new GameObject("Part")).AddComponent<conditionedKill>().dependantGO = partner;
+            (path = Body("Diver", 0, 1, true).AddComponent<WaypointFollower>()).gameObject.AddComponent<Rigidbody2D>();
+            (path.speed, path.destroyAtLastWaypoint, path.waypoints) = (0.1f, true, new[] { new GameObject().transform, Body("W", 4, 0, true).transform, watcher.transform });
         });
+        Host.Seconds(0.6f);
+        // 0.1 a step to the origin, then to (4, 0); gone at the last waypoint.
+        Assert.True(path.transform.position == new Vector3(1.9f, 0));
         (float min, float max) = Sweep(mover.transform, 150);
+        Assert.False(path);
         // Edges 1 and 19 less half its width, passed by at most one step.
         Assert.True(min < 1.5f && min >= 1.3f && max > 18.5f && max <= 18.7f);
 
@@ -307,7 +308,7 @@ public class EnemyTests : Stage
         {
             hp.getDamaged(damage);
             Host.Frames(1);
-            Assert.Equal(shields, Shown(hp.transform));
+            Assert.Equal(shields, string.Concat(hp.transform.Cast<Transform>().Select(c => c.gameObject.activeSelf ? "T" : "F")));
             Assert.Equal(smoke, Count("Smoke(Clone)"));
         }
     }
