@@ -14,6 +14,10 @@ public class BossesHToMTests : Stage
     static readonly string[] Names = { "atBH01", "atBI01", "atBJ01", "atBK01", "atBL01", "atBM01" };
     readonly HashSet<string> seen = new HashSet<string>();
     Action extras;
+    StageScene stage;
+    string[] parts;
+
+    static int Zone(string name) { return Array.IndexOf(Names, name) + 7; }
 
     /// <summary>A placeholder prefab with a blank sprite and the given scripts.</summary>
     static GameObject Thing(string name, params Type[] scripts)
@@ -73,22 +77,22 @@ public class BossesHToMTests : Stage
         return s;
     }
 
-    /// <summary>Makes the boss's prefab the unit of its zone; returns the parts its attacks show ("a|b": either).</summary>
-    string[] BuildBoss(StageScene stage, string name)
+    /// <summary>Makes the boss's prefab the unit of its zone; parts: what its attacks show ("a|b": either).</summary>
+    void BuildBoss(string name)
     {
-        GameObject boss = stage.units[Array.IndexOf(Names, name) + 7] = Host.Prefab(name);
+        GameObject boss = stage.units[Zone(name)] = Host.Prefab(name);
         boss.AddComponent<SpriteRenderer>().sprite = new Sprite("boss", 4, 2);
         boss.AddComponent<Boss>();
         enHealth hp = boss.AddComponent<enHealth>();
         hp.health = 450;
         hp.damageTime = 0.1f;
+        // bossExplosion stops the boss's horizontalMove, so every boss carries one.
         boss.AddComponent<horizontalMove>().speed = 4;
         bossExplosion end = boss.AddComponent<bossExplosion>();
         end.explosionGO = Thing("Blast");
         end.finalExplosionGO = Thing("FinalBlast");
-        end.cooldown = 0.15f;
+        end.cooldown = 0.15f; // not a multiple of 0.02: at exactly 0 bossExplosion never ends
         end.explosionRate = 1;
-        string[] parts = null;
         switch (name)
         {
             case "atBH01":
@@ -212,7 +216,6 @@ public class BossesHToMTests : Stage
                 break;
         }
         if (!boss.GetComponent<Collider2D>()) boss.AddComponent<BoxCollider2D>().size = new Vector2(4, 2);
-        return parts;
     }
 
     static GameObject Helper(string name)
@@ -235,14 +238,6 @@ public class BossesHToMTests : Stage
         go.AddComponent<bombardManager>();
     }
 
-    GameObject Spawn(StageScene stage, string name)
-    {
-        int zone = Array.IndexOf(Names, name) + 7;
-        StartScene("Game", () => { stage.Build(1, zone); extras?.Invoke(); });
-        Host.Frames(1);
-        return Object.FindObjectOfType<Boss>().gameObject;
-    }
-
     /// <summary>Runs frames, noting the names of the live objects; with aim, the player steers under the boss.</summary>
     void Play(float seconds, GameObject aim = null)
     {
@@ -255,6 +250,37 @@ public class BossesHToMTests : Stage
         }
     }
 
+    /// <summary>Runs frames until done holds, for at most the given seconds; returns whether it did.</summary>
+    static bool Until(Func<bool> done, float seconds)
+    {
+        for (int n = 0; n < seconds / 0.02f && !done(); n++) Host.Frames(1);
+        return done();
+    }
+
+    static List<GameObject> Live(string name)
+    {
+        return Object.FindObjectsOfType<Transform>().Where(t => t.name == name + "(Clone)").Select(t => t.gameObject).ToList();
+    }
+
+    /// <summary>Whether a shot is turned by degrees times its sideways speed.</summary>
+    static bool Tilted(GameObject shot, float degrees)
+    {
+        Quaternion want = Quaternion.Euler(0, 0, degrees * shot.GetComponent<Rigidbody2D>().velocity.x);
+        return Vector3.Distance(shot.transform.rotation * Vector3.right, want * Vector3.right) < 0.001f;
+    }
+
+    /// <summary>The boss spawned by basicSpawner for its zone, with Random seeded; the scene's extras only if asked.</summary>
+    T Begin<T>(string name, bool withExtras = false) where T : Component
+    {
+        Host.Seed(1);
+        stage = new StageScene();
+        BuildBoss(name);
+        if (!withExtras) extras = null;
+        StartScene("Game", () => { stage.Build(1, Zone(name)); extras?.Invoke(); });
+        Host.Frames(1);
+        return Object.FindObjectOfType<Boss>().GetComponent<T>();
+    }
+
     [Theory]
     [InlineData("atBH01")]
     [InlineData("atBI01")]
@@ -264,20 +290,145 @@ public class BossesHToMTests : Stage
     [InlineData("atBM01")]
     public void BossOfItsZoneAttacksAndFallsToThePlayersShots(string name)
     {
-        Host.Seed(1);
-        StageScene stage = new StageScene();
-        string[] parts = BuildBoss(stage, name);
-        GameObject boss = Spawn(stage, name);
+        GameObject boss = Begin<Boss>(name, true).gameObject;
         Assert.Equal(name + "(Clone)", boss.name);
         Play(4);
         Host.SetButton("Fire1", true);
         for (int n = 0; n < 600 && boss; n++) Play(0.02f, boss);
 
-        Console.WriteLine(name + " t " + Time.time + " seen " + string.Join(",", seen));
         Assert.False(boss);
         Assert.All(parts, p => Assert.True(p.Split('|').Any(seen.Contains), p));
         Assert.Contains("FinalBlast", seen);
-        Assert.True(Object.FindObjectOfType<ZoneManager>().zoneStatus[Array.IndexOf(Names, name) + 7, 3]);
+        Assert.True(Object.FindObjectOfType<ZoneManager>().zoneStatus[Zone(name), 3]);
+        Assert.Empty(Host.errors);
+    }
+
+    [Fact]
+    public void HealingModuleHealsTwiceAShotsDamageForItsDurationAndClawsFanFromTheWarnedSide()
+    {
+        atBH01 h = Begin<atBH01>("atBH01");
+        enHealth hp = h.GetComponent<enHealth>();
+        Assert.True(Until(() => h.healingMod.activeSelf, 6));
+        float before = hp.health;
+        GameObject shot = Object.Instantiate(stage.weapons[0], h.healingMod.transform.position + new Vector3(0, -0.7f), Quaternion.identity);
+        Host.Frames(1);
+        Assert.Equal(before + 2 * shot.GetComponent<playerProjectile>().damage, hp.health);
+        Assert.Single(Live("Heart"));
+        Assert.True(shot);
+        Host.Seconds(0.9f);
+        Assert.True(h.healingMod.activeSelf);
+        Host.Seconds(0.1f);
+        Assert.False(h.healingMod.activeSelf);
+
+        Assert.True(Until(() => Live("Claw").Count > 0, 8));
+        float side = Live("Warning")[0].transform.position.x == 0 ? -1 : 1;
+        List<GameObject> claws = Live("Claw");
+        Assert.Equal(Enumerable.Range(0, 7).Select(i => side * i), claws.Select(c => c.GetComponent<Rigidbody2D>().velocity.x).OrderBy(x => side * x));
+        Assert.All(claws, c => Assert.True(Tilted(c, 15)));
+        Assert.Empty(Host.errors);
+    }
+
+    [Fact]
+    public void SecondSphereWakesAtHalfHealth()
+    {
+        atBI01 i = Begin<atBI01>("atBI01");
+        enHealth hp = i.GetComponent<enHealth>();
+        hp.getDamaged(180);
+        Host.Frames(2);
+        Assert.False(i.bSphere02.activeSelf);
+        hp.getDamaged(45);
+        Host.Frames(1);
+        Assert.True(i.bSphere02.activeSelf);
+        Assert.True(Until(() => Live("SphereShot").Count > 0, 2));
+        Assert.Empty(Host.errors);
+    }
+
+    [Fact]
+    public void CannonsFanFromTheirPodsAndThunderStrikesWhenTheGlowEnds()
+    {
+        atBJ01 j = Begin<atBJ01>("atBJ01");
+        Assert.True(Until(() => Live("Cannon").Count > 0, 4));
+        List<GameObject> cannons = Live("Cannon");
+        Assert.Equal(new[] { -2f, -1f, -0.5f, 0.5f, 1f, 2f }, cannons.Select(c => c.GetComponent<Rigidbody2D>().velocity.x).OrderBy(x => x));
+
+        Assert.True(Until(() => j.glow.activeSelf, 6));
+        Assert.Empty(Live("Thunder"));
+        Assert.True(Until(() => !j.glow.activeSelf, 1.1f));
+        Assert.Equal(j.thunderPod.transform.position, Assert.Single(Live("Thunder")).transform.position);
+        Assert.Empty(Host.errors);
+    }
+
+    [Fact]
+    public void RamDropsToTheFloorAndClimbsBackAndEdgesSwitchTheBombModule()
+    {
+        atBK01 k = Begin<atBK01>("atBK01");
+        horizontalMove move = k.GetComponent<horizontalMove>();
+        Assert.True(Until(() => k.flame.activeSelf, 4));
+        Assert.False(move.canMove);
+        float low = k.transform.position.y;
+        Assert.True(Until(() => { low = Mathf.Min(low, k.transform.position.y); return !k.flame.activeSelf; }, 3));
+        Assert.InRange(low, globalVars.Instance.minY + 2, globalVars.Instance.minY + 2.2f);
+        Assert.Equal(globalVars.Instance.maxY - 2, k.transform.position.y, 3);
+        Assert.True(move.canMove);
+
+        Assert.True(Until(() => k.beginBombing, 4));
+        Edge(k.transform.position.x);
+        Host.Frames(1);
+        Assert.True(k.bombMod.activeSelf);
+        Assert.False(k.beginBombing);
+        k.transform.eulerAngles = new Vector3(0, 0, 30);
+        Edge(k.transform.position.x);
+        Host.Frames(1);
+        Assert.False(k.bombMod.activeSelf);
+        Assert.Equal(0, k.transform.eulerAngles.z);
+        Assert.Empty(Host.errors);
+    }
+
+    [Fact]
+    public void BrainOpensOnlyOnceBothMasksFallAndTheEyeLaserHoldsTheBossUntilItsAnimationEnds()
+    {
+        atBL01 l = Begin<atBL01>("atBL01");
+        Collider2D brain = l.GetComponent<CircleCollider2D>();
+        int most = 0;
+        Until(() => { most = Math.Max(most, Object.FindObjectsOfType<atFighter>().Length); return false; }, 3);
+        Assert.Equal(l.maxHelpers, most);
+        Assert.False(l.glow.activeSelf);
+        l.mask1.GetComponent<enHealth>().getDamaged(60);
+        Host.Frames(2);
+        Assert.False(brain.enabled);
+        l.mask2.GetComponent<enHealth>().getDamaged(60);
+        Host.Frames(2);
+        Assert.True(brain.enabled);
+
+        horizontalMove move = l.GetComponent<horizontalMove>();
+        Assert.True(Until(() => l.glow.activeSelf, 4));
+        Assert.False(move.canMove);
+        GameObject laser = null;
+        Assert.True(Until(() => (laser = Live("LaserL").Concat(Live("LaserR")).FirstOrDefault()) != null, 1));
+        Assert.Same(l.eyeCore.transform, laser.transform.parent);
+        Assert.False(l.glow.activeSelf);
+        Host.Seconds(1);
+        Assert.False(move.canMove);
+        laser.GetComponent<moveAgain>().restoreMovement();
+        Assert.True(move.canMove);
+        Assert.Empty(Host.errors);
+    }
+
+    [Fact]
+    public void SpheresFireDualShotsAndLasersWhileTheirRotationWaits()
+    {
+        atBM01 m = Begin<atBM01>("atBM01");
+        Assert.True(Until(() => Live("SphereShot").Count > 0, 4));
+        Assert.False(m.rotationScript.enabled);
+        List<GameObject> shots = Live("SphereShot");
+        Assert.Equal(new[] { -2f, -2f, 2f, 2f }, shots.Select(s => s.GetComponent<Rigidbody2D>().velocity.x).OrderBy(x => x));
+        Assert.All(shots, s => Assert.True(Tilted(s, 22.5f)));
+
+        Assert.True(Until(() => Live("SphereLaser").Count > 0, 4));
+        Assert.False(m.rotationScript.enabled);
+        Assert.False(m.glow.activeSelf);
+        Assert.Equal(m.spheres.Select(s => s.transform), Live("SphereLaser").Select(s => s.transform.parent));
+        Assert.True(Until(() => m.rotationScript.enabled, 1.6f));
         Assert.Empty(Host.errors);
     }
 }
