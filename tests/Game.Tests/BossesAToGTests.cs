@@ -17,20 +17,9 @@ public class BossesAToGTests : Stage
 
     public BossesAToGTests() { scene = new StageScene(); }
 
-    /// <summary>A placeholder prefab: sprite, body, trigger and the given scripts.</summary>
-    static GameObject Part(string name, params Type[] scripts)
-    {
-        GameObject go = Host.Prefab(name);
-        go.AddComponent<SpriteRenderer>();
-        go.AddComponent<Rigidbody2D>();
-        go.AddComponent<BoxCollider2D>().isTrigger = true;
-        foreach (Type t in scripts) go.AddComponent(t);
-        return go;
-    }
-
     static GameObject Shot(string name, params Type[] scripts)
     {
-        GameObject go = Part(name, scripts);
+        GameObject go = StageScene.Part(name, scripts);
         enemyProjectile shot = go.AddComponent<enemyProjectile>();
         shot.speed = 4;
         shot.lifeIsTimed = true;
@@ -49,10 +38,10 @@ public class BossesAToGTests : Stage
     /// <summary>A helper fighter: atFighter with its own shot, enHealth and a simple death.</summary>
     static GameObject Fighter(string name)
     {
-        GameObject go = Part(name, typeof(atFighter), typeof(simpleExplosion));
+        GameObject go = StageScene.Part(name, typeof(atFighter), typeof(simpleExplosion));
         go.GetComponent<atFighter>().projectile = Shot(name + "Shot");
         go.GetComponent<atFighter>().attackRate = 5;
-        go.GetComponent<simpleExplosion>().explosionGO = Part("SmallBlast");
+        go.GetComponent<simpleExplosion>().explosionGO = StageScene.Part("SmallBlast");
         enHealth hp = go.AddComponent<enHealth>();
         hp.health = 10;
         hp.simpleDeath = true;
@@ -75,8 +64,8 @@ public class BossesAToGTests : Stage
             if (f.FieldType == typeof(float) && (f.Name.StartsWith("attackRate") || f.Name.Length == 3 && f.Name.StartsWith("cd")))
                 f.SetValue(script, f.Name.StartsWith("cd") ? cd : rate);
         bossExplosion end = go.AddComponent<bossExplosion>();
-        end.explosionGO = Part("Blast");
-        end.finalExplosionGO = Part("FinalBlast");
+        end.explosionGO = StageScene.Part("Blast");
+        end.finalExplosionGO = StageScene.Part("FinalBlast");
         end.cooldown = 0.15f;
         end.explosionRate = 2;
         end.script = script;
@@ -151,7 +140,7 @@ public class BossesAToGTests : Stage
         b.helper2 = Fighter("HelperB");
         b.maxHelpers = 5;
         b.fireEffect = Child(b.gameObject, "FireEffect", 0, 1, false);
-        b.warning = Part("Warning", typeof(warningSnd));
+        b.warning = StageScene.Part("Warning", typeof(warningSnd));
         b.warning.GetComponent<warningSnd>().singleSnd = 13;
         b.warning.GetComponent<warningSnd>().alertSnd = 12;
         float low = 99;
@@ -195,12 +184,12 @@ public class BossesAToGTests : Stage
         b.flameGO = Shot("Flame");
         b.ballG0 = Shot("Ball", typeof(fireBall));
         b.maxBalls = 3;
-        b.wheelGO = Part("Wheel", typeof(moveWheel));
+        b.wheelGO = StageScene.Part("Wheel", typeof(moveWheel));
         b.wheelGO.GetComponent<moveWheel>().speed = 20;
         b.warnTime = 0.2f;
-        b.warningG0 = Part("WheelWarning");
+        b.warningG0 = StageScene.Part("WheelWarning");
         b.bombGO = Shot("Bomb");
-        b.walls = Part("Walls");
+        b.walls = StageScene.Part("Walls");
         return () =>
         {
             Seen("Flame(Clone)", "Ball(Clone)", "Wheel(Clone)", "WheelWarning(Clone)", "Bomb(Clone)");
@@ -249,8 +238,8 @@ public class BossesAToGTests : Stage
         b.pod2 = Child(b.gameObject, "Pod2", 2, 0);
         b.pod3 = Child(b.gameObject, "Pod3", 0, -1);
         b.rotChangers = RotChangers();
-        b.warning4 = Part("MissileWarning");
-        b.smoke = Part("Smoke");
+        b.warning4 = StageScene.Part("MissileWarning");
+        b.smoke = StageScene.Part("Smoke");
         return () =>
         {
             Seen("Mine(Clone)", "Arc(Clone)", "MissileWarning(Clone)", "Smoke(Clone)");
@@ -280,10 +269,10 @@ public class BossesAToGTests : Stage
         stop.center = stop.gameObject;
         foreach (float x in new[] { -1.5f, 21.5f }) Child(b.laserCtrls, "Edge", x, 11).AddComponent<laserCtrl>().center = stop.gameObject;
         foreach (laserCtrl c in b.laserCtrls.GetComponentsInChildren<laserCtrl>(true)) c.gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
-        b.warning = Part("LaserWarning");
+        b.warning = StageScene.Part("LaserWarning");
         b.hMsleGO = Shot("HMissile", typeof(hommingMsle));
         for (int i = 0; i < 6; i++) b.spwnPnts[i] = Child(b.gameObject, "Pnt" + i, i - 2.5f, 0);
-        b.guardBot = Part("GuardBot", typeof(atGuardBot));
+        b.guardBot = StageScene.Part("GuardBot", typeof(atGuardBot));
         b.guardBot.GetComponent<atGuardBot>().projectile = Shot("GuardShot");
         b.guardBot.GetComponent<atGuardBot>().attackRate = 2;
         b.maxHelpers = 2;
@@ -309,7 +298,7 @@ public class BossesAToGTests : Stage
         atBG01 b = Boss<atBG01>(6, 0.1f);
         b.twinBeamsGO = Child(b.gameObject, "TwinBeams", 0, -6, false);
         b.beamLife = 0.5f;
-        b.warningGO = Part("BeamWarning");
+        b.warningGO = StageScene.Part("BeamWarning");
         b.mGunG0 = Shot("MGun");
         b.mGunPods = new[] { Child(b.gameObject, "MPodL", -1, -1), Child(b.gameObject, "MPodR", 1, -1) };
         b.chaserMsleGO = Shot("Chaser", typeof(timedHomming));
@@ -397,7 +386,7 @@ public class BossesAToGTests : Stage
     public void WheelsAndArcsFollowTheirCourse()
     {
         Begin(7, 0);
-        GameObject wheel = Part("Wheel", typeof(moveWheel));
+        GameObject wheel = StageScene.Part("Wheel", typeof(moveWheel));
         wheel.GetComponent<moveWheel>().speed = 20;
         wheel.GetComponent<moveWheel>().duration = 0.5f;
         GameObject toRight = Spawn(wheel, -12, 6), toLeft = Spawn(wheel, 32, 6);

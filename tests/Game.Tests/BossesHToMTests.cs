@@ -19,19 +19,10 @@ public class BossesHToMTests : Stage
 
     static int Zone(string name) { return Array.IndexOf(Names, name) + 7; }
 
-    /// <summary>A placeholder prefab with a blank sprite and the given scripts.</summary>
-    static GameObject Thing(string name, params Type[] scripts)
-    {
-        GameObject go = Host.Prefab(name);
-        go.AddComponent<SpriteRenderer>();
-        foreach (Type t in scripts) go.AddComponent(t);
-        return go;
-    }
-
     /// <summary>A placeholder enemy shot: body, trigger, enemyProjectile with a timed life.</summary>
     static GameObject Shot(string name, params Type[] scripts)
     {
-        GameObject go = Thing(name, scripts);
+        GameObject go = StageScene.Placeholder(name, scripts);
         go.AddComponent<Rigidbody2D>();
         go.AddComponent<BoxCollider2D>().isTrigger = true;
         enemyProjectile p = go.AddComponent<enemyProjectile>();
@@ -63,7 +54,7 @@ public class BossesHToMTests : Stage
         enHealth hp = go.AddComponent<enHealth>();
         hp.health = health;
         hp.simpleDeath = true;
-        go.AddComponent<simpleExplosion>().explosionGO = Thing("Pop");
+        go.AddComponent<simpleExplosion>().explosionGO = StageScene.Placeholder("Pop");
         return go;
     }
 
@@ -89,8 +80,8 @@ public class BossesHToMTests : Stage
         // bossExplosion stops the boss's horizontalMove, so every boss carries one.
         boss.AddComponent<horizontalMove>().speed = 4;
         bossExplosion end = boss.AddComponent<bossExplosion>();
-        end.explosionGO = Thing("Blast");
-        end.finalExplosionGO = Thing("FinalBlast");
+        end.explosionGO = StageScene.Placeholder("Blast");
+        end.finalExplosionGO = StageScene.Placeholder("FinalBlast");
         end.cooldown = 0.15f; // not a multiple of 0.02: at exactly 0 bossExplosion never ends
         end.explosionRate = 1;
         switch (name)
@@ -101,10 +92,10 @@ public class BossesHToMTests : Stage
                 h.bombG0 = Shot("Bomb");
                 h.chaserMsleGO = Shot("Chaser");
                 h.spreadG0 = Shot("Spread");
-                h.warningGO = Thing("Warning");
+                h.warningGO = StageScene.Placeholder("Warning");
                 h.healingMod = Kid(boss, "HealingMod", 1.5f, -1.5f, false);
                 h.healingMod.AddComponent<BoxCollider2D>().isTrigger = true;
-                h.healingMod.AddComponent<regenHealth>().heart = Thing("Heart");
+                h.healingMod.AddComponent<regenHealth>().heart = StageScene.Placeholder("Heart");
                 h.lClawPos = Kids(boss, "L", 7);
                 h.rClawPos = Kids(boss, "R", 7);
                 h.bombPos = Kids(boss, "B", 10);
@@ -127,7 +118,7 @@ public class BossesHToMTests : Stage
                 i.pod2 = Kid(boss, "Pod2", 1, -1);
                 i.bSphere02 = Kid(boss, "BSphere02", 0, -1, false);
                 Sphere(i.bSphere02, 5);
-                i.warningGO = Thing("Warning");
+                i.warningGO = StageScene.Placeholder("Warning");
                 i.warningSpot = Kid(boss, "WarningSpot");
                 i.cd1 = i.cd2 = i.cd3 = i.cd4 = 0.25f;
                 i.attackRate2 = 10;
@@ -144,7 +135,7 @@ public class BossesHToMTests : Stage
                 j.laserPod = Kid(boss, "LaserPod", 0, -1);
                 j.thunderPod = Kid(boss, "ThunderPod", 0, -1);
                 j.glow = Kid(boss, "Glow", 0, 0, false);
-                j.warning = Thing("Warning");
+                j.warning = StageScene.Placeholder("Warning");
                 j.cannonPods = Kids(boss, "C", 6);
                 j.cd1 = j.cd2 = j.cd3 = j.cd4 = 0.25f;
                 j.attackRate = j.attackRate2 = 10;
@@ -161,7 +152,7 @@ public class BossesHToMTests : Stage
                 bomber.attackRate = 10;
                 k.spreadGO = Shot("Spread");
                 k.flame = Kid(boss, "Flame", 0, 1, false);
-                k.warning = Thing("Warning");
+                k.warning = StageScene.Placeholder("Warning");
                 k.cd1 = k.cd2 = 0.02f;
                 k.cd3 = k.cd4 = 100;
                 k.attackRate2 = 10;
@@ -184,7 +175,7 @@ public class BossesHToMTests : Stage
                 l.helper2 = Helper("Helper2");
                 l.warnPod1 = Kid(boss, "WarnPod1", -1, 0);
                 l.warnPod2 = Kid(boss, "WarnPod2", 1, 0);
-                l.warning = Thing("Warning");
+                l.warning = StageScene.Placeholder("Warning");
                 l.glow = Kid(boss, "Glow", 0, 0, false);
                 l.mask1 = Simple(Kid(boss, "Mask1", 0, -1.2f), 60);
                 l.mask2 = Simple(Kid(boss, "Mask2", 0, -2.4f), 60);
@@ -204,7 +195,7 @@ public class BossesHToMTests : Stage
                 m.wideShotGO = Shot("WideShot");
                 m.origin = Kid(boss, "Origin", 0, -1);
                 m.glow = Kid(boss, "Glow", 0, 0, false);
-                m.warning = Thing("Warning");
+                m.warning = StageScene.Placeholder("Warning");
                 GameObject holder = Kid(boss, "Spheres");
                 m.rotationScript = holder.AddComponent<Rotation>();
                 m.rotationScript.rotDegressPerSec = 90;

@@ -12,21 +12,10 @@ public class BossesNToSTests : Stage
 
     public BossesNToSTests() { stage = new StageScene(); }
 
-    /// <summary>A placeholder prefab: blank sprite, body, trigger and the given scripts.</summary>
-    static GameObject Part(string name, params Type[] scripts)
-    {
-        GameObject go = Host.Prefab(name);
-        go.AddComponent<SpriteRenderer>();
-        go.AddComponent<Rigidbody2D>();
-        go.AddComponent<BoxCollider2D>().isTrigger = true;
-        foreach (Type t in scripts) go.AddComponent(t);
-        return go;
-    }
-
     /// <summary>A placeholder enemy shot of this speed with the given scripts.</summary>
     static GameObject Shot(string name, float speed, params Type[] scripts)
     {
-        GameObject go = Part(name, scripts);
+        GameObject go = StageScene.Part(name, scripts);
         enemyProjectile p = go.AddComponent<enemyProjectile>();
         p.speed = speed;
         p.damage = 1;
@@ -45,7 +34,7 @@ public class BossesNToSTests : Stage
     /// <summary>units[zone]: the boss script T with Boss, enHealth, bossExplosion and horizontalMove, 3 units wide.</summary>
     T Boss<T>(int zone, float cd) where T : atFighter
     {
-        GameObject boss = Part(typeof(T).Name);
+        GameObject boss = StageScene.Part(typeof(T).Name);
         boss.GetComponent<BoxCollider2D>().size = new Vector2(3f, 2f);
         horizontalMove move = boss.AddComponent<horizontalMove>();
         move.hasBasicMove = true;
@@ -58,8 +47,8 @@ public class BossesNToSTests : Stage
         script.attackRate = 5f;
         foreach (string f in new[] { "cd1", "cd2", "cd3", "cd4" }) typeof(T).GetField(f).SetValue(script, cd);
         bossExplosion end = boss.AddComponent<bossExplosion>();
-        end.explosionGO = Part("Explosion");
-        end.finalExplosionGO = Part("FinalExplosion");
+        end.explosionGO = StageScene.Part("Explosion");
+        end.finalExplosionGO = StageScene.Part("FinalExplosion");
         end.cooldown = 0.2f;
         end.explosionRate = 2;
         end.script = script;
@@ -129,7 +118,7 @@ public class BossesNToSTests : Stage
         b.haloPod = Pod(p, "HaloPod");
         b.shadowPod = Pod(p, "ShadowPod");
         b.asteroidPod = Pod(p, "AsteroidPod", 0f, 2f);
-        b.warning = Part("Warning", typeof(warningSnd));
+        b.warning = StageScene.Part("Warning", typeof(warningSnd));
         b.glow = Pod(p, "Glow", active: false);
         b.attackRate2 = b.attackRate3 = 6f;
         b.warnTime = 0.5f;
@@ -152,7 +141,7 @@ public class BossesNToSTests : Stage
         b.iceBarrierGO = IceWall();
         b.diamondGO = Shot("Diamond", 6f);
         b.bombGO = IceBomb();
-        b.warn = Part("Warning", typeof(warningSnd));
+        b.warn = StageScene.Part("Warning", typeof(warningSnd));
         b.walls = Host.Prefab("Walls");
         b.iceWallGenPnt = Pod(p, "IceWallGenPnt", 0f, 2f);
         b.spreadOrigin = Pod(p, "SpreadOrigin");
@@ -205,12 +194,12 @@ public class BossesNToSTests : Stage
         b.triLaserG0 = Pod(p, "TriLaser", active: false);
         spawnLaser row = b.triLaserG0.AddComponent<spawnLaser>();
         row.dmgLaser = Shot("DmgLaser", 0f);
-        row.laser = Part("Laser");
+        row.laser = StageScene.Part("Laser");
         row.height = -5f;
         row.dirs = new[] { 0f, -3f, 3f };
         b.triLaserG0.AddComponent<timedDisable>().lifeTime = 0.5f;
         b.gunPod = Pod(p, "GunPod");
-        b.warning = Part("Warning", typeof(warningSnd));
+        b.warning = StageScene.Part("Warning", typeof(warningSnd));
         b.glow = Pod(p, "Glow", active: false);
         b.laserPods = LaserPods();
         b.warnTime = 0.3f;
@@ -265,7 +254,7 @@ public class BossesNToSTests : Stage
         b.cd4 = 2f;
         b.laserPod = Pod(p, "LaserPod");
         b.bHolePod = Pod(p, "BHolePod", 2f);
-        b.warning = Part("Warning", typeof(warningSnd));
+        b.warning = StageScene.Part("Warning", typeof(warningSnd));
         b.glow = Pod(p, "Glow", active: false);
         b.attackRate2 = 5f;
         b.warnTime = 0.3f;
@@ -296,7 +285,7 @@ public class BossesNToSTests : Stage
         b.mainThrowerGO = Thrower(Pod(p, "MainThrower", active: false), "MainFlame");
         b.trackerGO = Shot("Tracker", 4f, typeof(timedHomming));
         b.shieldGO = Pod(p, "Shield", active: false);
-        b.warning = Part("Warning", typeof(warningSnd));
+        b.warning = StageScene.Part("Warning", typeof(warningSnd));
         b.glowSide = Pod(p, "GlowSide", active: false);
         b.glowMain = Pod(p, "GlowMain", active: false);
         b.mslePods = Enumerable.Range(0, 6).Select(i => Pod(p, "MslePod" + i, i - 2.5f)).ToArray();
@@ -343,7 +332,7 @@ public class BossesNToSTests : Stage
         b.uShotGO = Shot("UShot", 3f, typeof(uShot));
         b.uShotGO.GetComponent<uShot>().wideness = 4f;
         b.uShotGO.GetComponent<uShot>().hSpeed = 4f;
-        b.warning = Part("Warning", typeof(warningSnd));
+        b.warning = StageScene.Part("Warning", typeof(warningSnd));
         b.glow = Pod(p, "Glow", active: false);
         b.blade1Pod = Pod(p, "Blade1Pod", -1f);
         b.blade2Pod = Pod(p, "Blade2Pod", 1f);

@@ -13,19 +13,10 @@ public class BossesTToYTests : Stage
 
     public BossesTToYTests() { stage = new StageScene(); }
 
-    /// <summary>A placeholder prefab with a sprite and the given scripts.</summary>
-    static GameObject P(string name, params Type[] scripts)
-    {
-        GameObject go = Host.Prefab(name);
-        go.AddComponent<SpriteRenderer>();
-        foreach (Type t in scripts) go.AddComponent(t);
-        return go;
-    }
-
     /// <summary>An enemy shot: a body, a trigger, enemyProjectile, then the given scripts.</summary>
     static GameObject S(string name, params Type[] scripts)
     {
-        GameObject go = P(name);
+        GameObject go = StageScene.Placeholder(name);
         go.AddComponent<Rigidbody2D>();
         go.AddComponent<BoxCollider2D>().isTrigger = true;
         go.AddComponent<enemyProjectile>().speed = 4f;
@@ -67,7 +58,7 @@ public class BossesTToYTests : Stage
         b.AddComponent<Boss>();
         (b.AddComponent<enHealth>().health, b.GetComponent<enHealth>().damageTime) = (300, 0.1f);
         bossExplosion ex = b.AddComponent<bossExplosion>();
-        (ex.explosionGO, ex.finalExplosionGO, ex.cooldown, ex.explosionRate) = (P("Explosion"), P("FinalExplosion"), 0.2f, 2);
+        (ex.explosionGO, ex.finalExplosionGO, ex.cooldown, ex.explosionRate) = (StageScene.Placeholder("Explosion"), StageScene.Placeholder("FinalExplosion"), 0.2f, 2);
         b.AddComponent<horizontalMove>().speed = 0.2f;
         return (T)(object)(ex.script = b.AddComponent<T>());
     }
@@ -83,11 +74,11 @@ public class BossesTToYTests : Stage
     Action BuildT()
     {
         atBT01 t = Make<atBT01>(19, out GameObject b);
-        (t.wingAGO, t.wingBGO) = (P("WingA", typeof(wingRestore)), P("WingB", typeof(wingRestore)));
+        (t.wingAGO, t.wingBGO) = (StageScene.Placeholder("WingA", typeof(wingRestore)), StageScene.Placeholder("WingB", typeof(wingRestore)));
         (t.wingAGO.GetComponent<wingRestore>().minDistance, t.wingBGO.GetComponent<wingRestore>().minDistance) = (2, 2);
         t.wingBGO.GetComponent<wingRestore>().rightWing = true;
         (t.glow1, t.glow2, t.glow3) = (C(b, "Glow1", on: false), C(b, "Glow2", on: false), C(b, "Glow3", on: false));
-        t.warning = P("Warning", typeof(warningSnd));
+        t.warning = StageScene.Placeholder("Warning", typeof(warningSnd));
         (t.wingPod1, t.wingPod2, t.warnPod) = (C(b, "Pod1", -3, -1), C(b, "Pod2", 3, -1), C(b, "WarnPod", 0, -2));
         (t.baseWingA, t.baseWingB) = (C(b, "BaseWingA", -3), C(b, "BaseWingB", 3));
         t.baseWingA.AddComponent<SpriteRenderer>(); t.baseWingA.AddComponent<leftWing>();
@@ -126,11 +117,11 @@ public class BossesTToYTests : Stage
         flameSpark fs = u.flameSparkGO.GetComponent<flameSpark>();
         (fs.xThreshold, fs.accelSpeed, fs.reactionTime, fs.minY, fs.groundY) = (2, 8, 0.2f, 3, 1);
         (u.flameSparkPnt, u.spreadPnt, u.glow) = (C(b, "SparkPnt", 0, -1), C(b, "StarPnt", 0, -1), C(b, "Glow", on: false));
-        (u.warningGO, u.basicWarnGO) = (P("Warning", typeof(warningSnd)), P("LaneWarning"));
+        (u.warningGO, u.basicWarnGO) = (StageScene.Placeholder("Warning", typeof(warningSnd)), StageScene.Placeholder("LaneWarning"));
         u.flameBallOrigin = Enumerable.Range(0, 4).Select(i => C(b, "BallPnt" + i, i - 1.5f, -1)).ToArray();
         u.fBarrage = b.AddComponent<flameBarrage>();
         (u.fBarrage.enabled, u.fBarrage.flameGO, u.fBarrage.maxShots, u.fBarrage.timeBetweenShots) = (false, S("Flame"), 5, 0.1f);
-        (u.flameGO, u.energyGO) = (u.fBarrage.flameGO, P("Energy"));
+        (u.flameGO, u.energyGO) = (u.fBarrage.flameGO, StageScene.Placeholder("Energy"));
         (u.cd1, u.cd2, u.cd4, u.cd5, u.cd6, u.attackRate5, u.laserWarn, u.warnTime) = (0.3f, 0.3f, 0.3f, 0.3f, 0.3f, 10, 0.3f, 0.3f);
         return () =>
         {
@@ -149,11 +140,11 @@ public class BossesTToYTests : Stage
         v.clawLGO = Claw("ClawL");
         v.clawRGO = Claw("ClawR");
         (v.clawLpos, v.clawRpos) = (new Vector2(4, 8), new Vector2(16, 8));
-        (v.bombGO, v.fangGO, v.sWarningGO, v.warningGO) = (S("Bomb"), S("Fang"), P("FangWarning"), P("Warning", typeof(warningSnd)));
+        (v.bombGO, v.fangGO, v.sWarningGO, v.warningGO) = (S("Bomb"), S("Fang"), StageScene.Placeholder("FangWarning"), StageScene.Placeholder("Warning", typeof(warningSnd)));
         v.healingMod = C(b, "HealingMod", 2.5f, -2.5f, false);
         v.healingMod.AddComponent<BoxCollider2D>().isTrigger = true;
-        v.healingMod.AddComponent<regenHealth>().heart = P("Heart");
-        v.helperGO = P("Helper", typeof(atFighter));
+        v.healingMod.AddComponent<regenHealth>().heart = StageScene.Placeholder("Heart");
+        v.helperGO = StageScene.Placeholder("Helper", typeof(atFighter));
         (v.helperGO.GetComponent<atFighter>().projectile, v.helperGO.GetComponent<atFighter>().attackRate) = (S("HelperShot"), 2);
         v.mouthPnt = C(b, "Mouth", 0, -1);
         (v.fangPntL, v.fangPntR) = (new[] { C(b, "FangL", -2, -1) }, new[] { C(b, "FangR", 2, -1) });
@@ -183,11 +174,11 @@ public class BossesTToYTests : Stage
     Action BuildW()
     {
         atBW01 w = Make<atBW01>(22, out GameObject b);
-        (w.normalGO, w.sideGO, w.haloGO, w.warningGO) = (S("Normal"), S("Side"), S("Halo"), P("Warning", typeof(warningSnd)));
+        (w.normalGO, w.sideGO, w.haloGO, w.warningGO) = (S("Normal"), S("Side"), S("Halo"), StageScene.Placeholder("Warning", typeof(warningSnd)));
         w.normalPnt = C(b, "NormalPnt", 0, -1);
         w.shieldGO = C(b, "BossShield", 0, -2, false);
         w.shieldGO.AddComponent<BoxCollider2D>().size = new Vector2(6, 1);
-        (w.shieldGO.AddComponent<shieldReflect>().deflectGO, w.shieldGO.GetComponent<shieldReflect>().heightAdjust) = (P("Deflect"), 8.5f);
+        (w.shieldGO.AddComponent<shieldReflect>().deflectGO, w.shieldGO.GetComponent<shieldReflect>().heightAdjust) = (StageScene.Placeholder("Deflect"), 8.5f);
         (w.rayGO, w.glowGO, w.shieldGlowGO) = (C(b, "Ray", on: false), C(b, "Glow", on: false), C(b, "ShieldGlow", on: false));
         (w.attackRate, w.cd1, w.cd2, w.cd3, w.cd4, w.cd5, w.shieldDuration) = (10, 0.3f, 0.3f, 0.3f, 2, 0.3f, 1);
         (w.rayWarnTime, w.rayDuration, w.shieldWarnTime, w.shieldWarnSnd) = (0.2f, 1, 0.2f, 3);
@@ -203,8 +194,8 @@ public class BossesTToYTests : Stage
         atBX01 x = Make<atBX01>(23, out GameObject b);
         b.AddComponent<Rotation>().rotDegressPerSec = 10;
         (x.lasersGO, x.glowGO, x.beams) = (C(b, "Lasers", on: false), C(b, "Glow", on: false), C(b, "Beams"));
-        (x.spreadGO, x.trackerGO, x.warningGO) = (S("XSpread"), S("XTracker"), P("Warning", typeof(warningSnd)));
-        (x.walls, x.blastGO) = (P("Walls"), P("Blast"));
+        (x.spreadGO, x.trackerGO, x.warningGO) = (S("XSpread"), S("XTracker"), StageScene.Placeholder("Warning", typeof(warningSnd)));
+        (x.walls, x.blastGO) = (StageScene.Placeholder("Walls"), StageScene.Placeholder("Blast"));
         x.orbGO = S("Orb", typeof(XOrb));
         XOrb orb = x.orbGO.GetComponent<XOrb>();
         (orb.speed, orb.extentGO, orb.glowGO) = (3, C(x.orbGO, "Extent", on: false), C(x.orbGO, "OrbGlow", on: false));
@@ -223,7 +214,7 @@ public class BossesTToYTests : Stage
     {
         atBY01 y = Make<atBY01>(24, out GameObject b);
         (y.gBallGO, y.trackerGO, y.hommingGO) = (S("GBall"), S("Decoy"), S("Homing", typeof(hommingMsle)));
-        (y.warningGO, y.basicWarnGO, y.glow) = (P("Warning", typeof(warningSnd)), P("LaneWarning"), C(b, "Glow", on: false));
+        (y.warningGO, y.basicWarnGO, y.glow) = (StageScene.Placeholder("Warning", typeof(warningSnd)), StageScene.Placeholder("LaneWarning"), C(b, "Glow", on: false));
         y.laserHolderGO = C(b, "LaserHolder", on: false);
         laserRotation lr = C(y.laserHolderGO, "Laser").AddComponent<laserRotation>();
         (lr.rotDegressPerSec, lr.maxCtr) = (90, 20);
@@ -258,7 +249,7 @@ public class BossesTToYTests : Stage
         orb.AddComponent<SpriteRenderer>();
         orb.AddComponent<BoxCollider2D>();
         (orb.AddComponent<enHealth>().health, orb.GetComponent<enHealth>().simpleDeath) = (50, true);
-        orb.AddComponent<simpleExplosion>().explosionGO = P("OrbExplosion");
+        orb.AddComponent<simpleExplosion>().explosionGO = StageScene.Placeholder("OrbExplosion");
         atCannonOrb cannon = orb.AddComponent<atCannonOrb>();
         (cannon.shotGO, cannon.cd, cannon.angles) = (S("OrbShot"), 0.5f, new Vector3[2]);
         cannon.origins = new[] { C(orb, "Gun0", -0.5f), C(orb, "Gun1", 0.5f) };

@@ -1,3 +1,4 @@
+using Type = System.Type;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -31,6 +32,25 @@ public class StageScene
         for (int i = 0; i < units.Length; i++) units[i] = Host.Prefab("Unit" + i);
         GameObject explosion = Host.Prefab("ShipExplosion");
         for (int i = 0; i < 3; i++) ships[i] = Ship(i + 1, explosion, shieldCollider);
+    }
+
+    /// <summary>A placeholder prefab: a blank sprite and the given scripts.</summary>
+    public static GameObject Placeholder(string name, params Type[] scripts)
+    {
+        GameObject go = Host.Prefab(name);
+        go.AddComponent<SpriteRenderer>();
+        foreach (Type t in scripts) go.AddComponent(t);
+        return go;
+    }
+
+    /// <summary>A placeholder prefab that meets others: blank sprite, body, trigger and the given scripts.</summary>
+    public static GameObject Part(string name, params Type[] scripts)
+    {
+        GameObject go = Placeholder(name);
+        go.AddComponent<Rigidbody2D>();
+        go.AddComponent<BoxCollider2D>().isTrigger = true;
+        foreach (Type t in scripts) go.AddComponent(t);
+        return go;
     }
 
     /// <summary>A placeholder shot: playerProjectile with the weapon's table row, a trigger and a body.</summary>
