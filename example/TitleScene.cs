@@ -47,12 +47,15 @@ public static class TitleScene
         return canvas;
     }
 
-    /// <summary>fadePanelParent with its FadePanel child, which LevelManager looks up by name.</summary>
+    /// <summary>fadePanelParent with its FadePanel child, which LevelManager looks up by name and which fades the scene in.</summary>
     public static void BuildFadePanel()
     {
         GameObject parent = new GameObject("fadePanelParent");
         GameObject panel = Host.Child(parent, "FadePanel");
         panel.AddComponent<Image>();
+        FadeEffect fade = panel.AddComponent<FadeEffect>();
+        fade.fadeInTime = 1f;
+        fade.currentColor = Color.black;
         panel.SetActive(false);
     }
 

@@ -2,6 +2,7 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>J1: the title scene and its menu.</summary>
@@ -66,5 +67,48 @@ public class TitleMenuTests : Stage
         File.Delete(Path.Combine(dataFolder, "playerInfo3.dat"));
         menu.setMainMenu();
         Assert.False(menu.continueBtn.interactable);
+    }
+
+    [Fact]
+    public void FadePanelFadesInAndTheQuitDialogOpensClosesAndQuitsToTitle()
+    {
+        StartTitle();
+        GameObject panel = GameObject.Find("fadePanelParent").transform.Find("FadePanel").gameObject;
+        Assert.True(panel.activeSelf);
+        Host.Seconds(0.5f);
+        Assert.InRange(panel.GetComponent<Image>().color.a, 0.4f, 0.6f);
+        Host.Seconds(0.6f);
+        Assert.False(panel.activeSelf);
+
+        Image pulse = new GameObject("Pulse").AddComponent<Image>();
+        pulse.gameObject.AddComponent<FadeImage>().alphaRate = 0.1f;
+        Host.Frames(12);
+        Assert.InRange(pulse.color.a, 0.05f, 0.15f);
+        Host.Frames(5);
+        Assert.InRange(pulse.color.a, 0.55f, 0.65f);
+
+        GameObject dialog = Host.Prefab("QuitDialog");
+        dialog.AddComponent<QuitButton>();
+        QuitButton opener = new GameObject("QuitOpener").AddComponent<QuitButton>();
+        opener.quitDialog = dialog;
+        GameObject shield = GameObject.Find("Canvas").transform.Find("ScreenShield").gameObject;
+        Host.Frames(1);
+        opener.spawnDialog();
+        Host.Frames(1);
+        QuitButton spawned = GameObject.Find("Canvas/QuitDialog(Clone)").GetComponent<QuitButton>();
+        Assert.True(shield.activeSelf);
+        spawned.CancelQuit();
+        Host.Frames(1);
+        Assert.False(shield.activeSelf);
+        Assert.False(spawned);
+
+        MainMenu before = menu;
+        opener.spawnDialog();
+        Host.Frames(1);
+        GameObject.Find("Canvas/QuitDialog(Clone)").GetComponent<QuitButton>().QuitGame();
+        Host.Frames(1);
+        Assert.False(before);
+        Assert.True(menu);
+        Assert.Equal("01_Title", SceneManager.GetActiveScene().name);
     }
 }
