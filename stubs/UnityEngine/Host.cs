@@ -478,7 +478,6 @@ namespace UnityEngine
             return r.handle;
         }
 
-        internal static void StopCoroutine(Coroutine handle) { routines.RemoveAll(r => r.handle == handle); }
         internal static void StopCoroutines(MonoBehaviour owner) { routines.RemoveAll(r => r.handle.owner == (object)owner); }
 
         static void Step(Routine r)

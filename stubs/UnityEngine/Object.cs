@@ -90,7 +90,6 @@ namespace UnityEngine
                 if (owner != null && owner.activeInHierarchy && awoken && !Host.IsAsset(owner)) Host.SetLive(this, value);
             }
         }
-        public bool isActiveAndEnabled { get { return m_Enabled && owner.activeInHierarchy; } }
     }
 
     public class Coroutine { internal IEnumerator routine; internal MonoBehaviour owner; }
@@ -110,9 +109,6 @@ namespace UnityEngine
         public void CancelInvoke() { Host.CancelInvokes(this, null); }
         public void CancelInvoke(string methodName) { Host.CancelInvokes(this, methodName); }
         public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine); }
-        public void StopCoroutine(Coroutine routine) { Host.StopCoroutine(routine); }
-        public void StopAllCoroutines() { Host.StopCoroutines(this); }
-        public static void print(object message) { Debug.Log(message); }
     }
 
     public class GameObject : Object
@@ -144,7 +140,6 @@ namespace UnityEngine
         public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return m_Active; } }
         public bool activeInHierarchy { get { return m_Active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
-        public bool CompareTag(string tag) { return this.tag == tag; }
 
         public void SetActive(bool value)
         {

@@ -135,16 +135,13 @@ namespace UnityEngine
     public class Collision2D
     {
         public Collider2D collider { get; internal set; }
-        public Collider2D otherCollider { get; internal set; }
         public GameObject gameObject { get { return collider.gameObject; } }
         public Transform transform { get { return collider.transform; } }
-        public Rigidbody2D rigidbody { get { return collider.attachedRigidbody; } }
     }
 
     public struct RaycastHit2D
     {
         public Collider2D collider { get; internal set; }
-        public Vector2 point { get; internal set; }
         public Transform transform { get { return collider == null ? null : collider.transform; } }
         public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
     }
@@ -177,7 +174,7 @@ namespace UnityEngine
             foreach (Collider2D c in Colliders())
             {
                 float t = c.Cross(start, end);
-                if (t >= 0f && t < best) { best = t; hit.collider = c; hit.point = start + (end - start) * t; }
+                if (t >= 0f && t < best) { best = t; hit.collider = c; }
             }
             return hit;
         }
@@ -226,8 +223,8 @@ namespace UnityEngine
                 }
                 else if (entered)
                 {
-                    Tell(a, "OnCollisionEnter2D", new Collision2D { collider = b, otherCollider = a });
-                    Tell(b, "OnCollisionEnter2D", new Collision2D { collider = a, otherCollider = b });
+                    Tell(a, "OnCollisionEnter2D", new Collision2D { collider = b });
+                    Tell(b, "OnCollisionEnter2D", new Collision2D { collider = a });
                 }
             }
         }
