@@ -58,9 +58,9 @@ public class planetDrift : MonoBehaviour
 
     void setDirection()
     {
-        // The int overload of Random.Range excludes its upper bound, so the last entry of
-        // directions is never picked; an empty array would throw.
-        rdmI=Random.Range(0,directions.Length-1);
+        // The int overload of Random.Range excludes its upper bound, so every entry of directions
+        // can be picked; an empty array would throw.
+        rdmI=Random.Range(0,directions.Length);
         target = new Vector3(directions[rdmI].transform.position.x,directions[rdmI].transform.position.y,directions[rdmI].transform.position.z);
         canDrift=true;
     }

@@ -223,10 +223,18 @@ public class StageStartTests : Stage
         Assert.InRange(start.x, 1f + 3.6f, 19f - 3.6f);
         Assert.InRange(start.y, 1.2625f + 2.2975f, 12.75f - 2.2975f);
         Host.Seconds(1f);
-        Near(start + new Vector3(0f, -2f, 0f), rock.transform.position);
+        float way = rock.transform.position.y < start.y ? -1f : 1f;
+        Near(start + new Vector3(0f, 2f * way, 0f), rock.transform.position);
         Host.Seconds(3f);
-        // It stops where "Down" was at its Start, a frame's step (0.04) before start was read.
-        Near(start + new Vector3(0f, 0.04f - 5f, 0f), rock.transform.position);
+        // It stops where its marker was at its Start, a frame's step (0.04) before start was read.
+        Near(start + new Vector3(0f, (5f - 0.04f) * way, 0f), rock.transform.position);
+
+        // Each of the two markers is picked by some planet.
+        GameObject[] rocks = Enumerable.Range(0, 20).Select(i => Object.Instantiate(planet)).ToArray();
+        float[] starts = rocks.Select(r => r.transform.position.y).ToArray();
+        Host.Frames(1);
+        Assert.Contains(rocks, r => r.transform.position.y < starts[System.Array.IndexOf(rocks, r)]);
+        Assert.Contains(rocks, r => r.transform.position.y > starts[System.Array.IndexOf(rocks, r)]);
         Assert.Empty(Host.errors);
     }
 
