@@ -52,6 +52,8 @@ public class ArmorRegenerator : MonoBehaviour {
 			if (takeStamp){
 				arStamp = playerManager.playerHealth;
 
+				// A new stamp restarts the wait: a check still pending from an earlier stamp is dropped.
+				CancelInvoke ("checkDmg");
 				Invoke ("checkDmg", noDmgTime);
 
 				takeStamp = false;
@@ -83,7 +85,7 @@ public class ArmorRegenerator : MonoBehaviour {
 			playerManager.playerHealth = maxHealth;
 		}
 		else {
-			playerManager.playerHealth += healthDelta;
+			playerManager.playerHealth = Mathf.Min (playerManager.playerHealth + healthDelta, maxHealth);
 
 			GameObject temp = (GameObject)Instantiate (heart, new Vector2(transform.position.x+0.5f, transform.position.y+0.5f), Quaternion.identity);
 			temp.transform.parent = transform;

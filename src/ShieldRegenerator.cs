@@ -52,6 +52,8 @@ public class ShieldRegenerator : MonoBehaviour {
 				// Records shields now and checks after noDmgTime whether they have dropped.
 				shStamp = playerManager.playerShields;
 				
+				// A new stamp restarts the wait: a check still pending from an earlier stamp is dropped.
+				CancelInvoke ("checkDmg");
 				Invoke ("checkDmg", noDmgTime);
 				
 				takeStamp = false;
@@ -83,7 +85,7 @@ public class ShieldRegenerator : MonoBehaviour {
 			playerManager.playerShields = maxShields;
 		}
 		else {
-			playerManager.playerShields += shieldDelta;
+			playerManager.playerShields = Mathf.Min (playerManager.playerShields + shieldDelta, maxShields);
 
 			GameObject temp = (GameObject)Instantiate (shield, new Vector2(transform.position.x+0.5f, transform.position.y+0.5f), Quaternion.identity);
 			temp.transform.parent = transform;

@@ -168,13 +168,17 @@ public class ShipDamageTests : Stage
         Assert.Equal(left + 10, value());
         Assert.NotNull(GameObject.Find(shields ? "ShieldUp(Clone)" : "Heart(Clone)"));
 
+        // Two hits within one quiet time: the wait runs from the last.
         Hit(EnemyShot(20));
+        Host.Seconds(0.6f);
+        Hit(EnemyShot(5));
         Host.Seconds(0.9f);
-        Assert.Equal(left - 10, value());
+        Assert.Equal(left - 15, value());
         Host.Seconds(0.3f);
-        Assert.Equal(left, value());
-        Host.Seconds(0.5f);
-        Assert.Equal(left + 10, value());
+        Assert.Equal(left - 5, value());
+        // From just under the maximum, a restore ends at the maximum.
+        Host.Seconds(10f);
+        Assert.Equal(shields ? pm.maxShields : pm.maxHealth, value());
         Assert.Empty(Host.errors);
     }
 
