@@ -22,6 +22,8 @@ public static class TitleScene
         music.AddComponent<AudioSource>();
         MusicManager musicManager = music.AddComponent<MusicManager>();
         musicManager.musicPieces = Clips("music", BuildList.Length);
+        // The stage's own entry is empty: its music is the boss's.
+        musicManager.musicPieces[9] = null;
         musicManager.bossPieces = Clips("boss", 5);
         musicManager.SFX = Clips("sfx", 30);
         musicManager.HPSFX = Clips("hpsfx", 10);
@@ -59,10 +61,15 @@ public static class TitleScene
         panel.SetActive(false);
     }
 
-    /// <summary>Builds the whole title scene and returns its MainMenu.</summary>
+    /// <summary>
+    /// Builds the whole title scene and returns its MainMenu. PlayerPrefsSetter stores the first
+    /// run's settings; gameReset sits on the inactive difficulty panel, so a new game shown that
+    /// panel starts from plain values before its difficulty is chosen.
+    /// </summary>
     public static MainMenu Build()
     {
         if (PlayerManager.playerManager == null) BuildManagers();
+        new GameObject("PlayerPrefsSetter").AddComponent<PlayerPrefsSetter>();
         new GameObject("LevelManager").AddComponent<LevelManager>();
         GameObject canvas = BuildCanvas();
         BuildFadePanel();
@@ -71,6 +78,8 @@ public static class TitleScene
         menu.startMenu = Host.Child(menu.gameObject, "StartPanel");
         menu.loadMenu = Host.Child(menu.gameObject, "LoadPanel");
         menu.difficultyMenu = Host.Child(menu.gameObject, "DifficultyPanel");
+        menu.difficultyMenu.AddComponent<gameReset>().lifes = 3;
+        menu.difficultyMenu.SetActive(false);
         menu.gametypeMenu = Host.Child(menu.gameObject, "GameTypePanel");
         menu.continueBtn = Host.Child(menu.mainMenu, "ContinueButton").AddComponent<Button>();
         menu.slotBtns = new Button[3];

@@ -18,15 +18,13 @@ public class SetupAndOptionsTests : Stage
 
     void StartTitle()
     {
-        StartScene("01_Title", () => { menu = TitleScene.Build(); new GameObject("PrefsSetter").AddComponent<PlayerPrefsSetter>(); });
+        StartScene("01_Title", () => menu = TitleScene.Build());
         Host.Frames(2);
     }
 
-    /// <summary>What the new-game scene holds: gameReset, the three difficulty groups, DifficultySetter, the mode text and a follower.</summary>
+    /// <summary>What the new-game scene holds: the three difficulty groups, DifficultySetter, the mode text and a follower.</summary>
     void BuildNewGame()
     {
-        gameReset reset = new GameObject("gameReset").AddComponent<gameReset>();
-        reset.initCredits = 500; reset.initNodes = 2; reset.lifes = 3;
         diffEnabler groups = new GameObject("diffEnabler").AddComponent<diffEnabler>();
         groups.easyObjs = easy = Host.Child(groups.gameObject, "Easy");
         groups.normalObjs = normal = Host.Child(groups.gameObject, "Normal");
@@ -58,33 +56,43 @@ public class SetupAndOptionsTests : Stage
     }
 
     [Fact]
-    public void TitleChoicesCarryIntoTheNewGame()
+    public void TitleChoicesCarryIntoTheNewGameAndItsStage()
     {
         SceneManager.sceneLoaded += (s, m) => { if (s.name == "03_NewGame") BuildNewGame(); };
         StartTitle();
         PlayerManager pm = PlayerManager.playerManager;
+        Assert.Equal(1, PlayerPrefsManager.GetGameDifficulty());
+        pm.playerCredits = 9000; pm.playerScore = 77; pm.nextZone = 12; pm.stDeaths = 4;
+        UnityEngine.Object.FindObjectOfType<ZoneManager>().zoneStatus[7, 3] = true;
+        UnityEngine.Object.FindObjectOfType<WpnDataManager>().wpnUpgrades[0, 1] = 2;
+        // Showing the difficulty panel starts its gameReset: a new game's plain values.
+        menu.setDifficultyMenu();
+        Host.Frames(1);
+        Assert.Equal(new[] { 0, 0, 3, 3, 0, 0, 0 }, new[] { pm.playerCredits, pm.playerNodes, pm.crntLifes, pm.maxLives, pm.playerScore, pm.nextZone, pm.stDeaths });
+        ZoneManager zones = UnityEngine.Object.FindObjectOfType<ZoneManager>();
+        Assert.False(zones.zoneStatus[7, 3]);
+        Assert.True(zones.zoneStatus[7, 0]);
+        Assert.Equal(0, UnityEngine.Object.FindObjectOfType<WpnDataManager>().wpnUpgrades[0, 1]);
+
         menu.setDifficulty(3);
         UnityEngine.Object.FindObjectOfType<LevelManager>().setGameDifficulty(3);
         menu.setGameMode(2);
         Assert.Equal(3, PlayerPrefsManager.GetGameDifficulty());
         Assert.Equal(new[] { 3, 1, 2 }, new[] { pm.difficulty, pm.maxLives, pm.gameType });
-
-        pm.playerCredits = 9000; pm.playerScore = 77; pm.nextZone = 12; pm.stDeaths = 4;
-        UnityEngine.Object.FindObjectOfType<ZoneManager>().zoneStatus[7, 3] = true;
-        UnityEngine.Object.FindObjectOfType<WpnDataManager>().wpnUpgrades[0, 1] = 2;
         UnityEngine.Object.FindObjectOfType<LevelManager>().LoadLevel("03_NewGame");
         Host.Frames(2);
 
-        Assert.Equal(new[] { 500, 2, 3, 3, 0, 0, 0 }, new[] { pm.playerCredits, pm.playerNodes, pm.crntLifes, pm.maxLives, pm.playerScore, pm.nextZone, pm.stDeaths });
-        ZoneManager zones = UnityEngine.Object.FindObjectOfType<ZoneManager>();
-        Assert.False(zones.zoneStatus[7, 3]);
-        Assert.True(zones.zoneStatus[7, 0]);
-        Assert.Equal(0, UnityEngine.Object.FindObjectOfType<WpnDataManager>().wpnUpgrades[0, 1]);
         Assert.Equal(new[] { false, false, true }, new[] { easy.activeSelf, normal.activeSelf, hard.activeSelf });
         Assert.Equal("Free", mode.text);
         Assert.Equal(2f, follower.speed);
         Host.Seconds(1);
         Assert.Equal(2.2f, follower.speed, 4);
+
+        // The stage starts with the difficulty's one life.
+        StageScene stage = new StageScene();
+        StartScene("Game", () => stage.Build(1, 0));
+        Host.Frames(2);
+        Assert.Equal((1, "x0"), (pm.crntLifes, GameObject.Find("Canvas/Lives").GetComponent<Text>().text));
         Assert.Empty(Host.errors);
     }
 

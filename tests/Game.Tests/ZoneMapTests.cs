@@ -64,7 +64,10 @@ public class ZoneMapTests : Stage
     /// <summary>Starts a run of this game type with these zones already completed, and opens the map.</summary>
     void OpenMap(int gameType, int nextZone, params int[] completed)
     {
-        StartScene("03_NewGame", () => new GameObject("gameReset").AddComponent<gameReset>());
+        MainMenu menu = null;
+        StartScene("01_Title", () => menu = TitleScene.Build());
+        Host.Frames(1);
+        menu.setDifficultyMenu();
         Host.Frames(1);
         PlayerManager.playerManager.setGameType(gameType);
         PlayerManager.playerManager.setNextZone(nextZone);
@@ -126,8 +129,10 @@ public class ZoneMapTests : Stage
         Assert.Equal(new[] { 1 }, Zones.path);
 
         // Another new run knows zones 0 and 1 again.
-        SceneManager.LoadScene("03_NewGame");
+        SceneManager.LoadScene("01_Title");
         Host.Frames(2);
+        Object.FindObjectOfType<MainMenu>().setDifficultyMenu();
+        Host.Frames(1);
         Assert.Equal(new[] { 1, 1, 0, 0, 0 }, Enumerable.Range(0, 5).Select(Status).ToArray());
         Assert.Equal(0, PlayerManager.playerManager.nextZone);
         Assert.Empty(Host.errors);
