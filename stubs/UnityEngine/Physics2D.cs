@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: 2D physics. Each fixed step moves the rigidbodies by their
 // velocity, then sends the trigger and collision messages of the collider pairs that overlap.
-// No gravity and no collision response; every layer meets every layer.
+// No gravity and no collision response; every layer meets every layer but the pairs that the
+// host (as Unity's project settings would) sets apart with IgnoreLayerCollision.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -160,6 +161,20 @@ namespace UnityEngine
     public static class Physics2D
     {
         static readonly HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
+        static readonly HashSet<(int, int)> ignoredLayers = new HashSet<(int, int)>();
+
+        /// <summary>Whether colliders on the two layers meet (Unity's layer collision matrix).</summary>
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+        {
+            (int, int) pair = layer1 < layer2 ? (layer1, layer2) : (layer2, layer1);
+            if (ignore) ignoredLayers.Add(pair); else ignoredLayers.Remove(pair);
+        }
+
+        static bool Ignored(Shape a, Shape b)
+        {
+            int l1 = a.collider.gameObject.layer, l2 = b.collider.gameObject.layer;
+            return ignoredLayers.Contains(l1 < l2 ? (l1, l2) : (l2, l1));
+        }
 
         internal static IEnumerable<Collider2D> Colliders()
         {
@@ -206,7 +221,7 @@ namespace UnityEngine
                 for (int j = i + 1; j < shapes.Count && shapes[j].box.min.x <= shapes[i].box.max.x; j++)
                 {
                     Shape a = shapes[i], b = shapes[j];
-                    if ((a.body == null && b.body == null) || (a.body != null && a.body == b.body) || !Overlap(a, b)) continue;
+                    if ((a.body == null && b.body == null) || (a.body != null && a.body == b.body) || Ignored(a, b) || !Overlap(a, b)) continue;
                     now.Add(a.collider.id < b.collider.id ? (a.collider, b.collider) : (b.collider, a.collider));
                 }
             HashSet<(Collider2D, Collider2D)> current = new HashSet<(Collider2D, Collider2D)>(now);
@@ -237,6 +252,6 @@ namespace UnityEngine
             if (body != null && body.gameObject != self.gameObject) Host.Send(body.gameObject, message, arg);
         }
 
-        internal static void Reset() { touching.Clear(); }
+        internal static void Reset() { touching.Clear(); ignoredLayers.Clear(); }
     }
 }

@@ -220,8 +220,12 @@ public class GunTests : Stage
     [InlineData(true)]
     public void EachWeaponsModuleChangesItsShot(bool bought)
     {
-        Play(0, 1, 0, bought ? Enumerable.Range(0, 12).ToArray() : new int[0]);
-        GameObject[] s = w.Select((p, i) => Object.Instantiate(p, new Vector3(3f * i - 16f, -2f), Quaternion.identity)).ToArray();
+        // The Spliter Gun's shot is fired from the ship, past its shield; the others are placed.
+        Play(7, 1, 0, bought ? Enumerable.Range(0, 12).ToArray() : new int[0]);
+        GameObject[] s = w.Select((p, i) => i == 7 ? null : Object.Instantiate(p, new Vector3(3f * i - 16f, -2f), Quaternion.identity)).ToArray();
+        Host.SetButton("Fire1", true);
+        Host.Frames(1);
+        Host.SetButton("Fire1", false);
         Host.Seconds(1f);
         Assert.Equal(Enumerable.Repeat(bought, 6), new[] { Shown(s[0], "SubLasers"), Shown(s[2], "SecondGroup"), Shown(s[3], "Glow"),
             Shown(s[4], "Halo"), Shown(s[6], "Wing2"), Shown(s[11], "Sparkle") });

@@ -76,6 +76,8 @@ public class MissileAndBombTests : Stage
         moab.bomb = Host.Prefab("MoabBlast");
         moab.bomb.AddComponent<SpriteRenderer>();
         moab.bomb.AddComponent<rmvBomb03>();
+        foreach (GameObject g in new[] { rings.blast, corrosive.gasCloud, power.explosion.transform.GetChild(0).gameObject, barrage.cleaningBeam, wall.bomb, moab.bomb })
+            g.layer = StageScene.PlayerShots;
 
         foreach (GameObject ship in stage.ships)
         {
@@ -87,8 +89,7 @@ public class MissileAndBombTests : Stage
     /// <summary>Starts the stage with ship 1 to 3 and the HUD counters; set() runs on the live managers before their first frame.</summary>
     void Play(int ship, Action set = null)
     {
-        // The missiles know the ship by its own colliders, so the shield's circle sits on the ship.
-        stage = new StageScene(shieldCollider: false);
+        stage = new StageScene();
         Arm();
         // The managers come from earlier scenes, where their Start has run.
         Host.Build(TitleScene.BuildManagers);
@@ -182,12 +183,18 @@ public class MissileAndBombTests : Stage
         });
         float start = enemy.health, table = data.msleBombStats[ship - 1].damage[2];
         float impact = data.weaponStats[ship - 1].damage[0];
+        // Fired with the gun's trigger held: the missile passes the ship, its shield and the gun's shot.
+        int ammo = pm.playerAmmo;
+        Host.SetButton("Fire1", true);
         Press("FireMissile");
+        Host.SetButton("Fire1", false);
+        Assert.Equal(ammo - 1, pm.playerAmmo);
+        float gun = data.weaponStats[pm.playerWpn1].damage[0];
         if (ship == 1)
         {
             // Three blasts at the explosion's three spots, each a third stronger with the module.
             Host.Seconds(1f);
-            Assert.Equal(start - impact - 3 * table * 1.33f, enemy.health, 0.01f);
+            Assert.Equal(start - gun - impact - 3 * table * 1.33f, enemy.health, 0.01f);
             Assert.Null(Object.FindObjectOfType<expansiveBlast>());
         }
         else if (ship == 2)
@@ -195,6 +202,7 @@ public class MissileAndBombTests : Stage
             while (!Object.FindObjectOfType<damageZone>()) Host.Frames(1);
             Assert.Equal(start - impact, enemy.health);
             Assert.Null(Object.FindObjectOfType<createGasCloud>());
+            start -= gun;
             // The cloud hurts once a cooldown (0.5 s) while the enemy stays in it.
             Host.Seconds(0.9f);
             Assert.Equal(start - impact - 2 * table, enemy.health);
@@ -206,7 +214,7 @@ public class MissileAndBombTests : Stage
         else
         {
             Host.Seconds(1f);
-            Assert.Equal(start - impact - table, enemy.health);
+            Assert.Equal(start - gun - impact - table, enemy.health);
             Assert.Equal(new Vector2(2f, 2f), (Vector2)GameObject.Find("PowerExplosion(Clone)").transform.localScale);
         }
         Assert.Empty(Host.errors);

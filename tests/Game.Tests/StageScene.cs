@@ -17,21 +17,27 @@ public class StageScene
     public readonly GameObject[] units = new GameObject[25];
     public GameObject basicProjectile;
 
+    /// <summary>The layer of the player's shots, missiles, blasts and bombs.</summary>
+    public static int PlayerShots { get { return LayerMask.NameToLayer("PlayerShots"); } }
+
     /// <summary>
-    /// shieldCollider: the shield's circle collider is on the "Shield" child, where playerShield
-    /// meets hits and a blast meets the ship once; false puts it on the ship, where the missiles'
-    /// own-ship check knows it.
+    /// The shield's circle collider is on the "Shield" child, where playerShield meets hits. As the
+    /// project's layer collision matrix does, the ship and its shield ("Player"), the player's shots
+    /// and the splinters that modData moves to "Splinters" meet neither each other nor themselves.
     /// </summary>
-    public StageScene(bool shieldCollider = true)
+    public StageScene()
     {
+        foreach (string a in new[] { "PlayerShots", "Splinters" })
+            foreach (string b in new[] { "Player", "PlayerShots", "Splinters" })
+                Physics2D.IgnoreLayerCollision(LayerMask.NameToLayer(a), LayerMask.NameToLayer(b));
         for (int i = 0; i < weapons.Length; i++) weapons[i] = Shot("Weapon" + i, i, "playerProjectile");
         basicProjectile = Shot("BasicShot", 0, "playerProjectile");
         basicProjectile.AddComponent<unlimitedAmmo>();
         for (int i = 0; i < 3; i++) msleBombs[i] = Shot("Missile" + i, i, "playerProjectile");
-        for (int i = 3; i < 6; i++) msleBombs[i] = Host.Prefab("Bomb" + i);
+        for (int i = 3; i < 6; i++) (msleBombs[i] = Host.Prefab("Bomb" + i)).layer = PlayerShots;
         for (int i = 0; i < units.Length; i++) units[i] = Host.Prefab("Unit" + i);
         GameObject explosion = Host.Prefab("ShipExplosion");
-        for (int i = 0; i < 3; i++) ships[i] = Ship(i + 1, explosion, shieldCollider);
+        for (int i = 0; i < 3; i++) ships[i] = Ship(i + 1, explosion);
     }
 
     /// <summary>A placeholder prefab: a blank sprite and the given scripts.</summary>
@@ -58,6 +64,7 @@ public class StageScene
     {
         GameObject shot = Host.Prefab(name);
         shot.tag = tag;
+        shot.layer = PlayerShots;
         shot.AddComponent<SpriteRenderer>();
         shot.AddComponent<Rigidbody2D>();
         shot.AddComponent<BoxCollider2D>().isTrigger = true;
@@ -65,12 +72,12 @@ public class StageScene
         return shot;
     }
 
-    GameObject Ship(int type, GameObject explosion, bool shieldCollider)
+    GameObject Ship(int type, GameObject explosion)
     {
         GameObject ship = Host.Prefab("Ship" + type);
+        ship.layer = LayerMask.NameToLayer("Player");
         ship.AddComponent<SpriteRenderer>();
         ship.AddComponent<Rigidbody2D>();
-        if (!shieldCollider) ship.AddComponent<CircleCollider2D>();
         ship.AddComponent<PolygonCollider2D>();
         ship.AddComponent<PlayerShip>().shipType = type;
         controlAnimation ctrl = ship.AddComponent<controlAnimation>();
@@ -97,8 +104,9 @@ public class StageScene
         ctrl.lsrwScript = ship.AddComponent<LastResortWpn>();
         ctrl.lsrwScript.basicProjectile = basicProjectile;
         GameObject shield = Host.Child(ship, "Shield");
+        shield.layer = ship.layer;
         shield.AddComponent<SpriteRenderer>();
-        if (shieldCollider) shield.AddComponent<CircleCollider2D>();
+        shield.AddComponent<CircleCollider2D>();
         ctrl.psScript = shield.AddComponent<playerShield>();
         ctrl.psScript.shieldDmgObj = Host.Prefab("ShieldHit");
         ctrl.psScript.shieldDmgObj.AddComponent<SpriteRenderer>();
