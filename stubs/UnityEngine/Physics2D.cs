@@ -1,6 +1,8 @@
 // Stand-in for the Unity engine: 2D physics. Each fixed step moves the rigidbodies by their
-// velocity, then sends the trigger and collision messages of the collider pairs that overlap.
-// No gravity and no collision response; every layer meets every layer.
+// velocity, pushes a moving body's solid collider out of a solid collider without a body (a wall)
+// and turns its velocity back on that axis, then sends the trigger and collision messages of the
+// collider pairs that overlap. No gravity and no other collision response;
+// every layer meets every layer.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -209,6 +211,7 @@ namespace UnityEngine
                     if ((a.body == null && b.body == null) || (a.body != null && a.body == b.body) || !Overlap(a, b)) continue;
                     now.Add(a.collider.id < b.collider.id ? (a.collider, b.collider) : (b.collider, a.collider));
                 }
+            foreach ((Collider2D a, Collider2D b) in now) Bounce(a, b);
             HashSet<(Collider2D, Collider2D)> current = new HashSet<(Collider2D, Collider2D)>(now);
             touching.RemoveWhere(p => !current.Contains(p));
             foreach ((Collider2D a, Collider2D b) in now.OrderBy(p => p.Item1.id).ThenBy(p => p.Item2.id))
@@ -227,6 +230,26 @@ namespace UnityEngine
                     Tell(b, "OnCollisionEnter2D", new Collision2D { collider = a });
                 }
             }
+        }
+
+        /// <summary>
+        /// The one collision response: a moving body's solid collider that overlaps a solid collider
+        /// without a body is pushed out along the shallower axis, and its velocity on that axis turns
+        /// back if it was heading in.
+        /// </summary>
+        static void Bounce(Collider2D a, Collider2D b)
+        {
+            if (!a || !b || a.isTrigger || b.isTrigger) return;
+            if (a.attachedRigidbody == null) { Collider2D s = a; a = b; b = s; }
+            Rigidbody2D body = a.attachedRigidbody;
+            if (body == null || b.attachedRigidbody != null || body.velocity == Vector2.zero) return;
+            Bounds m = a.bounds, w = b.bounds;
+            float left = m.max.x - w.min.x, right = w.max.x - m.min.x, down = m.max.y - w.min.y, up = w.max.y - m.min.y;
+            float dx = left < right ? -left : right, dy = down < up ? -down : up;
+            Vector2 v = body.velocity;
+            if (Mathf.Abs(dx) < Mathf.Abs(dy)) { body.position += new Vector2(dx, 0f); if (v.x * dx < 0f) v.x = -v.x; }
+            else { body.position += new Vector2(0f, dy); if (v.y * dy < 0f) v.y = -v.y; }
+            body.velocity = v;
         }
 
         static void Tell(Collider2D self, string message, object arg)

@@ -195,8 +195,10 @@ public class BossesTToYTests : Stage
         b.AddComponent<Rotation>().rotDegressPerSec = 10;
         (x.lasersGO, x.glowGO, x.beams) = (C(b, "Lasers", on: false), C(b, "Glow", on: false), C(b, "Beams"));
         (x.spreadGO, x.trackerGO, x.warningGO) = (S("XSpread"), S("XTracker"), StageScene.Placeholder("Warning", typeof(warningSnd)));
-        (x.walls, x.blastGO) = (StageScene.Placeholder("Walls"), StageScene.Placeholder("Blast"));
+        (x.walls, x.blastGO) = (Host.Prefab("Walls"), StageScene.Placeholder("Blast"));
+        Boxes(x.walls, 0.5f); // solid, just outside the play area
         x.orbGO = S("Orb", typeof(XOrb));
+        x.orbGO.AddComponent<CircleCollider2D>(); // solid, to bounce; its trigger box hits the ship
         XOrb orb = x.orbGO.GetComponent<XOrb>();
         (orb.speed, orb.extentGO, orb.glowGO) = (3, C(x.orbGO, "Extent", on: false), C(x.orbGO, "OrbGlow", on: false));
         x.spreadPnts = new[] { C(b, "SP0", -2, -1), C(b, "SP1", 2, -1) };
@@ -208,6 +210,18 @@ public class BossesTToYTests : Stage
             Assert.Null(Live("Beams"));
             Assert.All(Object.FindObjectsOfType<XOrb>(), o => Assert.NotNull(o.transform.Find("Blast(Clone)")));
         };
+    }
+
+    /// <summary>A frame of four boxes d outside the play area (globalVars' bounds): walls in a prefab, else trigger Shredders in the scene.</summary>
+    static void Boxes(GameObject walls, float d)
+    {
+        globalVars g = Host.Prefab("Area").AddComponent<globalVars>();
+        foreach (Vector4 r in new[] { new Vector4(g.minX - d, 7, 1, 30), new Vector4(g.maxX + d, 7, 1, 30), new Vector4(10, g.minY - d, 30, 1), new Vector4(10, g.maxY + d, 30, 1) })
+        {
+            GameObject go = walls ? C(walls, "Wall", r.x, r.y) : new GameObject("Shredder", typeof(Shredder));
+            go.transform.position = new Vector3(r.x, r.y);
+            (go.AddComponent<BoxCollider2D>().size, go.GetComponent<BoxCollider2D>().isTrigger) = (new Vector2(r.z, r.w), !walls);
+        }
     }
 
     Action BuildY()
@@ -384,12 +398,31 @@ public class BossesTToYTests : Stage
     }
 
     [Fact]
-    public void AtBX01KeepsItsOrbsAtFullSpeedAndStopsTurningWhileItsLasersFire()
+    public void AtBX01KeepsItsOrbsAtFullSpeedAndInsideItsWallsAndStopsTurningWhileItsLasersFire()
     {
         BuildX();
         Start(23, 2);
+        Boxes(null, 3);
         Host.Frames(2);
         Assert.All(Object.FindObjectsOfType<XOrb>(), o => Assert.Equal(8f, Mathf.Abs(o.GetComponent<Rigidbody2D>().velocity.y)));
+        globalVars g = globalVars.Instance;
+        XOrb[] orbs = Object.FindObjectsOfType<XOrb>();
+        int turned = 0;
+        for (int i = 0; i < 1500; i++) // 30 s
+        {
+            Vector2[] was = orbs.Select(o => o.GetComponent<Rigidbody2D>().velocity).ToArray();
+            Host.Frames(1);
+            for (int k = 0; k < 2; k++)
+            {
+                Vector2 p = orbs[k].transform.position, v = orbs[k].GetComponent<Rigidbody2D>().velocity;
+                float m = Mathf.Min(Mathf.Min(p.x - g.minX, g.maxX - p.x), Mathf.Min(p.y - g.minY, g.maxY - p.y)); // to the nearest wall
+                Assert.InRange(m, 0.49f, 9f); // the whole orb, 1 unit wide, inside the walls
+                if ((v.x * was[k].x < 0 || v.y * was[k].y < 0) && m < 0.6f) turned++; // turned back at a wall
+            }
+        }
+        Assert.True(turned > 0);
+        Assert.All(orbs, o => Assert.NotNull(o.transform.Find("Blast(Clone)")));
+
         Play(6, () => Live("Glow"));
         Rotation turn = Boss<Rotation>();
         Assert.False(turn.enabled);
