@@ -225,8 +225,8 @@ namespace UnityEngine
                     Shape a = shapes[i], b = shapes[j];
                     if ((a.body == null && b.body == null) || (a.body != null && a.body == b.body) || Ignored(a, b) || !Overlap(a, b)) continue;
                     now.Add(a.collider.id < b.collider.id ? (a.collider, b.collider) : (b.collider, a.collider));
+                    Bounce(a, b);
                 }
-            foreach ((Collider2D a, Collider2D b) in now) Bounce(a, b);
             HashSet<(Collider2D, Collider2D)> current = new HashSet<(Collider2D, Collider2D)>(now);
             touching.RemoveWhere(p => !current.Contains(p));
             foreach ((Collider2D a, Collider2D b) in now.OrderBy(p => p.Item1.id).ThenBy(p => p.Item2.id))
@@ -252,13 +252,13 @@ namespace UnityEngine
         /// without a body is pushed out along the shallower axis, and its velocity on that axis turns
         /// back if it was heading in.
         /// </summary>
-        static void Bounce(Collider2D a, Collider2D b)
+        static void Bounce(Shape a, Shape b)
         {
-            if (!a || !b || a.isTrigger || b.isTrigger) return;
-            if (a.attachedRigidbody == null) { Collider2D s = a; a = b; b = s; }
-            Rigidbody2D body = a.attachedRigidbody;
-            if (body == null || b.attachedRigidbody != null || body.velocity == Vector2.zero) return;
-            Bounds m = a.bounds, w = b.bounds;
+            if (a.collider.isTrigger || b.collider.isTrigger) return;
+            if (a.body == null) { Shape s = a; a = b; b = s; }
+            Rigidbody2D body = a.body;
+            if (b.body != null || body.velocity == Vector2.zero) return;
+            Bounds m = a.collider.bounds, w = b.collider.bounds;
             float left = m.max.x - w.min.x, right = w.max.x - m.min.x, down = m.max.y - w.min.y, up = w.max.y - m.min.y;
             float dx = left < right ? -left : right, dy = down < up ? -down : up;
             Vector2 v = body.velocity;

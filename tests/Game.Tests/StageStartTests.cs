@@ -233,8 +233,9 @@ public class StageStartTests : Stage
         GameObject[] rocks = Enumerable.Range(0, 20).Select(i => Object.Instantiate(planet)).ToArray();
         float[] starts = rocks.Select(r => r.transform.position.y).ToArray();
         Host.Frames(1);
-        Assert.Contains(rocks, r => r.transform.position.y < starts[System.Array.IndexOf(rocks, r)]);
-        Assert.Contains(rocks, r => r.transform.position.y > starts[System.Array.IndexOf(rocks, r)]);
+        float[] moves = rocks.Select((r, i) => r.transform.position.y - starts[i]).ToArray();
+        Assert.Contains(moves, d => d < 0f);
+        Assert.Contains(moves, d => d > 0f);
         Assert.Empty(Host.errors);
     }
 
