@@ -52,8 +52,7 @@ public class EnemyBackup : MonoBehaviour {
         {
             getCurrentValues();
             setFreezeValues(freezeShot);
-            // The values saved just before are restored after the freeze time; a second freeze
-            // before then saves the frozen speed as the one to restore.
+            // The values from before the first freeze are restored after the freeze time.
             Invoke("restoreSpeed", freezeShot.getFreezeTime());
         }
         if (blast)
@@ -62,12 +61,8 @@ public class EnemyBackup : MonoBehaviour {
         }
     }
 
-	/// <summary>
-	/// Damage is subtracted here and again inside getDamaged, so a shot removes twice its damage.
-	/// </summary>
 	void killEnemy(playerProjectile shot){
 		shot.destroyShot ();
-		health -= shot.getDamage ();
 		getDamaged (shot.getDamage ());
 	}
 
@@ -84,15 +79,23 @@ public class EnemyBackup : MonoBehaviour {
     void getCurrentValues()
     {
         // Speed lives on the parent EnemySpawner, so freezing slows every enemy under that
-        // spawner.
+        // spawner; an enemy of it that is still frozen holds the speed from before.
         currentSpeed = gameObject.GetComponentInParent<EnemySpawner>().speed;
-        currentColor = gameObject.GetComponent<SpriteRenderer>().color;
+        foreach (EnemyBackup frozen in gameObject.GetComponentInParent<EnemySpawner>().GetComponentsInChildren<EnemyBackup>())
+            if (frozen.IsInvoking("restoreSpeed")) currentSpeed = frozen.currentSpeed;
+        if (!IsInvoking("restoreSpeed")) currentColor = gameObject.GetComponent<SpriteRenderer>().color;
     }
 
     void setFreezeValues(freezingShot freezeShot)
     {
         gameObject.GetComponentInParent<EnemySpawner>().speed = freezeShot.getFreezeSpeed();
         gameObject.GetComponent<SpriteRenderer>().color = freezeShot.getFreezeColor();
+    }
+
+    void OnDestroy()
+    {
+        // A frozen enemy that dies gives its spawner the speed back.
+        if (IsInvoking("restoreSpeed")) restoreSpeed();
     }
 
     void restoreSpeed()

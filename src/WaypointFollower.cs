@@ -10,7 +10,7 @@ public class WaypointFollower : MonoBehaviour {
 
     void FixedUpdate() {
         // if desired, destroy enemy ship upon finishing path
-        if(destroyAtLastWaypoint && cur == (waypoints.Length - 1)) {
+        if(destroyAtLastWaypoint && cur == (waypoints.Length - 1) && transform.position == waypoints[cur].position) {
             Destroy(this.gameObject);
         }
         if(transform.position != waypoints[cur].position) {

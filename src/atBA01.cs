@@ -40,7 +40,7 @@ public class atBA01 : atFighter
         if (getNextAttack)
         {
             // The checks run in sequence with fresh random values, so a later success overrides an
-            // earlier one and starts its own extra cooldown Invoke; when none succeeds, picking
+            // earlier one and replaces its cooldown Invoke; when none succeeds, picking
             // repeats next step.
             if (Random.value <= 0.4f)
             {
@@ -111,6 +111,7 @@ public class atBA01 : atFighter
 
     void cooldown(float cd)
     {
+        CancelInvoke("beginNextRdmRound");
         Invoke("beginNextRdmRound", cd);
     }
     void beginNextRdmRound()

@@ -75,7 +75,7 @@ public class atBB01 : atFighter
             }
         }
 
-        // Later successful checks override earlier ones, each adding its own cooldown Invoke.
+        // Later successful checks override earlier ones, each replacing the cooldown Invoke.
         if (getNextAttack)
         {
             if (Random.value <= 0.25f)
@@ -166,6 +166,7 @@ public class atBB01 : atFighter
 
     void cooldown(float cd)
     {
+        CancelInvoke("beginNextRdmRound");
         Invoke("beginNextRdmRound", cd);
     }
     void beginNextRdmRound()

@@ -42,7 +42,7 @@ public class atBC01 : atFighter
     }
 	
 	void FixedUpdate () {
-		// Later successful checks override earlier ones, each adding its own cooldown Invoke.
+		// Later successful checks override earlier ones, each replacing the cooldown Invoke.
 		if (getNextAttack)
 		{
 			// The helper limit counts all atFighter objects, including this boss.
@@ -113,6 +113,7 @@ public class atBC01 : atFighter
 
 	void cooldown(float cd)
 	{
+		CancelInvoke("beginNextRdmRound");
 		Invoke("beginNextRdmRound", cd);
 	}
 	void beginNextRdmRound()

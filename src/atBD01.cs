@@ -116,6 +116,7 @@ public class atBD01 : atFighter {
 
     //开启新攻击延时，类似于冷却时间
     void cooldown(float cd) {
+        CancelInvoke("beginNextRdmRound");
         Invoke("beginNextRdmRound", cd);
     }
 

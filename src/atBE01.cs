@@ -123,6 +123,7 @@ public class atBE01 : atFighter {
 
     //开启新攻击方式cd
     void cooldown(float cd) {
+        CancelInvoke("beginNextRdmRound");
         Invoke("beginNextRdmRound", cd);
     }
 

@@ -135,6 +135,7 @@ public class atBF01 : atFighter {
 
     //开启新攻击延时，类似于冷却时间
     void cooldown(float cd) {
+        CancelInvoke("beginNextRdmRound");
         Invoke("beginNextRdmRound", cd);
     }
 

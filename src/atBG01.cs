@@ -52,8 +52,8 @@ public class atBG01 : atFighter
                 attack3 = false;
                 attack4 = false;
                 getNextAttack = false;
-                // The next selection opens cd1 seconds from now, whatever attack ended up chosen
-                // this step.
+                // The next selection opens cd1 seconds from now, unless a later roll this step
+                // replaces the choice and its cooldown.
                 cooldown(cd1);
             }
             if (Random.value <= 0.9f && canUseMGun)
@@ -96,7 +96,7 @@ public class atBG01 : atFighter
             // Chance per step is deltaTime times the rate; with a 0.02 s step and a rate of 5 that
             // gives a 10% chance of firing each step.
             float atkChance = Time.deltaTime * attackRate3;
-            if (Random.value < atkChance)
+            if (Random.value < atkChance && canUseMGun)
             {
                 machineGun();
             }
@@ -121,11 +121,12 @@ public class atBG01 : atFighter
     }
 
     /// <summary>
-    /// Every call schedules one more beginNextRdmRound, so several passing rolls in one step
-    /// schedule several reopenings.
+    /// Every call replaces the pending beginNextRdmRound, so the chosen attack's cooldown alone
+    /// reopens the selection.
     /// </summary>
     void cooldown(float cd)
     {
+        CancelInvoke("beginNextRdmRound");
         Invoke("beginNextRdmRound", cd);
     }
 

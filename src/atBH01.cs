@@ -112,6 +112,7 @@ public class atBH01 : atFighter
 
     void cooldown(float cd)
     {
+        CancelInvoke("beginNextRdmRound");
         Invoke("beginNextRdmRound", cd);
     }
     

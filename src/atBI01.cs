@@ -116,6 +116,7 @@ public class atBI01 : atFighter
 
     void cooldown(float cd)
     {
+        CancelInvoke("beginNextRdmRound");
         Invoke("beginNextRdmRound", cd);
     }
     

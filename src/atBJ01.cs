@@ -110,6 +110,7 @@ public class atBJ01 : atFighter
 
     void cooldown(float cd)
     {
+        CancelInvoke("beginNextRdmRound");
         Invoke("beginNextRdmRound", cd);
     }
     

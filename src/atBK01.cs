@@ -58,8 +58,8 @@ public class atBK01 : atFighter
         }
         
         // The four checks run in sequence and each later success overwrites the earlier picks, so
-        // the last passing check wins. Every success also queues its own cooldown Invoke, so
-        // several rounds can be pending at once.
+        // the last passing check wins. Every success also replaces the cooldown Invoke, so
+        // one round is pending at a time.
         if (getNextAttack)
         {
             if (Random.value <= .33f)
@@ -160,6 +160,7 @@ public class atBK01 : atFighter
     {
         // Reflection-based Invoke. Renaming beginNextRdmRound without updating the string silently
         // breaks the attack loop.
+        CancelInvoke("beginNextRdmRound");
         Invoke("beginNextRdmRound", cd);
     }
     void beginNextRdmRound()

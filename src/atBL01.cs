@@ -111,6 +111,7 @@ public class atBL01 : atFighter
 
     void cooldown(float cd)
     {
+        CancelInvoke("beginNextRdmRound");
         Invoke("beginNextRdmRound", cd);
     }
     void beginNextRdmRound()

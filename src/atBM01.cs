@@ -97,6 +97,7 @@ public class atBM01 : atFighter
 
     void cooldown(float cd)
     {
+        CancelInvoke("beginNextRdmRound");
         Invoke("beginNextRdmRound", cd);
     }
     void beginNextRdmRound()

@@ -52,7 +52,7 @@ public class atBO01 : atFighter {
 		// Assign attacks every cooldown time
 		if(getNextAttack) {
 			// Each check below can pass in the same step. Every pass clears the other flags, so
-			// the last one to pass wins, but every pass still schedules its own cooldown.
+			// the last one to pass wins, and its cooldown replaces the earlier ones.
 			if(Random.value <= 0.7f && FindObjectsOfType(typeof(fireBall)).Length < maxBalls) {
                 attack1 = true;
 
@@ -128,6 +128,7 @@ public class atBO01 : atFighter {
     }
 
 	void cooldown(float cd) {
+		CancelInvoke("beginNextRdmRound");
 		Invoke("beginNextRdmRound", cd);
 	}
 	void beginNextRdmRound() {

@@ -67,8 +67,8 @@ public class atBP01 : atFighter {
 
     void FixedUpdate() {
 		if(getNextAttack) {
-			// As elsewhere, later checks in the same step overwrite earlier picks, and every pass
-			// schedules its own cooldown.
+			// As elsewhere, later checks in the same step overwrite earlier picks and their
+			// cooldowns.
 			if(Random.value <= 0.6f) {
 				attack1 = true;
 
@@ -141,6 +141,7 @@ public class atBP01 : atFighter {
 	}
 
 	void cooldown(float cd) {
+		CancelInvoke("beginNextRdmRound");
 		Invoke("beginNextRdmRound", cd);
 	}
 	void beginNextRdmRound() {

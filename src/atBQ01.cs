@@ -130,6 +130,7 @@ public class atBQ01 : atFighter {
     }
 
     void cooldown(float cd) {
+        CancelInvoke("beginNextRdmRound");
         Invoke("beginNextRdmRound", cd);
     }
 

@@ -52,9 +52,9 @@ public class atBR01 : atFighter {
 
     void FixedUpdate()
     {
-        // All four rolls run in the same tick, so a later success overrides an earlier one, but
-        // each success also queues its own cooldown Invoke. Several successes in one tick
-        // therefore reopen picking at the shortest of their cooldowns.
+        // All four rolls run in the same tick, so a later success overrides an earlier one, and
+        // its cooldown Invoke replaces the earlier one, so picking reopens after the chosen
+        // attack's cooldown.
         if (getNextAttack)
         {
             // isFiring blocks new picks while a thrower is warming up or active, so the movement
@@ -117,6 +117,7 @@ public class atBR01 : atFighter {
 
     private void cooldown(float cd)
     {
+        CancelInvoke("beginNextRdmRound");
         Invoke("beginNextRdmRound", cd);
     }
     private void beginNextRdmRound()

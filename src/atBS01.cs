@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Boss that picks blades, paired lasers, a weaving uShot or a charge. Rolls happen in order and a
-/// later success replaces an earlier one; each success queues its own cooldown.
+/// later success replaces an earlier one; each success replaces the cooldown.
 /// </summary>
 public class atBS01 : atFighter {
     public GameObject bladeGO;
@@ -106,6 +106,7 @@ public class atBS01 : atFighter {
 
     private void cooldown(float cd)
     {
+        CancelInvoke("beginNextRdmRound");
         Invoke("beginNextRdmRound", cd);
     }
     private void beginNextRdmRound()

@@ -71,7 +71,7 @@ public class atBT01 : atFighter {
             }
 
             // Every roll can succeed in the same tick. A later success clears the earlier attack
-            // flags, but each one still queues a cooldown.
+            // flags and replaces the queued cooldown.
             if (Random.value <= 0.9f && !glowing)
             {
                 attack1 = attack2 = false;
@@ -103,6 +103,7 @@ public class atBT01 : atFighter {
     }
     private void cooldown(float cd)
     {
+        CancelInvoke("beginNextRdmRound");
         Invoke("beginNextRdmRound", cd);
     }
     private void beginNextRdmRound()

@@ -115,10 +115,11 @@ public class atBU01 : atFighter {
 
 
 	/// <summary>
-	/// Calls to this stack up as separate Invokes, so if several attacks hit in one roll, the next
-	/// roll comes after the shortest of those cooldowns.
+	/// Each call replaces the pending Invoke, so if several attacks hit in one roll, the next
+	/// roll comes after the cooldown of the one chosen last.
 	/// </summary>
 	private void cooldown(float cd) {
+		CancelInvoke ("beginNextRdmRound");
 		Invoke ("beginNextRdmRound", cd);
 	}
 	private void beginNextRdmRound() {

@@ -124,6 +124,7 @@ public class atBV01 : atFighter {
 	// ACTIONS AND ATTACKS -----------------------------------------------------
 	
 	private void cooldown(float cd) {
+		CancelInvoke ("beginNextRdmRound");
 		Invoke ("beginNextRdmRound", cd);
 	}
 	private void beginNextRdmRound() {

@@ -108,6 +108,7 @@ public class atBW01 : atFighter {
 	// ACTIONS AND ATTACKS -----------------------------------------------------
 	
 	private void cooldown(float cd) {
+		CancelInvoke ("beginNextRdmRound");
 		Invoke ("beginNextRdmRound", cd);
 	}
 	private void beginNextRdmRound() {

@@ -201,6 +201,7 @@ public class atBX01 : atFighter {
     /// timers.
     /// </summary>
     void cooldown(float cd) {
+        CancelInvoke("beginNextRdmRound");
         Invoke("beginNextRdmRound", cd);
     }
 
@@ -287,7 +288,7 @@ public class atBX01 : atFighter {
         rdm1 = Random.Range(0, spreadPnts.Length);
         rdm2 = Random.Range(0, dirs.Length);
         GameObject shot = Instantiate(spreadGO, new Vector2(spreadPnts[rdm1].transform.position.x, spreadPnts[rdm1].transform.position.y), Quaternion.identity);
-        shot.GetComponent<Rigidbody2D>().velocity = new Vector3(dirs[rdm2], shot.GetComponent<enemyProjectile>().speed, 0);
+        shot.GetComponent<Rigidbody2D>().velocity = new Vector3(dirs[rdm2], -shot.GetComponent<enemyProjectile>().speed, 0);
     }
     #endregion
 

@@ -137,6 +137,7 @@ public class atBY01 : atFighter {
 
     #region basic methods
     void cooldown(float cd) {
+        CancelInvoke("beginNextRdmRound");
         Invoke("beginNextRdmRound", cd);
     }
 

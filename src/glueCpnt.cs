@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Pins the object to a fixed local position and its starting rotation every step, whatever the
+/// Pins the object to a fixed local position and its starting local rotation every step, whatever the
 /// parent does.
 /// </summary>
 public class glueCpnt : MonoBehaviour {
@@ -11,7 +11,7 @@ public class glueCpnt : MonoBehaviour {
 
     // Use this for initialization
     void Start () {
-        rotation = transform.rotation;
+        rotation = transform.localRotation;
     }
 	
 	// Update is called once per frame

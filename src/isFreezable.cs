@@ -9,9 +9,9 @@ public class isFreezable : MonoBehaviour {
         freezingShot freezeShot = collision.GetComponent<freezingShot>();
 
         if (freezeShot) {
-            // The current values are captured on every freezing hit, so a second hit while frozen
-            // saves the frozen speed and colour and later restores those instead.
-            getCurrentValues();
+            // The values are captured only when not frozen already, so a second hit while frozen
+            // keeps the speed and colour from before the first.
+            if (!IsInvoking("restoreSpeed")) getCurrentValues();
             setFreezeValues(freezeShot);
             Invoke("restoreSpeed", freezeShot.getFreezeTime());
         }

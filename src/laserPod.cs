@@ -119,8 +119,8 @@ public class laserPod : MonoBehaviour {
 		targetReached = false;
 		beam.SetActive(false);
 
-		// The try/catch keeps the pod from throwing if the boss is gone mid-sweep.
-		if(boss.GetComponent<atBP01>()) {
+		// The check and the try/catch keep the pod from throwing if the boss is gone mid-sweep.
+		if(boss && boss.GetComponent<atBP01>()) {
             try {
                 boss.GetComponent<atBP01>().refreshCornerSweep();
             }

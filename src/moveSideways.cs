@@ -12,11 +12,11 @@ public class moveSideways : MonoBehaviour {
 		if(transform.position.y <= heightUmbral) {
 			if(moveLeft) {
 				GetComponent<Rigidbody2D>().velocity = new Vector2(-GetComponent<enemyProjectile>().speed, 0f);
-				transform.position = Vector3.MoveTowards(transform.position, new Vector2(-50f, 0f), GetComponent<enemyProjectile>().speed * Time.deltaTime);
+				transform.position = Vector3.MoveTowards(transform.position, new Vector2(-50f, transform.position.y), GetComponent<enemyProjectile>().speed * Time.deltaTime);
 			}
 			else {
 				GetComponent<Rigidbody2D>().velocity = new Vector2(GetComponent<enemyProjectile>().speed, 0f);
-				transform.position = Vector3.MoveTowards(transform.position, new Vector2(50f, 0f), GetComponent<enemyProjectile>().speed * Time.deltaTime);
+				transform.position = Vector3.MoveTowards(transform.position, new Vector2(50f, transform.position.y), GetComponent<enemyProjectile>().speed * Time.deltaTime);
 			}
 		}
 	}

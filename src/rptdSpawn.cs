@@ -10,8 +10,8 @@ public class rptdSpawn: MonoBehaviour
 
     void Start()
     {
-        // Start follows OnEnable, so the first enable schedules spawning twice.
-        InvokeRepeating("spawnGo", spawnDelay, spawnDelay);
+        // Start follows OnEnable, which has already scheduled the spawning.
+        if (!IsInvoking("spawnGo")) InvokeRepeating("spawnGo", spawnDelay, spawnDelay);
     }
 
     private void spawnGo()

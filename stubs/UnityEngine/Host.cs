@@ -457,6 +457,11 @@ namespace UnityEngine
             invokes.RemoveAll(t => t.owner == (object)owner && (method == null || t.method == method));
         }
 
+        internal static bool IsInvoking(MonoBehaviour owner, string method)
+        {
+            return invokes.Any(t => t.owner == (object)owner && t.method == method);
+        }
+
         static void RunInvokes()
         {
             while (true)

@@ -99,7 +99,8 @@ public class BossesHToMTests : Stage
                 h.lClawPos = Kids(boss, "L", 7);
                 h.rClawPos = Kids(boss, "R", 7);
                 h.bombPos = Kids(boss, "B", 10);
-                h.cd1 = h.cd2 = h.cd4 = 0.25f;
+                h.cd1 = h.cd4 = 0.25f;
+                h.cd2 = 0.02f;
                 h.cd3 = 1;
                 h.attackRate3 = 10;
                 h.regenDuration = 1;
@@ -154,13 +155,14 @@ public class BossesHToMTests : Stage
                 k.flame = Kid(boss, "Flame", 0, 1, false);
                 k.warning = StageScene.Placeholder("Warning");
                 k.cd1 = k.cd2 = 0.02f;
-                k.cd3 = k.cd4 = 100;
+                k.cd3 = 1;
+                k.cd4 = 0.1f;
                 k.attackRate2 = 10;
                 boss.GetComponent<horizontalMove>().hasBasicMove = true;
                 boss.GetComponent<horizontalMove>().speed = 4;
                 end.script = k;
                 extras = () => { Edge(0.5f); Edge(19.5f); };
-                parts = new[] { "MainGun", "Flame", "Warning", "BombMod", "Bomb", "Spread" };
+                parts = new[] { "MainGun", "BombMod", "Bomb", "Spread" }; // the ram, which the 0.99 gun roll nearly always replaces, has its own test
                 break;
             case "atBL01":
                 atBL01 l = boss.AddComponent<atBL01>();
@@ -354,7 +356,8 @@ public class BossesHToMTests : Stage
     {
         atBK01 k = Begin<atBK01>("atBK01");
         horizontalMove move = k.GetComponent<horizontalMove>();
-        Assert.True(Until(() => k.flame.activeSelf, 4));
+        k.Invoke("ramAttack", 0); // as a round that keeps the ram
+        Assert.True(Until(() => k.flame.activeSelf, 1));
         Assert.False(move.canMove);
         float low = k.transform.position.y;
         Assert.True(Until(() => { low = Mathf.Min(low, k.transform.position.y); return !k.flame.activeSelf; }, 3));

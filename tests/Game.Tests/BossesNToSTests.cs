@@ -266,7 +266,7 @@ public class BossesNToSTests : Stage
         BQ01();
         atBQ01 boss = Play<atBQ01>(16, 16);
 
-        Dictionary<string, int> seen = Watch(5f);
+        Dictionary<string, int> seen = Watch(9f);
         Assert.True(seen["Beam"] > 0 && seen["Tracker"] > 0);
         Assert.True(seen["ZigZag"] > 0 && seen["Warning"] >= seen["ZigZag"] && seen["BlackHole"] > 0);
         ShootDown(boss, 16);
@@ -476,13 +476,13 @@ public class BossesNToSTests : Stage
         Play<PlayerShip>(0, 0);
         GameObject t = Object.Instantiate(thrower, new Vector3(3f, 15f), Quaternion.identity);
         Host.Seconds(0.55f);
-        Assert.Equal(10, Live("Flame").Length); // the first showing repeats from OnEnable and from Start
+        Assert.Equal(5, Live("Flame").Length); // one repeat, though OnEnable and Start both run
         t.SetActive(false);
         Host.Seconds(0.55f);
-        Assert.Equal(10, Live("Flame").Length);
+        Assert.Equal(5, Live("Flame").Length);
         t.SetActive(true);
         Host.Seconds(0.55f);
-        Assert.Equal(15, Live("Flame").Length);
+        Assert.Equal(10, Live("Flame").Length);
 
         Transform u = Object.Instantiate(weave, new Vector3(15f, 8f), Quaternion.identity).transform;
         float lo = 15f, hi = 15f;

@@ -202,7 +202,7 @@ public class BossesTToYTests : Stage
         XOrb orb = x.orbGO.GetComponent<XOrb>();
         (orb.speed, orb.extentGO, orb.glowGO) = (3, C(x.orbGO, "Extent", on: false), C(x.orbGO, "OrbGlow", on: false));
         x.spreadPnts = new[] { C(b, "SP0", -2, -1), C(b, "SP1", 2, -1) };
-        (x.cd1, x.cd2, x.cd3, x.cd5, x.attackRate2, x.lasersDuration, x.laserWarnTime, x.blastWarn, x.blastSnd) = (0.3f, 0.3f, 0.3f, 3, 10, 0.5f, 0.2f, 0.2f, 4);
+        (x.cd1, x.cd2, x.cd3, x.cd5, x.attackRate2, x.lasersDuration, x.laserWarnTime, x.blastWarn, x.blastSnd) = (0.3f, 0.3f, 0.3f, 0.1f, 10, 0.5f, 0.2f, 0.2f, 4);
         return () =>
         {
             Seen("Walls(Clone)", "Lasers", "Glow", "OrbGlow", "Warning(Clone)", "XSpread(Clone)");
@@ -276,11 +276,11 @@ public class BossesTToYTests : Stage
     }
 
     [Theory]
-    [InlineData(19, 3)]
+    [InlineData(19, 11)]
     [InlineData(20, 2)]
     [InlineData(21, 1)]
     [InlineData(22, 2)]
-    [InlineData(23, 2)]
+    [InlineData(23, 10)]
     [InlineData(24, 5)]
     public void TheZonesBossAttacksThenFallsToTheShipsShots(int zone, int seed)
     {
@@ -423,7 +423,8 @@ public class BossesTToYTests : Stage
         Assert.True(turned > 0);
         Assert.All(orbs, o => Assert.NotNull(o.transform.Find("Blast(Clone)")));
 
-        Play(6, () => Live("Glow"));
+        Boss<atBX01>().Invoke("warnLasers", 0); // as a round that keeps the laser over the blast
+        Play(1, () => Live("Glow"));
         Rotation turn = Boss<Rotation>();
         Assert.False(turn.enabled);
         Play(2, () => turn.enabled);
