@@ -122,8 +122,7 @@ public class Fire1 : MonoBehaviour
 
     private void checkDualShot()
     {
-        if (projectile.GetComponent<isDualShot>())
-            this.isDualShot = true;
+        this.isDualShot = projectile.GetComponent<isDualShot>() != null;
     }
 
     public void GunfireFlashOn()

@@ -110,8 +110,7 @@ public class Fire2 : MonoBehaviour
 
     private void checkDualShot()
     {
-        if (projectile.GetComponent<isDualShot>())
-            this.isDualShot = true;
+        this.isDualShot = projectile.GetComponent<isDualShot>() != null;
     }
 
     public void GunfireFlashOn()

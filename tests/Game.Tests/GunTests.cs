@@ -196,6 +196,13 @@ public class GunTests : Stage
         Host.SetButton("Fire1", false);
         Assert.Equal(new[] { x - 0.5f, x + 0.5f }, Shots("Weapon0").Select(s => s.transform.position.x).OrderBy(v => v));
         Assert.Equal(358, pm.playerAmmo);
+        pm.playerWpn1 = 2;
+        ship.GetComponent<Fire1>().initialize();
+        Host.Seconds(0.2f);
+        Host.SetButton("Fire1", true);
+        Host.Frames(1);
+        Host.SetButton("Fire1", false);
+        Assert.Equal((1, 239), (Shots("Weapon2").Length, pm.playerAmmo));
 
         pm.playerSecAmmo = 0;
         try
