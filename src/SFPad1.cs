@@ -30,13 +30,13 @@ public class SFPad1 : MonoBehaviour {
 				
 					touchCtrl.moveRightPress();
 					Debug.Log("RIGHT");
+				}
 
 				//Reset
-					if(Input.GetTouch(i).phase == TouchPhase.Ended)
-					{
-						// Release is sent only on the frame a touch ends inside this same zone.
-						touchCtrl.moveRightRelease();
-					}
+				// A touch ending anywhere releases, so one slid out of its zone does not leave the ship moving.
+				if(Input.GetTouch(i).phase == TouchPhase.Ended)
+				{
+					touchCtrl.moveRightRelease();
 				}
 			
 				if(left.Contains(Input.GetTouch(i).position))
@@ -44,12 +44,12 @@ public class SFPad1 : MonoBehaviour {
 
 					touchCtrl.moveLeftPress();
 					Debug.Log("LEFT");
+				}
 
 				//Reset
-					if(Input.GetTouch(i).phase == TouchPhase.Ended)
-					{
-						touchCtrl.moveLeftRelease();
-					}
+				if(Input.GetTouch(i).phase == TouchPhase.Ended)
+				{
+					touchCtrl.moveLeftRelease();
 				}
 			}
 		}

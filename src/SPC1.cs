@@ -43,11 +43,12 @@ public class SPC1 : MonoBehaviour {
 				{
 					touchCtrl.fireMissilePress();
 					Debug.Log("MISSILE FIRED");
+				}
 
-					if(Input.GetTouch(i).phase == TouchPhase.Ended)
-					{
+				// Any touch ending releases, wherever it ends and however many touches there are.
+				if(Input.GetTouch(i).phase == TouchPhase.Ended)
+				{
 					touchCtrl.fireMissileRelease();
-					}
 				}
 			}
 		}

@@ -34,6 +34,7 @@ public class TouchControl : MonoBehaviour {
 		triggerFireBomb = false;
 		triggerHeal = false;
 		triggerFlashlight = false;
+		triggerRsrch = false;
 		triggerNextMsg = false;
 	
 	}

@@ -125,7 +125,7 @@ public class StageStartTests : Stage
     }
 
     [Fact]
-    public void TouchPadsPressAndReleaseInTheirZonesAndStayOnlyForTheirSetting()
+    public void TouchPadsPressInTheirZonesReleaseOnAnyEndAndStayOnlyForTheirSetting()
     {
         GameObject ship = stage.ships[0];
         ship.AddComponent<SFPad1>();
@@ -170,11 +170,18 @@ public class StageStartTests : Stage
             Host.Frames(1);
             Assert.Equal(0f, TouchControl.touchMoveHor);
             Assert.False(TouchControl.triggerFireMissile);
+            Host.SetTouches(Finger(100f, 600f), Finger(540f, 1800f));
+            Host.Frames(1);
+            Host.SetTouches(Finger(540f, 1000f, TouchPhase.Ended), Finger(540f, 1500f, TouchPhase.Ended));
+            Host.Frames(1);
+            Assert.Equal((0f, false), (TouchControl.touchMoveHor, TouchControl.triggerFireMissile));
             Host.SetTouches();
 
             PlayerPrefsManager.SetMobileCtrl(2);
+            ship.GetComponent<TouchControl>().investigatePress();
             Object.FindObjectOfType<LevelManager>().LoadLevel("Game");
             Host.Frames(2);
+            Assert.False(TouchControl.triggerRsrch);
             ship = StageScene.Ship();
             Assert.NotNull(ship.GetComponent<SFPad2>());
             Assert.Null(ship.GetComponent<SPC1>());
