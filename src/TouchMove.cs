@@ -96,13 +96,14 @@ public class TouchMove : MonoBehaviour
 
     /// <summary>
     /// The speed is saved before zeroing so the coroutine restores it after stopTime; a second call
-    /// while stopped saves zero and leaves the ship stopped.
+    /// while stopped saves zero, so it restores nothing and the first call's restore stands.
     /// </summary>
     public void StopMovement(float stopTime)
     {
         float restoreSpeed = moveSpeed;
         moveSpeed = 0;
-        StartCoroutine(RestoreMovement(stopTime, restoreSpeed));
+        if (restoreSpeed > 0)
+            StartCoroutine(RestoreMovement(stopTime, restoreSpeed));
     }
 
     System.Collections.IEnumerator RestoreMovement(float time, float speed)

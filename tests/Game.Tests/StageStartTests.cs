@@ -115,6 +115,12 @@ public class StageStartTests : Stage
             ship.GetComponent<TouchControl>().moveRightPress();
             Host.Seconds(0.4f);
             Assert.Equal(10f, ship.transform.position.x, 3);
+            TouchMove move = ship.GetComponent<TouchMove>();
+            move.StopMovement(0.2f);
+            Host.Seconds(0.1f);
+            move.StopMovement(0.2f);
+            Host.Seconds(0.4f);
+            Assert.Equal(speed, move.moveSpeed, 3);
         }
         finally { TouchControl.touchMoveHor = 0; }
     }
