@@ -248,6 +248,12 @@ public class WpnDataManager : MonoBehaviour {
     /// </summary>
     public void genAllData() {
 
+        // Load calls this again after Start, so the entries are rebuilt, not added a second time.
+        weaponStats.Clear();
+        msleBombStats.Clear();
+        shipStats.Clear();
+        shipModStats.Clear();
+
         genWpnData();
         genMsleBmbData();
         genShipData();

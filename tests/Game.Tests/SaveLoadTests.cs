@@ -105,7 +105,7 @@ public class SaveLoadTests : Stage
         wpnData = Object.FindObjectOfType<WpnDataManager>();
         Assert.Equal(new[] { 4321, 3, 3, 9, 11, 1, 2 }, new[] { pm.playerCredits, pm.playerShip, pm.activePlayer, pm.playerWpn1, pm.playerWpn2, pm.stSaves, pm.saveSlot });
         Assert.Equal(2, wpnData.wpnUpgrades[9, 0]);
-        Assert.Equal(2, wpnData.weaponStats[9].dmgLv);
+        Assert.Equal((2, 12, 3), (wpnData.weaponStats[9].dmgLv, wpnData.weaponStats.Count, wpnData.shipModStats.Count));
         Assert.Equal(new Vector2(4, 2), Object.FindObjectOfType<playerShipSpawner>().spawnPos);
         bool[,] zones = Object.FindObjectOfType<ZoneManager>().zoneStatus;
         Assert.True(zones[1, 3] && zones[0, 2] && zones[2, 0]);
