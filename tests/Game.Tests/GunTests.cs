@@ -203,6 +203,11 @@ public class GunTests : Stage
         Host.Frames(1);
         Host.SetButton("Fire1", false);
         Assert.Equal((1, 239), (Shots("Weapon2").Length, pm.playerAmmo));
+        Fire2 f2 = ship.GetComponent<Fire2>();
+        pm.playerWpn2 = 0;
+        f2.initialize();
+        pm.playerWpn2 = 1;
+        f2.initialize();
 
         pm.playerSecAmmo = 0;
         try
