@@ -196,6 +196,18 @@ public class GunTests : Stage
         Host.SetButton("Fire1", false);
         Assert.Equal(new[] { x - 0.5f, x + 0.5f }, Shots("Weapon0").Select(s => s.transform.position.x).OrderBy(v => v));
         Assert.Equal(358, pm.playerAmmo);
+        pm.playerWpn1 = 2;
+        ship.GetComponent<Fire1>().initialize();
+        Host.Seconds(0.2f);
+        Host.SetButton("Fire1", true);
+        Host.Frames(1);
+        Host.SetButton("Fire1", false);
+        Assert.Equal((1, 239), (Shots("Weapon2").Length, pm.playerAmmo));
+        Fire2 f2 = ship.GetComponent<Fire2>();
+        pm.playerWpn2 = 0;
+        f2.initialize();
+        pm.playerWpn2 = 1;
+        f2.initialize();
 
         pm.playerSecAmmo = 0;
         try
