@@ -119,6 +119,7 @@ public class SetupAndOptionsTests : Stage
         Host.Frames(2);
         Assert.Equal(0.75f, options.volumeSlider.value);
         Assert.True(options.fireTogle.isOn);
+        Assert.Equal(1, PlayerPrefsManager.GetMobileCtrl());
 
         options.volumeSlider.value = 0.4f;
         options.fireTogle.isOn = false;
