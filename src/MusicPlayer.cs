@@ -32,12 +32,12 @@ public class MusicPlayer : MonoBehaviour
     }
 
     /// <summary>
-    /// Build index picks the clip; any index above 3 logs a message and restarts whichever clip was
-    /// already assigned.
+    /// Build index picks the clip; any index above 3 logs a message and keeps whichever clip was
+    /// already assigned. The clip already playing goes on; any other starts from its beginning.
     /// </summary>
     void OnLevelWasLoaded(int level)
     {
-        music.Stop();
+        AudioClip playing = music.isPlaying ? music.clip : null;
         switch (level)
         {
             case 0: music.clip = menuClip; break;
@@ -50,6 +50,8 @@ public class MusicPlayer : MonoBehaviour
 
             default: Debug.Log("No audio clip for this level exists!"); break;
         }
+        if (music.clip == playing) return;
+        music.Stop();
         music.loop = true;
         music.Play();
     }
