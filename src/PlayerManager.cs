@@ -179,8 +179,6 @@ public class PlayerManager : MonoBehaviour {
         getPlayerPositionAndScene();
 
         BinaryFormatter slotFormatter = new BinaryFormatter();
-        // File.Create replaces any file already in this slot.
-        FileStream slotFile = File.Create(slotDataFile);
 
         PlayerData data = new PlayerData();
 
@@ -224,8 +222,13 @@ public class PlayerManager : MonoBehaviour {
 
         // The file layout follows PlayerData's field names and types. Renaming or retyping a field
         // affects reading files written before the change.
-        slotFormatter.Serialize(slotFile, data);
-        slotFile.Close();
+        // File.Create replaces any file already in this slot.
+        FileStream slotFile = File.Create(slotDataFile);
+        try {
+            slotFormatter.Serialize(slotFile, data);
+        } finally {
+            slotFile.Close();
+        }
 
     }
 
@@ -253,8 +256,12 @@ public class PlayerManager : MonoBehaviour {
             // stream throws SerializationException.
             slotFormatter.Binder = new PlayerDataBinder();
             FileStream slotFile = File.Open(slotDataFile, FileMode.Open);
-            PlayerData data = (PlayerData)slotFormatter.Deserialize(slotFile);
-            slotFile.Close();
+            PlayerData data;
+            try {
+                data = (PlayerData)slotFormatter.Deserialize(slotFile);
+            } finally {
+                slotFile.Close();
+            }
 
             playerHealth = data.pdHealth;
             playerShields = data.pdShields;
