@@ -36,7 +36,7 @@ public class OptionModifier : MonoBehaviour , IPointerDownHandler
         // them.
         if(name=="ArrowL")
         {
-            if(optionsRange.optionCode!= optionsRange.optionsCodes[0])
+            if(savedValue!=0)
             {
                 optionsRange.optionCode=optionsRange.optionsCodes[savedValue-1];
                 optionsRange.SetOption(savedValue-1);
@@ -44,7 +44,7 @@ public class OptionModifier : MonoBehaviour , IPointerDownHandler
         }
         else if(name=="ArrowR")
         {
-            if(optionsRange.optionCode!=optionsRange.optionsCodes[optionsRange.optionsCodes.Length-1])
+            if(savedValue!=optionsRange.optionsCodes.Length-1)
             {
                 optionsRange.optionCode=optionsRange.optionsCodes[savedValue+1];
                 optionsRange.SetOption(savedValue+1);
