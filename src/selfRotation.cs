@@ -75,13 +75,13 @@ public class selfRotation : MonoBehaviour
     void deployShip()
     {
         //creating ship at start position
-        GameObject newShip = Instantiate(movingShip,new Vector2((globalVars.Instance.minX+globalVars.Instance.maxX/2)*2,globalVars.Instance.minY-1),Quaternion.identity) as GameObject;
+        GameObject newShip = Instantiate(movingShip,new Vector2((globalVars.Instance.minX+globalVars.Instance.maxX)/2,globalVars.Instance.minY-1),Quaternion.identity) as GameObject;
         //replacing image with ship image
         newShip.GetComponent<Image>().sprite =this.shipImg[playerManager.activePlayer-1];
         //set parent to hold ui object
         newShip.transform.SetParent (canvas.transform, false);
         //replace ship position inside canvas
-        newShip.transform.position=new Vector2((globalVars.Instance.minX+globalVars.Instance.maxX/2)*2,globalVars.Instance.minY-1);
+        newShip.transform.position=new Vector2((globalVars.Instance.minX+globalVars.Instance.maxX)/2,globalVars.Instance.minY-1);
 
         Invoke("loadNextLevel",timeForNextScene);
     }
