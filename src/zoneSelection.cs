@@ -52,12 +52,13 @@ public class zoneSelection : MonoBehaviour {
 
     public void setStatus(){
         buttonColor = GetComponent<Button>().colors;
-        // The flags are tested in order 0 to 3 and the first true one wins. Only the open state
-        // writes the colours back to the Button and sets nextScene.
+        // The flags are tested in order 0 to 3 and the first true one wins. The closed and open
+        // states write their colours back to the Button; only the open state sets nextScene.
         if(zoneManager.zoneStatus[zoneID,0]){
             buttonColor.normalColor = closed;
             buttonColor.highlightedColor = closed;
             buttonColor.pressedColor = closed;
+            GetComponent<Button>().colors = buttonColor;
             GetComponent<Button>().enabled = false;
         }else if(zoneManager.zoneStatus[zoneID,1]){
             buttonColor.normalColor = stageN;
