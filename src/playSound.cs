@@ -7,8 +7,6 @@ public class playSound : MonoBehaviour {
 
 	void Start () {
         musicManager = FindObjectOfType<MusicManager>();
-        // The sound plays in both Start and OnEnable, so the first activation can play it twice.
-        musicManager.playSE("SFX", sndID);
 	}
     
     void OnEnable() {
