@@ -70,7 +70,8 @@ public class prepPurchase : MonoBehaviour
         playerManager = FindObjectOfType<PlayerManager>();
         musicManager = FindObjectOfType<MusicManager>();
         // This is delayed by half a second so the cost label has been filled in before it is
-        // parsed. Until then iCost is 0, and spawnDialog opens no dialog.
+        // parsed. Until then iCost is 0, so spawnDialog's funds check passes on any credit
+        // balance.
         Invoke("getCost", 0.5f);
 
         if (isWpn)
@@ -392,7 +393,7 @@ public class prepPurchase : MonoBehaviour
     public void spawnDialog()
     {
         //Check if the user has the funds
-        if(iCost > 0 && playerManager.playerCredits >= iCost && !isMod)
+        if(playerManager.playerCredits >= iCost && !isMod)
         {
             //Enable the screen shield
             screenShield.SetActive(true);
@@ -468,7 +469,7 @@ public class prepPurchase : MonoBehaviour
                 }
             }
         }
-        else if(iCost > 0 && playerManager.playerCredits >= iCost && isMod && playerManager.playerNodes >= 1)
+        else if(playerManager.playerCredits >= iCost && isMod && playerManager.playerNodes >= 1)
         {
             //Enable the screen shield
             screenShield.SetActive(true);
@@ -485,8 +486,8 @@ public class prepPurchase : MonoBehaviour
         }
         else
         {
-            // This also plays when a module button is pressed without a power node, or any button
-            // before its cost is read, not only when credits run short.
+            // This also plays when a module button is pressed without a power node, not only when
+            // credits run short.
             musicManager.playSE("SFX", noFundsSnd);
         }
     }
