@@ -304,9 +304,14 @@ public class BossesAToGTests : Stage
         b.chaserMsleGO = Shot("Chaser", typeof(timedHomming));
         b.sGunG0 = Shot("SideShot");
         b.sGunPods = new[] { Child(b.gameObject, "SPodL", -2, 0), Child(b.gameObject, "SPodR", 2, 0) };
-        bool beamsOn = false, beamsOff = false;
+        bool beamsOn = false, beamsOff = false, gunTooSoon = false;
+        int guns = 0, frame = 0, fired = -99;
         watch = () =>
         {
+            // The machine gun fires again only after its cd2 lock (5 frames).
+            int n = Object.FindObjectsOfType<Transform>().Count(t => t.name == "MGun(Clone)");
+            if (n > guns) (gunTooSoon, fired) = (gunTooSoon || frame - fired < 5, frame);
+            (guns, frame) = (n, frame + 1);
             // While the beams are on the boss sweeps with the basic move; they go off after beamLife.
             bool lit = boss.transform.Find("TwinBeams").gameObject.activeSelf;
             if (lit) Assert.True(boss.GetComponent<horizontalMove>().hasBasicMove);
@@ -318,6 +323,7 @@ public class BossesAToGTests : Stage
             Seen("TwinBeams", "BeamWarning(Clone)", "MGun(Clone)", "Chaser(Clone)", "SideShot(Clone)");
             Assert.Same(boss.transform, GameObject.Find("BeamWarning(Clone)").transform.parent);
             Assert.True(beamsOff);
+            Assert.False(gunTooSoon);
         };
     }
 
@@ -328,7 +334,7 @@ public class BossesAToGTests : Stage
     [InlineData(3, 1)]
     [InlineData(4, 1)]
     [InlineData(5, 3)]
-    [InlineData(6, 16)]
+    [InlineData(6, 35)]
     public void BossOfItsZoneLaunchesItsAttacksAndFallsToTheShipsShots(int zone, int seed)
     {
         Action check = new Func<Action>[] { BA, BB, BC, BD, BE, BF, BG }[zone]();
@@ -340,6 +346,16 @@ public class BossesAToGTests : Stage
         Assert.Single(Object.FindObjectsOfType<Transform>(), t => t.name == "FinalBlast(Clone)");
         Assert.True(Object.FindObjectOfType<ZoneManager>().zoneStatus[zone, 3]);
         Assert.Empty(Host.errors);
+    }
+
+    [Theory]
+    [InlineData(3)]
+    [InlineData(4)]
+    public void ARoundWaitsForTheCooldownOfTheAttackItKeeps(int zone)
+    {
+        new Func<Action>[] { BA, BB, BC, BD, BE, BF, BG }[zone]();
+        Begin(zone, 1);
+        Assert.InRange(RoundGap(boss.GetComponent<atFighter>(), 5), 5, 250); // 0.1 s or more apart
     }
 
     static GameObject Spawn(GameObject prefab, float x, float y, float vx = 0, float vy = 0)

@@ -82,7 +82,7 @@ public class BossesHToMTests : Stage
         bossExplosion end = boss.AddComponent<bossExplosion>();
         end.explosionGO = StageScene.Placeholder("Blast");
         end.finalExplosionGO = StageScene.Placeholder("FinalBlast");
-        end.cooldown = 0.15f; // not a multiple of 0.02: at exactly 0 bossExplosion never ends
+        end.cooldown = 0.15f;
         end.explosionRate = 1;
         switch (name)
         {
@@ -294,6 +294,17 @@ public class BossesHToMTests : Stage
         Assert.Contains("FinalBlast", seen);
         Assert.True(Object.FindObjectOfType<ZoneManager>().zoneStatus[Zone(name), 3]);
         Assert.Empty(Host.errors);
+    }
+
+    [Theory]
+    [InlineData("atBH01")]
+    [InlineData("atBI01")]
+    [InlineData("atBJ01")]
+    [InlineData("atBK01")]
+    [InlineData("atBL01")]
+    public void ARoundWaitsForTheCooldownOfTheAttackItKeeps(string name)
+    {
+        Assert.InRange(RoundGap(Begin<atFighter>(name), 5), 5, 250); // 0.1 s or more apart
     }
 
     [Fact]

@@ -206,6 +206,7 @@ public class BossesTToYTests : Stage
         return () =>
         {
             Seen("Walls(Clone)", "Lasers", "Glow", "OrbGlow", "Warning(Clone)", "XSpread(Clone)");
+            Assert.All(Object.FindObjectsOfType<enemyProjectile>(), p => Assert.True(p.name != "XSpread(Clone)" || p.GetComponent<Rigidbody2D>().velocity.y < 0));
             Assert.True(N("XTracker") > 0 && N("XTracker") % 2 == 0);
             Assert.Null(Live("Beams"));
             Assert.All(Object.FindObjectsOfType<XOrb>(), o => Assert.NotNull(o.transform.Find("Blast(Clone)")));
@@ -305,6 +306,17 @@ public class BossesTToYTests : Stage
     }
 
     // ---- The rules that the bosses' parts rest on ----
+
+    [Theory]
+    [InlineData(20)]
+    [InlineData(24)]
+    public void ARoundWaitsForTheCooldownOfTheAttackItKeeps(int zone)
+    {
+        Build(zone);
+        Start(zone);
+        Host.Frames(1);
+        Assert.InRange(RoundGap(Boss<Boss>().GetComponent<atFighter>(), 5), 5, 250); // 0.1 s or more apart
+    }
 
     [Fact]
     public void AtBT01sLaunchedWingDocksAgainAfterASecondWithinReachAndItsLaserOrderHoldsTheSentries()

@@ -269,7 +269,10 @@ public class EnemyTests : Stage
         Host.Seconds(0.6f);
         // 0.1 a step to the origin, then to (4, 0); gone at the last waypoint.
         Assert.True(path.transform.position == new Vector3(1.9f, 0));
-        (float min, float max) = Sweep(mover.transform, 150);
+        (float min, float max) = Sweep(mover.transform, 40);
+        Assert.True(path && path.transform.position.x < 4); // turned to the last waypoint, still on its way
+        (float min2, float max2) = Sweep(mover.transform, 110);
+        (min, max) = (Mathf.Min(min, min2), Mathf.Max(max, max2));
         Assert.False(path);
         // Edges 1 and 19 less half its width, passed by at most one step.
         Assert.True(min < 1.5f && min >= 1.3f && max > 18.5f && max <= 18.7f);
@@ -281,13 +284,65 @@ public class EnemyTests : Stage
         Object.Instantiate(ice, mover.transform.position, Quaternion.identity);
         Host.Frames(2);
         Assert.Equal((1f, Color.black), (mover.speed, mover.GetComponent<SpriteRenderer>().color));
-        Host.Seconds(0.5f);
+        Object.Instantiate(ice, mover.transform.position, Quaternion.identity); // a second hit while frozen
+        Host.Seconds(0.55f);
         Assert.Equal((10f, Color.white), (mover.speed, mover.GetComponent<SpriteRenderer>().color));
 
         Object.Destroy(partner);
         Host.Seconds(0.5f);
         Assert.Equal(15f, mover.speed);
         Assert.False(watcher);
+    }
+
+    [Fact]
+    public void LegacyEnemyTakesAShotOnceAndItsFormationThawsAfterTheFirstFreezeOrTheFrozenEnemysDeath()
+    {
+        EnemySpawner spawner = null;
+        Scene(() =>
+        {
+            GameObject score = new GameObject("scoreText");
+            score.AddComponent<scoreManager>().creditsText = score.AddComponent<Text>();
+            GameObject drone = Body("Drone");
+            drone.AddComponent<EnemyBackup>().health = 100;
+            spawner = Formation(Body("Formation", 10, 11, true), drone, 10f);
+        });
+        Host.Seconds(0.3f);
+        EnemyBackup[] e = spawner.GetComponentsInChildren<EnemyBackup>();
+        Object.Instantiate(StageScene.Shot("Shot", 0, "playerProjectile"), e[0].transform.position, Quaternion.identity);
+        Host.Frames(1);
+        Assert.Equal(100 - Object.FindObjectOfType<WpnDataManager>().weaponStats[0].damage[0], e[0].health);
+
+        GameObject ice = Body("Freeze");
+        ice.AddComponent<Rigidbody2D>();
+        freezingShot fs = ice.AddComponent<freezingShot>();
+        (fs.freezeTime, fs.freezeSpeed, fs.freezeColor) = (0.5f, 1f, Color.black);
+        void Freeze(int i) { Object.Destroy(Object.Instantiate(ice, e[i].transform.position, Quaternion.identity), 0.05f); }
+        Freeze(0);
+        Host.Seconds(0.1f);
+        Freeze(1); // while the formation is frozen
+        Host.Seconds(0.6f);
+        Assert.Equal(10f, spawner.speed);
+        Freeze(2);
+        Host.Seconds(0.1f);
+        Assert.Equal(1f, spawner.speed);
+        Object.Destroy(e[2].gameObject);
+        Host.Frames(1);
+        Assert.Equal(10f, spawner.speed);
+    }
+
+    [Fact]
+    public void GluedPartKeepsItsTurnOnATurnedHull()
+    {
+        GameObject part = null;
+        Scene(() =>
+        {
+            GameObject hull = Body("Hull", 5, 5, true);
+            hull.transform.eulerAngles = new Vector3(0, 0, 90);
+            (part = Host.Child(hull, "Part")).AddComponent<glueCpnt>().lPos = new Vector3(1, 0);
+        });
+        Host.Frames(2);
+        Assert.Equal(90, part.transform.eulerAngles.z, 3);
+        Assert.Equal(new Vector3(5, 6), part.transform.position);
     }
 
     [Fact]

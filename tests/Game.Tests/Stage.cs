@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -37,6 +38,28 @@ public abstract class Stage : IDisposable
         SceneManager.sceneLoaded += (scene, mode) => { if (scene.name == name) build(); };
         SceneManager.LoadScene(name);
         Host.Frames(1);
+    }
+
+    /// <summary>
+    /// Gives the boss's cooldowns cd1, cd2, ... the lengths 0.1, 0.2, ... seconds and returns the
+    /// fewest frames between two attack rounds that it opens (its getNextAttack turning true) in
+    /// the seconds.
+    /// </summary>
+    protected static int RoundGap(Component boss, float seconds)
+    {
+        Type type = boss.GetType();
+        for (int i = 1; type.GetField("cd" + i) != null; i++) type.GetField("cd" + i).SetValue(boss, 0.1f * i);
+        FieldInfo open = type.GetField("getNextAttack", BindingFlags.NonPublic | BindingFlags.Instance);
+        int gap = int.MaxValue, last = -1;
+        for (int n = 0; n < seconds / 0.02f; n++)
+        {
+            bool was = (bool)open.GetValue(boss);
+            Host.Frames(1);
+            if (was || !(bool)open.GetValue(boss)) continue;
+            if (last >= 0) gap = Math.Min(gap, n - last);
+            last = n;
+        }
+        return gap;
     }
 
     public void Dispose()
