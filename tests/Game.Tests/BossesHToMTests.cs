@@ -274,13 +274,10 @@ public class BossesHToMTests : Stage
         return Object.FindObjectOfType<Boss>().GetComponent<T>();
     }
 
+    public static IEnumerable<object[]> Bosses() { return Names.Select(n => new object[] { n }); }
+
     [Theory]
-    [InlineData("atBH01")]
-    [InlineData("atBI01")]
-    [InlineData("atBJ01")]
-    [InlineData("atBK01")]
-    [InlineData("atBL01")]
-    [InlineData("atBM01")]
+    [MemberData(nameof(Bosses))]
     public void BossOfItsZoneAttacksAndFallsToThePlayersShots(string name)
     {
         GameObject boss = Begin<Boss>(name, true).gameObject;
@@ -297,11 +294,7 @@ public class BossesHToMTests : Stage
     }
 
     [Theory]
-    [InlineData("atBH01")]
-    [InlineData("atBI01")]
-    [InlineData("atBJ01")]
-    [InlineData("atBK01")]
-    [InlineData("atBL01")]
+    [MemberData(nameof(Bosses))]
     public void ARoundWaitsForTheCooldownOfTheAttackItKeeps(string name)
     {
         Assert.InRange(RoundGap(Begin<atFighter>(name), 5), 5, 250); // 0.1 s or more apart
