@@ -87,7 +87,7 @@ public class ArmorRegenerator : MonoBehaviour {
 		else {
 			playerManager.playerHealth = Mathf.Min (playerManager.playerHealth + healthDelta, maxHealth);
 
-			GameObject temp = (GameObject)Instantiate (heart, new Vector2(transform.position.x+0.5f, transform.position.y+0.5f), Quaternion.identity);
+			GameObject temp = Instantiate (heart, new Vector2(transform.position.x+0.5f, transform.position.y+0.5f), Quaternion.identity);
 			temp.transform.parent = transform;
 		}
 

@@ -28,7 +28,7 @@ public class Cryostabilizer : MonoBehaviour {
 		if (upgraded) {
 			
 			// The icon is offset 0.75 right and 0.5 up, and parented so it follows the ship.
-			GameObject temp = (GameObject)Instantiate (fireRateGO, new Vector2(transform.position.x+0.75f, transform.position.y+0.5f), Quaternion.identity);
+			GameObject temp = Instantiate (fireRateGO, new Vector2(transform.position.x+0.75f, transform.position.y+0.5f), Quaternion.identity);
 			temp.transform.parent = transform;
 
 		}

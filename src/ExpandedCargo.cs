@@ -26,7 +26,7 @@ public class ExpandedCargo : MonoBehaviour {
 
 		if (upgraded) {
 
-			GameObject temp = (GameObject)Instantiate (ammoGO, new Vector2(transform.position.x+0.5f, transform.position.y+0.5f), Quaternion.identity);
+			GameObject temp = Instantiate (ammoGO, new Vector2(transform.position.x+0.5f, transform.position.y+0.5f), Quaternion.identity);
 			temp.transform.parent = transform;
 
 			//Prim

@@ -29,7 +29,7 @@ public class KineticDrive : MonoBehaviour {
 		if (upgraded) {
 			
 			// This icon sits on the left (-0.5), apart from the other upgrade icons on the right.
-			GameObject temp = (GameObject)Instantiate (speedGO, new Vector2(transform.position.x-0.5f, transform.position.y+0.5f), Quaternion.identity);
+			GameObject temp = Instantiate (speedGO, new Vector2(transform.position.x-0.5f, transform.position.y+0.5f), Quaternion.identity);
 			temp.transform.parent = transform;
 
 		}

@@ -87,7 +87,7 @@ public class ShieldRegenerator : MonoBehaviour {
 		else {
 			playerManager.playerShields = Mathf.Min (playerManager.playerShields + shieldDelta, maxShields);
 
-			GameObject temp = (GameObject)Instantiate (shield, new Vector2(transform.position.x+0.5f, transform.position.y+0.5f), Quaternion.identity);
+			GameObject temp = Instantiate (shield, new Vector2(transform.position.x+0.5f, transform.position.y+0.5f), Quaternion.identity);
 			temp.transform.parent = transform;
 		}
 		

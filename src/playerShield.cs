@@ -44,7 +44,7 @@ public class playerShield : MonoBehaviour {
 
 		// Player projectiles, and hits taken while shields are empty, produce no effect.
 		if (collision.gameObject.tag != "playerProjectile" && playerManager.playerShields > 0) {
-			GameObject temp = (GameObject)Instantiate (shieldDmgObj, collision.transform.position, Quaternion.identity);
+			GameObject temp = Instantiate (shieldDmgObj, collision.transform.position, Quaternion.identity);
 			temp.GetComponent<Renderer>().sortingOrder = 1;
 		}
 	}

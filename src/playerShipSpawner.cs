@@ -32,7 +32,7 @@ public class playerShipSpawner : MonoBehaviour
 
         // activePlayer is 1-based (1 to 3), so the prefab index is activePlayer-1; a value of 0
         // would index out of range.
-        newPlayer= Instantiate(playerShip[playerManager.activePlayer-1], new Vector3((globalVars.Instance.minX+ globalVars.Instance.maxX)/2,globalVars.Instance.minY,transform.position.z), Quaternion.identity) as GameObject;
+        newPlayer= Instantiate(playerShip[playerManager.activePlayer-1], new Vector3((globalVars.Instance.minX+ globalVars.Instance.maxX)/2,globalVars.Instance.minY,transform.position.z), Quaternion.identity);
         // Only the first spawn of a stage sets firstSpawn on the four weapon components; respawns
         // leave them at the prefab default.
         newPlayer.GetComponent<Fire1>().firstSpawn=true;
@@ -50,7 +50,7 @@ public class playerShipSpawner : MonoBehaviour
     {
         playerManager=FindObjectOfType<PlayerManager>();
 
-        newPlayer= Instantiate(playerShip[playerManager.activePlayer-1], new Vector3((globalVars.Instance.minX+ globalVars.Instance.maxX)/2,globalVars.Instance.minY,transform.position.z), Quaternion.identity) as GameObject;
+        newPlayer= Instantiate(playerShip[playerManager.activePlayer-1], new Vector3((globalVars.Instance.minX+ globalVars.Instance.maxX)/2,globalVars.Instance.minY,transform.position.z), Quaternion.identity);
 
         //padding
         padding = newPlayer.GetComponent<Renderer>().bounds.size.y / 2;
