@@ -84,17 +84,17 @@ public class bomb03 : MonoBehaviour {
 	
 	void dealDamage () {
 		// Covers every active enHealth in the scene, wherever it is on screen.
-		enHealth[] ehScrips = FindObjectsOfType(typeof(enHealth)) as enHealth[];
+		enHealth[] ehScripts = FindObjectsOfType(typeof(enHealth)) as enHealth[];
 		
-		foreach (enHealth ehScript in ehScrips) {
+		foreach (enHealth ehScript in ehScripts) {
 			ehScript.getDamaged(damage);
 		}
 	}
 	
 	void clearShots () {
-		isDestructible[] idScrips = FindObjectsOfType(typeof(isDestructible)) as isDestructible[];
+		isDestructible[] idScripts = FindObjectsOfType(typeof(isDestructible)) as isDestructible[];
 		
-		foreach (isDestructible idScript in idScrips) {
+		foreach (isDestructible idScript in idScripts) {
 			Destroy (idScript.gameObject);
 		}
 	}

@@ -53,8 +53,8 @@ public class playerProjectile : MonoBehaviour
 
     private void checkSpeedUpgrade()
     {
-        int ID = 23;
-        bool isUpgraded = wpnDataManager.spcUpgrades[ID];
+        int upgID = 23;
+        bool isUpgraded = wpnDataManager.spcUpgrades[upgID];
 
         if (isUpgraded)
             speed += speed * 0.20f;
