@@ -58,8 +58,8 @@ public class FireMissile : MonoBehaviour
     {
         // shipType starts at 1, so subtracting 1 gives the missile table row. For example, type 2
         // uses row 1.
-        int ammoLevel = wpnDataManager.msleBmbUpgrades[base.GetComponent<PlayerShip>().shipType - 1, 1];
-        playerManager.maxMsles = wpnDataManager.msleBombStats[base.GetComponent<PlayerShip>().shipType - 1].ammo[ammoLevel];
+        int ammoLevel = wpnDataManager.msleBmbUpgrades[GetComponent<PlayerShip>().shipType - 1, 1];
+        playerManager.maxMsles = wpnDataManager.msleBombStats[GetComponent<PlayerShip>().shipType - 1].ammo[ammoLevel];
 
         playerManager.playerMissiles = playerManager.maxMsles;
     }
