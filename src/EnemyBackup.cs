@@ -33,7 +33,7 @@ public class EnemyBackup : MonoBehaviour {
 	}
 
 	void fireProjectile(){
-		GameObject newProjectile = Instantiate (shot, new Vector3 (transform.position.x, transform.position.y), Quaternion.identity) as GameObject;
+		GameObject newProjectile = Instantiate (shot, new Vector3 (transform.position.x, transform.position.y), Quaternion.identity);
 		newProjectile.GetComponent<Rigidbody2D> ().velocity = new Vector3 (0, -shotSpeed);
 		AudioSource.PlayClipAtPoint (fireSnd, transform.position, 0.2f);
 	}

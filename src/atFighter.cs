@@ -15,7 +15,7 @@ public class atFighter : MonoBehaviour {
     }
 
     void basicAttack() {
-        GameObject shot = Instantiate(projectile, new Vector3 (transform.position.x, transform.position.y), Quaternion.identity) as GameObject;      
+        GameObject shot = Instantiate(projectile, new Vector3 (transform.position.x, transform.position.y), Quaternion.identity);      
         // The speed is read from the prefab's enemyProjectile and negated, so shots travel
         // straight down.
         shot.GetComponent<Rigidbody2D>().velocity = new Vector3(0, -projectile.GetComponent<enemyProjectile>().speed, 0);

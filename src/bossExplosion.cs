@@ -119,7 +119,7 @@ public class bossExplosion : MonoBehaviour {
                 case 0:
                     GameObject explosion1 = Instantiate(explosionGO,
                         new Vector2((this.transform.position.x + rdmX), (this.transform.position.y + rdmY)),
-                        Quaternion.identity) as GameObject;
+                        Quaternion.identity);
                     // Explosions are drawn at sorting order 1 so they show above the boss sprite.
                     explosion1.GetComponent<Renderer>().sortingOrder = 1;
                     break;
@@ -127,21 +127,21 @@ public class bossExplosion : MonoBehaviour {
                 case 1:
                     GameObject explosion2 = Instantiate(explosionGO,
                         new Vector2((this.transform.position.x - rdmX), (this.transform.position.y + rdmY)),
-                        Quaternion.identity) as GameObject;
+                        Quaternion.identity);
                     explosion2.GetComponent<Renderer>().sortingOrder = 1;
                     break;
 
                 case 2:
                     GameObject explosion3 = Instantiate(explosionGO,
                         new Vector2((this.transform.position.x - rdmX), (this.transform.position.y - rdmY)),
-                        Quaternion.identity) as GameObject;
+                        Quaternion.identity);
                     explosion3.GetComponent<Renderer>().sortingOrder = 1;
                     break;
 
                 case 3:
                     GameObject explosion4 = Instantiate(explosionGO,
                         new Vector2((this.transform.position.x + rdmX), (this.transform.position.y - rdmY)),
-                        Quaternion.identity) as GameObject;
+                        Quaternion.identity);
                     explosion4.GetComponent<Renderer>().sortingOrder = 1;
                     break;
 
@@ -158,7 +158,7 @@ public class bossExplosion : MonoBehaviour {
     private void genFinalExplosion() {
 
         GameObject bigExplosion = Instantiate(finalExplosionGO,
-            this.transform.position, Quaternion.identity) as GameObject;
+            this.transform.position, Quaternion.identity);
 
         bigExplosion.GetComponent<Renderer>().sortingOrder = 1;
 

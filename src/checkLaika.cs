@@ -46,7 +46,7 @@ public class checkLaika : MonoBehaviour
 		minY = globalVars.Instance.minY + ((globalVars.Instance.maxY - globalVars.Instance.minY) * 0.2f);
 		maxY = globalVars.Instance.maxY - ((globalVars.Instance.maxY - globalVars.Instance.minY) * 0.2f);
         
-        newLaika=Instantiate(spaceDogGO,new Vector2(10, 7),Quaternion.identity) as GameObject;
+        newLaika=Instantiate(spaceDogGO,new Vector2(10, 7),Quaternion.identity);
         Invoke("removeAnimator",1.5f);
 
         playerManager.stLaikas++;

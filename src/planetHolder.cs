@@ -25,7 +25,7 @@ public class planetHolder : MonoBehaviour
         if(planetImgs[playerManager.nextZone])
         {
             //creating planet at target position
-            GameObject rock = Instantiate(planet,transform.position,Quaternion.identity) as GameObject;
+            GameObject rock = Instantiate(planet,transform.position,Quaternion.identity);
             //replacing image with level image
             rock.GetComponentInChildren<SpriteRenderer>().sprite =planetImgs[playerManager.nextZone];
         }

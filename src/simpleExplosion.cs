@@ -6,7 +6,7 @@ public class simpleExplosion : MonoBehaviour {
 
     public void genExplosion() {
         GameObject explosion = Instantiate(explosionGO,
-            this.transform.position, Quaternion.identity) as GameObject;
+            this.transform.position, Quaternion.identity);
 
         explosion.GetComponent<Renderer>().sortingOrder = 1;
 
