@@ -25,7 +25,6 @@ public class EnemyBackup : MonoBehaviour {
 	}
 
 	void FixedUpdate() {
-		float dt = Time.deltaTime;
 		// Firing chance per step is deltaTime times fireRate, so fireRate is roughly shots per
 		// second; at 0.02 s and rate 2 the chance is 0.04.
 		float fireCheck = Time.deltaTime * fireRate;

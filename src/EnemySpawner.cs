@@ -52,7 +52,6 @@ public class EnemySpawner : MonoBehaviour
             Debug.Log("Empty formation!");
             spawnEnemyUntilFull();
         }
-        Transform freePosition = nextAvailablePosition();
 
     }
 

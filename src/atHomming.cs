@@ -22,6 +22,6 @@ public class atHomming : MonoBehaviour
 
     void hommingAttack()
     {
-        GameObject newBullet = Instantiate(projectile, origin.transform.position, Quaternion.identity);
+        Instantiate(projectile, origin.transform.position, Quaternion.identity);
     }
 }
