@@ -35,7 +35,7 @@ public class enHealth : MonoBehaviour {
         damageBlast blast = collision.GetComponent<damageBlast>();
 
         if(shot) {
-            rvmShot(shot);
+            rmvShot(shot);
         }
             
         if(blast) {
@@ -84,7 +84,7 @@ public class enHealth : MonoBehaviour {
             musicManager.playSE("SFX", hitSnd);
     }
 
-    void rvmShot(playerProjectile shot) {
+    void rmvShot(playerProjectile shot) {
         // The projectile is destroyed before damage is applied, so one shot counts only once.
         shot.destroyShot();
         getDamaged(shot.getDamage());
