@@ -25,7 +25,6 @@ public class EnemyBackup : MonoBehaviour {
 	}
 
 	void FixedUpdate() {
-		float dt = Time.deltaTime;
 		// Firing chance per step is deltaTime times fireRate, so fireRate is roughly shots per
 		// second; at 0.02 s and rate 2 the chance is 0.04.
 		float fireCheck = Time.deltaTime * fireRate;
@@ -33,7 +32,7 @@ public class EnemyBackup : MonoBehaviour {
 	}
 
 	void fireProjectile(){
-		GameObject newProjectile = Instantiate (shot, new Vector3 (transform.position.x, transform.position.y), Quaternion.identity) as GameObject;
+		GameObject newProjectile = Instantiate (shot, new Vector3 (transform.position.x, transform.position.y), Quaternion.identity);
 		newProjectile.GetComponent<Rigidbody2D> ().velocity = new Vector3 (0, -shotSpeed);
 		AudioSource.PlayClipAtPoint (fireSnd, transform.position, 0.2f);
 	}
