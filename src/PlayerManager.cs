@@ -418,7 +418,6 @@ public class PlayerManager : MonoBehaviour {
     /// Releases every active touch input so the ship stops acting on held controls.
     /// </summary>
     public void stopPlayerActions() {
-        PlayerShip player = FindObjectOfType<PlayerShip>();
         TouchControl pad = FindObjectOfType<TouchControl>();
 
         pad.multiRelease();
@@ -426,7 +425,6 @@ public class PlayerManager : MonoBehaviour {
     }
 
     public void resumePlayerActions() {
-        PlayerShip player = FindObjectOfType<PlayerShip>();
 
         // Resuming is delayed by 0.25 seconds through a coroutine on this object.
         StartCoroutine(delayedResume(0.25f));
@@ -436,8 +434,6 @@ public class PlayerManager : MonoBehaviour {
     IEnumerator delayedResume(float time) {
 
         yield return new WaitForSeconds(time);
-
-        PlayerShip player = FindObjectOfType<PlayerShip>();
 
     }
 

@@ -75,7 +75,7 @@ public class selfRotation : MonoBehaviour
     void deployShip()
     {
         //creating ship at start position
-        GameObject newShip = Instantiate(movingShip,new Vector2((globalVars.Instance.minX+globalVars.Instance.maxX)/2,globalVars.Instance.minY-1),Quaternion.identity) as GameObject;
+        GameObject newShip = Instantiate(movingShip,new Vector2((globalVars.Instance.minX+globalVars.Instance.maxX)/2,globalVars.Instance.minY-1),Quaternion.identity);
         //replacing image with ship image
         newShip.GetComponent<Image>().sprite =this.shipImg[playerManager.activePlayer-1];
         //set parent to hold ui object
