@@ -4,7 +4,7 @@ public class DifficultySetter : MonoBehaviour {
 
     private PlayerManager playerManager;
 
-    private WaypointFollower[] waypntSpeed;
+    private WaypointFollower[] waypntFollowers;
     public float cSpeedMultiplier = 0.8f;
     public float wpSpeedMultiplier = 0.8f;
 
@@ -17,7 +17,7 @@ public class DifficultySetter : MonoBehaviour {
     }
 
     private void delayedStart() {
-        waypntSpeed = FindObjectsOfType<WaypointFollower>();
+        waypntFollowers = FindObjectsOfType<WaypointFollower>();
 
         if (playerManager.getGameDifficulty() == 1) {   // Easy   => 0.8 and -64% used on setEnemySet
             cSpeedMultiplier = 0.8f;
@@ -39,11 +39,11 @@ public class DifficultySetter : MonoBehaviour {
     /// becomes 8, then 6.4.
     /// </summary>
     private void changeWaypntSpeed(){
-        foreach (WaypointFollower x in waypntSpeed){
+        foreach (WaypointFollower follower in waypntFollowers){
             // Destroyed followers compare equal to null and are skipped.
-            if (x != null)
+            if (follower != null)
             {
-                x.speed *= wpSpeedMultiplier;
+                follower.speed *= wpSpeedMultiplier;
             }
         }
     }

@@ -38,7 +38,7 @@ public class WpnDataManager : MonoBehaviour {
         public float speed;
 
         public weapon(int _id, string _name, int _dmgLv, int _cdLv, int _ammoLv, float _speed,
-            float[] _damage, float[] _cd, int[] _ammo, bool _upgaded, int[] _dmgCost, int[] _cdCost, int[] _ammoCost, int _upgCost) {
+            float[] _damage, float[] _cd, int[] _ammo, bool _upgraded, int[] _dmgCost, int[] _cdCost, int[] _ammoCost, int _upgCost) {
 
             id = _id;
             name = _name;
@@ -49,7 +49,7 @@ public class WpnDataManager : MonoBehaviour {
             ammoLv = _ammoLv;
             ammo = _ammo;
             speed = _speed;
-            upgraded = _upgaded;
+            upgraded = _upgraded;
             dmgCost = _dmgCost;
             cdCost = _cdCost;
             ammoCost = _ammoCost;
@@ -145,7 +145,7 @@ public class WpnDataManager : MonoBehaviour {
         public bool upgraded2;
 
         public ship(int _id, string _name, int _shLv, int _arLv, int _spLv,
-           int[] _shields, int[] _armor, float[] _speed, bool _upgaded1, bool _upgaded2, int[] _shCost, int[] _arCost, int[] _spCost) {
+           int[] _shields, int[] _armor, float[] _speed, bool _upgraded1, bool _upgraded2, int[] _shCost, int[] _arCost, int[] _spCost) {
 
             id = _id;
             name = _name;
@@ -155,8 +155,8 @@ public class WpnDataManager : MonoBehaviour {
             shields = _shields;
             armor = _armor;
             speed = _speed;
-            upgraded1 = _upgaded1;
-            upgraded2 = _upgaded2;
+            upgraded1 = _upgraded1;
+            upgraded2 = _upgraded2;
             shCost = _shCost;
             arCost = _arCost;
             spCost = _spCost;

@@ -48,13 +48,13 @@ public class connectorState : MonoBehaviour {
     }
 
     private void enableNextZones(){
-        foreach(GameObject x in nextZones){
-            int temp = x.GetComponent<zoneSelection>().zoneID;
+        foreach(GameObject zone in nextZones){
+            int nextZoneID = zone.GetComponent<zoneSelection>().zoneID;
 
             // Only zones still closed (flag 0) move to 1, so an open or cleared zone is never set
             // back.
-            if(zoneManager.zoneStatus[temp, 0]){
-                zoneManager.updateStatus(temp, 1);
+            if(zoneManager.zoneStatus[nextZoneID, 0]){
+                zoneManager.updateStatus(nextZoneID, 1);
             }
         }
     }

@@ -17,17 +17,17 @@ public class OptionModifier : MonoBehaviour , IPointerDownHandler
     /// Finds the current option's index, then steps left or right, stopping at either end of
     /// optionsCodes.
     /// </summary>
-    public void OnPointerDown(PointerEventData evenData)
+    public void OnPointerDown(PointerEventData eventData)
     {
-        int savedValue=0;
+        int currentIndex=0;
 
         for(int i=0;i<optionsRange.optionsCodes.Length;i++)
         {
-            // If optionCode matches no entry, savedValue stays 0 and the arrows step from the
+            // If optionCode matches no entry, currentIndex stays 0 and the arrows step from the
             // first option.
             if(optionsRange.optionCode==optionsRange.optionsCodes[i])
             {
-                savedValue=i;
+                currentIndex=i;
             }
         }
         
@@ -36,18 +36,18 @@ public class OptionModifier : MonoBehaviour , IPointerDownHandler
         // them.
         if(name=="ArrowL")
         {
-            if(savedValue!=0)
+            if(currentIndex!=0)
             {
-                optionsRange.optionCode=optionsRange.optionsCodes[savedValue-1];
-                optionsRange.SetOption(savedValue-1);
+                optionsRange.optionCode=optionsRange.optionsCodes[currentIndex-1];
+                optionsRange.SetOption(currentIndex-1);
             }
         }
         else if(name=="ArrowR")
         {
-            if(savedValue!=optionsRange.optionsCodes.Length-1)
+            if(currentIndex!=optionsRange.optionsCodes.Length-1)
             {
-                optionsRange.optionCode=optionsRange.optionsCodes[savedValue+1];
-                optionsRange.SetOption(savedValue+1);
+                optionsRange.optionCode=optionsRange.optionsCodes[currentIndex+1];
+                optionsRange.SetOption(currentIndex+1);
             }
         }
     }

@@ -100,9 +100,9 @@ public class selFrConfig : MonoBehaviour
         }
 
         // Buttons are locked so the choice cannot change during the exit sequence.
-        foreach(Button btns in buttons)
+        foreach(Button btn in buttons)
         {
-            btns.interactable=false;
+            btn.interactable=false;
         }
     }
 

@@ -12,10 +12,10 @@ public class sendWpnChoice : MonoBehaviour {
     {
         weapons = FindObjectsOfType<setWpnID>();
 
-        foreach (setWpnID a in weapons)
+        foreach (setWpnID weapon in weapons)
         {
             // Every setWpnID present now is switched to the primary (true) or secondary slot.
-            a.isWpn1 = isPrimary;
+            weapon.isWpn1 = isPrimary;
         }
 	}
 }

@@ -18,7 +18,7 @@ public class setWpnID : MonoBehaviour {
     private	Sprite ownPicture;
     private	PlayerManager playerManager;
     private	WpnDataManager wpnDataManager;
-    private	MusicManager musicaManager;
+    private	MusicManager musicManager;
 	
 	// Use this for initialization
 	void Start () {
@@ -31,7 +31,7 @@ public class setWpnID : MonoBehaviour {
         // References are fetched again on every enable, because OnEnable can run before Start.
         playerManager = FindObjectOfType<PlayerManager>();
         wpnDataManager = FindObjectOfType<WpnDataManager>();
-        musicaManager = FindObjectOfType<MusicManager>();
+        musicManager = FindObjectOfType<MusicManager>();
         ownPicture = gameObject.GetComponent<Image>().sprite;
 
         if(playerManager.playerWpn1 == wpnID || playerManager.playerWpn2 == wpnID)
@@ -66,7 +66,7 @@ public class setWpnID : MonoBehaviour {
         }
         // The sound plays and the panel closes even when the weapon was already equipped and
         // nothing changed.
-        musicaManager.playSE("SFX", equipSnd);
+        musicManager.playSE("SFX", equipSnd);
         switchPanel.SetActive(false);
     }
 
