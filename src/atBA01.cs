@@ -123,10 +123,10 @@ public class atBA01 : atFighter
     {
         // Two bullets 0.41 to each side and 0.7 below the centre, falling straight down at the
         // projectile's speed.
-        GameObject bullLeft = Instantiate(projectile, new Vector3(transform.position.x - 0.41f, transform.position.y - 0.7f), Quaternion.identity) as GameObject;
+        GameObject bullLeft = Instantiate(projectile, new Vector3(transform.position.x - 0.41f, transform.position.y - 0.7f), Quaternion.identity);
         bullLeft.GetComponent<Rigidbody2D>().velocity = new Vector3(0, -projectile.GetComponent<enemyProjectile>().speed, 0);
 
-        GameObject bullRight = Instantiate(projectile, new Vector3(transform.position.x + 0.41f, transform.position.y - 0.7f), Quaternion.identity) as GameObject;
+        GameObject bullRight = Instantiate(projectile, new Vector3(transform.position.x + 0.41f, transform.position.y - 0.7f), Quaternion.identity);
         bullRight.GetComponent<Rigidbody2D>().velocity = new Vector3(0, -projectile.GetComponent<enemyProjectile>().speed, 0);
     }
 
@@ -137,7 +137,7 @@ public class atBA01 : atFighter
         float[] directions = new float[9] {-12,-9,-6,-3,0,3,6,9,12};
         foreach (float hDir in directions)
         {
-            GameObject temp = Instantiate(spreadGO, transform.position, Quaternion.identity) as GameObject;
+            GameObject temp = Instantiate(spreadGO, transform.position, Quaternion.identity);
             temp.GetComponent<Rigidbody2D>().velocity = new Vector2(hDir, -projectile.GetComponent<enemyProjectile>().speed) * 0.5f;
         }
     }
@@ -148,9 +148,9 @@ public class atBA01 : atFighter
     void trackingMissile()
     {
         GameObject msleLeft = Instantiate(trackingGO, new Vector2((transform.position.x + .9f), (transform.position.y + 0.72f)),
-            Quaternion.identity) as GameObject;
+            Quaternion.identity);
         GameObject msleRight = Instantiate(trackingGO, new Vector2((transform.position.x - .9f), (transform.position.y + 0.72f)), 
-            Quaternion.identity) as GameObject;
+            Quaternion.identity);
     }
 
     void laserBarrage()
@@ -166,7 +166,7 @@ public class atBA01 : atFighter
     public void fireLaser()
     {
         GameObject laser = Instantiate(laserGO, new Vector2((transform.position.x + 0.13f), (transform.position.y - 6.5f)),
-            Quaternion.identity) as GameObject;
+            Quaternion.identity);
         laser.transform.parent = gameObject.transform;
     }
 }

@@ -181,7 +181,7 @@ public class atBB01 : atFighter
         fireEffect.SetActive(true);
         musicManager.playSE("SFX", fireChargeSnd);
         // The warning appears at a fixed point, not at the boss.
-        GameObject newWarning = Instantiate(warning, new Vector2(10,20), Quaternion.identity) as GameObject;
+        GameObject newWarning = Instantiate(warning, new Vector2(10,20), Quaternion.identity);
         warningSnd ws = newWarning.GetComponent<warningSnd>();
         ws.isSingle = true; 
     }
@@ -189,8 +189,8 @@ public class atBB01 : atFighter
     void callHelp()
     {
         // Both helpers spawn at a fixed point above the play area.
-        GameObject hlpFighter = Instantiate(helper1, new Vector2(10, 9.5f), Quaternion.identity) as GameObject;
-        GameObject hlpFighter2 = Instantiate(helper2, new Vector2(10, 9.5f), Quaternion.identity) as GameObject;
+        GameObject hlpFighter = Instantiate(helper1, new Vector2(10, 9.5f), Quaternion.identity);
+        GameObject hlpFighter2 = Instantiate(helper2, new Vector2(10, 9.5f), Quaternion.identity);
     }
 
     void spreadAttack()
@@ -198,14 +198,14 @@ public class atBB01 : atFighter
         float[] directions = new float[9] { -12, -9, -6, -3, 0, 3, 6, 9, 12 };
         // One bullet per shot, in a random direction from nine choices between -12 and 12.
         int dirIndx = Random.Range(0, directions.Length);
-        GameObject temp = Instantiate(spreadGO, transform.position, Quaternion.identity) as GameObject;
+        GameObject temp = Instantiate(spreadGO, transform.position, Quaternion.identity);
         temp.GetComponent<Rigidbody2D>().velocity = new Vector2(directions[dirIndx],
             -projectile.GetComponent<enemyProjectile>().speed);
     }
 
     void bombAttack()
     {
-        GameObject bomb = Instantiate(bombG0, transform.position, Quaternion.identity) as GameObject;
+        GameObject bomb = Instantiate(bombG0, transform.position, Quaternion.identity);
         bomb.GetComponent<Rigidbody2D>().velocity = new Vector2(0, -bombSpeed);
 
     }

@@ -123,29 +123,29 @@ public class atBC01 : atFighter
 
 	void callForBackup()
 	{
-		GameObject hlpFighter = Instantiate(this.helper, new Vector2(10, 11.5f), Quaternion.identity) as GameObject;
+		GameObject hlpFighter = Instantiate(this.helper, new Vector2(10, 11.5f), Quaternion.identity);
 	}
 	void sweepArms()
 	{
         if (Random.value >= 0.5f)
         {
-            GameObject sweepLeft = Instantiate(sweepGO, spawnPnt1.transform.position, spawnPnt1.transform.rotation) as GameObject;
+            GameObject sweepLeft = Instantiate(sweepGO, spawnPnt1.transform.position, spawnPnt1.transform.rotation);
             // Horizontal speed is ten times the rotation's quaternion z, not an angle, so a spawn
             // point with no rotation fires straight down.
             sweepLeft.GetComponent<Rigidbody2D>().velocity = new Vector2((spawnPnt1.transform.rotation.z * 10), -projectile.GetComponent<enemyProjectile>().speed);
         }
         else
         {
-            GameObject sweepRight = Instantiate(sweepGO, spawnPnt2.transform.position, spawnPnt2.transform.rotation) as GameObject;
+            GameObject sweepRight = Instantiate(sweepGO, spawnPnt2.transform.position, spawnPnt2.transform.rotation);
             sweepRight.GetComponent<Rigidbody2D>().velocity = new Vector2((spawnPnt2.transform.rotation.z * 10), -projectile.GetComponent<enemyProjectile>().speed);
         }
 	}
 
 	void eyeAttack()
 	{
-		GameObject eye1 = Instantiate(this.eyeGO, this.eyePnt.transform.position, Quaternion.identity) as GameObject;
-		GameObject eye2 = Instantiate(this.eyeGO, this.eyePnt.transform.position, Quaternion.identity) as GameObject;
-		GameObject eye3 = Instantiate(this.eyeGO, this.eyePnt.transform.position, Quaternion.identity) as GameObject;
+		GameObject eye1 = Instantiate(this.eyeGO, this.eyePnt.transform.position, Quaternion.identity);
+		GameObject eye2 = Instantiate(this.eyeGO, this.eyePnt.transform.position, Quaternion.identity);
+		GameObject eye3 = Instantiate(this.eyeGO, this.eyePnt.transform.position, Quaternion.identity);
         // Three eyes from one point, spread -4, 0 and 4 horizontally.
         eye1.GetComponent<Rigidbody2D>().velocity = new Vector2(-4, -projectile.GetComponent<enemyProjectile>().speed);
         eye2.GetComponent<Rigidbody2D>().velocity = new Vector2(0, -projectile.GetComponent<enemyProjectile>().speed);
@@ -154,6 +154,6 @@ public class atBC01 : atFighter
 
 	void eyeLock()
 	{
-		GameObject eye = Instantiate(this.eyeLockGO, this.eyePnt.transform.position, Quaternion.identity) as GameObject;
+		GameObject eye = Instantiate(this.eyeLockGO, this.eyePnt.transform.position, Quaternion.identity);
 	}
 }

@@ -183,7 +183,7 @@ public class atBK01 : atFighter
 
     void mainAttack()
     {
-        GameObject bullet = (GameObject)Instantiate(mainGunGO, transform.position, Quaternion.identity);
+        GameObject bullet = Instantiate(mainGunGO, transform.position, Quaternion.identity);
         bullet.GetComponent<Rigidbody2D>().velocity = new Vector2(0, -bullet.GetComponent<enemyProjectile>().speed);
     }
 
@@ -209,7 +209,7 @@ public class atBK01 : atFighter
         float[] spread = { -8, -6, -4, -2, 0, 2, 4, 6, 8 };
         for (int i = 0; i < spread.Length; i++)
         {
-            GameObject bullet = (GameObject)Instantiate(spreadGO, transform.position, Quaternion.identity);
+            GameObject bullet = Instantiate(spreadGO, transform.position, Quaternion.identity);
             bullet.GetComponent<Rigidbody2D>().velocity = new Vector2(spread[i], -bullet.GetComponent<enemyProjectile>().speed);
         }
     }

@@ -126,17 +126,17 @@ public class atBL01 : atFighter
         float[] shotOffsets = { -6, -4, -2, 0, 2, 4, 6 };
         int rdm = Random.Range(0, 7);
 
-        GameObject projectileD1 = (GameObject)Instantiate(cannonFireG0, cannonPod1.transform.position, Quaternion.identity);
+        GameObject projectileD1 = Instantiate(cannonFireG0, cannonPod1.transform.position, Quaternion.identity);
         projectileD1.GetComponent<Rigidbody2D>().velocity = new Vector3(shotOffsets[rdm], -projectileD1.GetComponent<enemyProjectile>().speed, 0f);
 
         rdm = Random.Range(0, 7);
-        GameObject projectileD2 = (GameObject)Instantiate(cannonFireG0, cannonPod2.transform.position, Quaternion.identity);
+        GameObject projectileD2 = Instantiate(cannonFireG0, cannonPod2.transform.position, Quaternion.identity);
         projectileD2.GetComponent<Rigidbody2D>().velocity = new Vector3(shotOffsets[rdm], -projectileD2.GetComponent<enemyProjectile>().speed, 0f);
     }
 
     void bombAttack()
     {
-        GameObject bomb = (GameObject)Instantiate(bombGO, transform.position, Quaternion.identity);
+        GameObject bomb = Instantiate(bombGO, transform.position, Quaternion.identity);
         bomb.GetComponent<Rigidbody2D>().velocity = new Vector2(0, -bomb.GetComponent<enemyProjectile>().speed);
     }
 
@@ -189,14 +189,14 @@ public class atBL01 : atFighter
     void eyeLaserL()
     {
         glow.SetActive(false);
-        GameObject laserFire = (GameObject)Instantiate(laserGOl, eyeCore.transform.position, Quaternion.identity);
+        GameObject laserFire = Instantiate(laserGOl, eyeCore.transform.position, Quaternion.identity);
         // Parenting makes the laser follow the eye core.
         laserFire.transform.parent = eyeCore.transform;
     }
     void eyeLaserR()
     {
         glow.SetActive(false);
-        GameObject laserFire = (GameObject)Instantiate(laserGOr, eyeCore.transform.position, Quaternion.identity);
+        GameObject laserFire = Instantiate(laserGOr, eyeCore.transform.position, Quaternion.identity);
         laserFire.transform.parent = eyeCore.transform;
     }
     void refreshLaser()

@@ -110,7 +110,7 @@ public class atBM01 : atFighter
         canWide = false;
         Invoke("refreshWide", cd1);
 
-        GameObject wideShot = (GameObject)Instantiate(wideShotGO, origin.transform.position, Quaternion.identity);
+        GameObject wideShot = Instantiate(wideShotGO, origin.transform.position, Quaternion.identity);
         wideShot.GetComponent<Rigidbody2D>().velocity = new Vector3(0, -wideShot.GetComponent<enemyProjectile>().speed, 0f);
     }
     void refreshWide()

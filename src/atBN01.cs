@@ -126,7 +126,7 @@ public class atBN01 : atFighter
         float[] spread = { -6, -4, -2, 0, 2, 4, 6 };
         foreach (float i in spread)
         {
-            GameObject bullet = (GameObject)Instantiate(spreadGO, spreadPod.transform.position, Quaternion.identity);
+            GameObject bullet = Instantiate(spreadGO, spreadPod.transform.position, Quaternion.identity);
             bullet.GetComponent<Rigidbody2D>().velocity = new Vector2(i, -bullet.GetComponent<enemyProjectile>().speed);
         }
     }
@@ -139,14 +139,14 @@ public class atBN01 : atFighter
     {
         // Asteroids spawn at a random x across the play area, at the pod's height.
         rdmX = Random.Range(globalVars.Instance.minX, globalVars.Instance.maxX);
-        GameObject asteroid = (GameObject)Instantiate(asteroidGO, new Vector2(rdmX, asteroidPod.transform.position.y), Quaternion.identity);
+        GameObject asteroid = Instantiate(asteroidGO, new Vector2(rdmX, asteroidPod.transform.position.y), Quaternion.identity);
         asteroid.GetComponent<Rigidbody2D>().velocity = new Vector2(0, -asteroid.GetComponent<enemyProjectile>().speed);
     }
 
     void haloAttack()
     {
         // Rotated -90 degrees but moves straight down.
-        GameObject halo = (GameObject)Instantiate(haloG0, haloPod.transform.position, Quaternion.Euler(0f, 0f, -90f));
+        GameObject halo = Instantiate(haloG0, haloPod.transform.position, Quaternion.Euler(0f, 0f, -90f));
         halo.GetComponent<Rigidbody2D>().velocity = new Vector2(0, -halo.GetComponent<enemyProjectile>().speed);
     }
 

@@ -144,7 +144,7 @@ public class atBO01 : atFighter {
         if (Random.value < 0.5f) { sign = -1f; }
         else { sign = 1f; }
 
-        GameObject iceB = Instantiate(iceBallGO, this.transform.position, Quaternion.identity) as GameObject;
+        GameObject iceB = Instantiate(iceBallGO, this.transform.position, Quaternion.identity);
 		iceB.GetComponent<Rigidbody2D>().velocity = new Vector2 (sign, -iceB.GetComponent<enemyProjectile>().speed);
     }
 
@@ -157,7 +157,7 @@ public class atBO01 : atFighter {
 		// Walls spawn at a random x within the global play bounds, at the height of iceWallGenPnt.
 		rdmX = Random.Range(globalVars.Instance.minX, globalVars.Instance.maxX);
 
-        GameObject iceB = Instantiate(iceBarrierGO, new Vector2 (rdmX, iceWallGenPnt.transform.position.y), Quaternion.identity) as GameObject;
+        GameObject iceB = Instantiate(iceBarrierGO, new Vector2 (rdmX, iceWallGenPnt.transform.position.y), Quaternion.identity);
 		iceB.GetComponent<Rigidbody2D>().velocity = new Vector2 (0f, -iceB.GetComponent<enemyProjectile>().speed);
 	}
 
@@ -174,7 +174,7 @@ public class atBO01 : atFighter {
 		float[] velocities = new float[] { -15f, -12f, -9f, -6f, -3f, 0f, 3f, 6f, 9f, 12f, 15f };
         
 		foreach(float velocity in velocities) {
-            GameObject diamond = Instantiate(diamondGO, spreadOrigin.transform.position, Quaternion.identity) as GameObject;
+            GameObject diamond = Instantiate(diamondGO, spreadOrigin.transform.position, Quaternion.identity);
 			diamond.GetComponent<Rigidbody2D>().velocity = new Vector2(velocity, -diamond.GetComponent<enemyProjectile>().speed);
 		}
 	}
@@ -192,7 +192,7 @@ public class atBO01 : atFighter {
         // The warning prefab always spawns at the fixed point (10, 20), wherever the boss is.
         Instantiate(warn, new Vector2(10f, 20f), Quaternion.identity);
 
-        GameObject bomb = Instantiate(bombGO, spreadOrigin.transform.position, Quaternion.identity) as GameObject;
+        GameObject bomb = Instantiate(bombGO, spreadOrigin.transform.position, Quaternion.identity);
         bomb.GetComponent<Rigidbody2D>().velocity = new Vector3(0f, -bomb.GetComponent<enemyProjectile>().speed, 0f);
     }
 

@@ -159,7 +159,7 @@ public class atBP01 : atFighter {
         // The integer Range excludes 21, so the index spans all 21 x speeds from -10 to 10.
         rdm = Random.Range(0, 21);
 
-        GameObject bullet = Instantiate(gunGO, gunPod.transform.position, Quaternion.identity) as GameObject;
+        GameObject bullet = Instantiate(gunGO, gunPod.transform.position, Quaternion.identity);
         bullet.GetComponent<Rigidbody2D>().velocity = new Vector2(velocities[rdm], -bullet.GetComponent<enemyProjectile>().speed);
     }
 

@@ -139,7 +139,7 @@ public class atBQ01 : atFighter {
     }
 
     void beamAttack() {
-        GameObject beam = Instantiate(beamGO, this.transform.position, Quaternion.identity) as GameObject;
+        GameObject beam = Instantiate(beamGO, this.transform.position, Quaternion.identity);
         beam.GetComponent<Rigidbody2D>().velocity = new Vector3(0f, -beam.GetComponent<enemyProjectile>().speed, 0f);
     }
 
@@ -175,7 +175,7 @@ public class atBQ01 : atFighter {
         canBHole = false;
         Invoke("refreshBHole", cd4);
 
-        GameObject bHole = Instantiate(bHoleGO, bHolePod.transform.position, Quaternion.identity) as GameObject;
+        GameObject bHole = Instantiate(bHoleGO, bHolePod.transform.position, Quaternion.identity);
         bHole.GetComponent<Rigidbody2D>().velocity = new Vector3(0f, -bHole.GetComponent<enemyProjectile>().speed, 0f);
     }
 

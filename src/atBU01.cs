@@ -163,7 +163,7 @@ public class atBU01 : atFighter {
 	}
 	private void dspLaserWarning(float[] origins) {
 		float warnPosY = 1.75f;
-		GameObject newWarning = Instantiate(warningGO, new Vector2(10f, 18f), Quaternion.identity) as GameObject;
+		GameObject newWarning = Instantiate(warningGO, new Vector2(10f, 18f), Quaternion.identity);
 		newWarning.GetComponent<warningSnd>().isSingle = true;
 		foreach (float i in origins) {
 			Instantiate(basicWarnGO, new Vector2(i, warnPosY), Quaternion.identity);

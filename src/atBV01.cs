@@ -204,14 +204,14 @@ public class atBV01 : atFighter {
 		canFang = false;
 		Invoke("refreshFang", cd6);
 		Invoke("fangAttack", fangWarnTime);
-		GameObject newWarning = Instantiate(warningGO, new Vector2(10f, 18f), Quaternion.identity) as GameObject;
+		GameObject newWarning = Instantiate(warningGO, new Vector2(10f, 18f), Quaternion.identity);
 		newWarning.GetComponent<warningSnd>().isSingle = true;
 		foreach (GameObject pntL in fangPntL) {
-			GameObject newSWarning = Instantiate(sWarningGO, new Vector2(pntL.transform.position.x, pntL.transform.position.y-1), Quaternion.identity) as GameObject;
+			GameObject newSWarning = Instantiate(sWarningGO, new Vector2(pntL.transform.position.x, pntL.transform.position.y-1), Quaternion.identity);
 			newSWarning.transform.parent = pntL.transform;
 		}
 		foreach (GameObject pntR in fangPntR) {
-			GameObject newSWarning = Instantiate(sWarningGO, new Vector2(pntR.transform.position.x, pntR.transform.position.y-1), Quaternion.identity) as GameObject;
+			GameObject newSWarning = Instantiate(sWarningGO, new Vector2(pntR.transform.position.x, pntR.transform.position.y-1), Quaternion.identity);
 			newSWarning.transform.parent = pntR.transform;
 		}
 	}

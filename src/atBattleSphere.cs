@@ -28,7 +28,7 @@ public class atBattleSphere : MonoBehaviour
 
     public void singleAttack()
     {
-        GameObject bullet1 = (GameObject)Instantiate(projectile, origin.transform.position, Quaternion.identity);
+        GameObject bullet1 = Instantiate(projectile, origin.transform.position, Quaternion.identity);
         bullet1.GetComponent<Rigidbody2D>().velocity = new Vector2(0,-bullet1.GetComponent<enemyProjectile>().speed);
     }
 
@@ -36,14 +36,14 @@ public class atBattleSphere : MonoBehaviour
     {
         for (int i = 0; i < dirs.Length; i++)
         {
-            GameObject bullet1 = (GameObject)Instantiate(projectile, origin.transform.position, Quaternion.Euler(angles[i]));
+            GameObject bullet1 = Instantiate(projectile, origin.transform.position, Quaternion.Euler(angles[i]));
             bullet1.GetComponent<Rigidbody2D>().velocity = new Vector2(dirs[i], -bullet1.GetComponent<enemyProjectile>().speed);
         }
     }
 
     public void laserAttack()
     {
-        GameObject laserFire = (GameObject)Instantiate(laser, origin.transform.position, Quaternion.identity);
+        GameObject laserFire = Instantiate(laser, origin.transform.position, Quaternion.identity);
         // Parenting keeps the laser attached to the sphere's origin while it moves.
         laserFire.transform.parent = origin.transform;
     }

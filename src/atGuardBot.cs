@@ -17,10 +17,10 @@ public class atGuardBot : MonoBehaviour {
     void triAttack() {
          // instantiate a 3 way cone attack
 
-        GameObject shot = Instantiate(projectile, new Vector3 (transform.position.x, transform.position.y), Quaternion.identity) as GameObject;
+        GameObject shot = Instantiate(projectile, new Vector3 (transform.position.x, transform.position.y), Quaternion.identity);
         // All three shots spawn at the ship's position and differ only in velocity.
-        GameObject shot2 = Instantiate(projectile, new Vector3 (transform.position.x, transform.position.y), Quaternion.identity) as GameObject;
-        GameObject shot3 = Instantiate(projectile, new Vector3 (transform.position.x, transform.position.y), Quaternion.identity) as GameObject;
+        GameObject shot2 = Instantiate(projectile, new Vector3 (transform.position.x, transform.position.y), Quaternion.identity);
+        GameObject shot3 = Instantiate(projectile, new Vector3 (transform.position.x, transform.position.y), Quaternion.identity);
 
 
         // The outer shots get a fixed sideways speed of one unit left and right on top of the

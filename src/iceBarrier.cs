@@ -64,7 +64,7 @@ public class iceBarrier : MonoBehaviour {
 			// The integer Range excludes 12, so the index covers all twelve velocities.
 			index = Random.Range(0, 12);
 
-			GameObject iceShard = Instantiate(shard, pnt.transform.position, Quaternion.identity) as GameObject;
+			GameObject iceShard = Instantiate(shard, pnt.transform.position, Quaternion.identity);
 			iceShard.GetComponent<Rigidbody2D>().velocity = new Vector2(velocities[index], -iceShard.GetComponent<enemyProjectile>().speed);
 		}
 	}

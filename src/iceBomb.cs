@@ -18,11 +18,11 @@ public class iceBomb : MonoBehaviour {
 		if(transform.position.y <= heightUmbral && !spawn) {
 			spawn = true;
 
-			GameObject bombL = Instantiate(shardL, transform.position, Quaternion.identity) as GameObject;
+			GameObject bombL = Instantiate(shardL, transform.position, Quaternion.identity);
 			// Each shard gets equal x and y speed, so both leave at 45 degrees downward.
 			bombL.GetComponent<Rigidbody2D>().velocity = new Vector2(-bombL.GetComponent<enemyProjectile>().speed, -bombL.GetComponent<enemyProjectile>().speed);
 
-			GameObject bombR = Instantiate(shardR, transform.position, Quaternion.identity) as GameObject;
+			GameObject bombR = Instantiate(shardR, transform.position, Quaternion.identity);
 			bombR.GetComponent<Rigidbody2D>().velocity = new Vector2(bombR.GetComponent<enemyProjectile>().speed, -bombR.GetComponent<enemyProjectile>().speed);
 
 			Destroy (this.gameObject);
