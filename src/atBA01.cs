@@ -84,19 +84,16 @@ public class atBA01 : atFighter
         // it.
         if (attack1)
         {
-            float dt = Time.deltaTime;
             float fireCheck = Time.deltaTime * attackRate;
             if (Random.value < fireCheck) { dualAttack(); }
         }
         if (attack2)
         {
-            float dt = Time.deltaTime;
             float fireCheck = Time.deltaTime * attackRate2;
             if (Random.value < fireCheck) { spreadAttack(); }
         }
         if (attack3)
         {
-            float dt = Time.deltaTime;
             float fireCheck = Time.deltaTime * attackRate3;
             if (Random.value < fireCheck) { trackingMissile(); }
         }
@@ -147,9 +144,9 @@ public class atBA01 : atFighter
     /// </summary>
     void trackingMissile()
     {
-        GameObject msleLeft = Instantiate(trackingGO, new Vector2((transform.position.x + .9f), (transform.position.y + 0.72f)),
+        Instantiate(trackingGO, new Vector2((transform.position.x + .9f), (transform.position.y + 0.72f)),
             Quaternion.identity);
-        GameObject msleRight = Instantiate(trackingGO, new Vector2((transform.position.x - .9f), (transform.position.y + 0.72f)), 
+        Instantiate(trackingGO, new Vector2((transform.position.x - .9f), (transform.position.y + 0.72f)), 
             Quaternion.identity);
     }
 

@@ -129,13 +129,11 @@ public class atBB01 : atFighter
         }
         if (attack3)
         {
-            float dt = Time.deltaTime;
             float fireCheck = Time.deltaTime * attackRate3;
             if (Random.value < fireCheck) { spreadAttack(); }
         }
         if (attack4)
         {
-            float dt = Time.deltaTime;
             float fireCheck = Time.deltaTime * attackRate4;
             if (Random.value < fireCheck) { bombAttack(); }
         }
@@ -189,8 +187,8 @@ public class atBB01 : atFighter
     void callHelp()
     {
         // Both helpers spawn at a fixed point above the play area.
-        GameObject hlpFighter = Instantiate(helper1, new Vector2(10, 9.5f), Quaternion.identity);
-        GameObject hlpFighter2 = Instantiate(helper2, new Vector2(10, 9.5f), Quaternion.identity);
+        Instantiate(helper1, new Vector2(10, 9.5f), Quaternion.identity);
+        Instantiate(helper2, new Vector2(10, 9.5f), Quaternion.identity);
     }
 
     void spreadAttack()

@@ -91,7 +91,6 @@ public class atBC01 : atFighter
 		}
 		if (attack2)
 		{
-			float dt = Time.deltaTime;
 			float fireCheck = Time.deltaTime * attackRate2;
 			if (Random.value < fireCheck) { sweepArms(); }
 		}
@@ -99,7 +98,6 @@ public class atBC01 : atFighter
 
 		if (attack3)
 		{
-			float dt = Time.deltaTime;
 			float fireCheck = Time.deltaTime * attackRate3;
 			if (Random.value < fireCheck) { eyeAttack(); }
 		}
@@ -123,7 +121,7 @@ public class atBC01 : atFighter
 
 	void callForBackup()
 	{
-		GameObject hlpFighter = Instantiate(this.helper, new Vector2(10, 11.5f), Quaternion.identity);
+		Instantiate(this.helper, new Vector2(10, 11.5f), Quaternion.identity);
 	}
 	void sweepArms()
 	{
@@ -154,6 +152,6 @@ public class atBC01 : atFighter
 
 	void eyeLock()
 	{
-		GameObject eye = Instantiate(this.eyeLockGO, this.eyePnt.transform.position, Quaternion.identity);
+		Instantiate(this.eyeLockGO, this.eyePnt.transform.position, Quaternion.identity);
 	}
 }

@@ -175,14 +175,14 @@ public class atBD01 : atFighter {
     void rightWheel(){
         // The wheel starts off screen at x -12 and rolls right; moveWheel stops it at x 0 and
         // brings it back.
-        GameObject warnGo = Instantiate(warningG0, new Vector2(0, 0), Quaternion.identity); //发出警告
+        Instantiate(warningG0, new Vector2(0, 0), Quaternion.identity); //发出警告
         GameObject wheelgo = Instantiate(wheelGO, new Vector2(-12, 6), Quaternion.identity);
         wheelgo.GetComponent<moveWheel>().right = true;
     }
 
     //发射左边轮
     void leftWheel(){
-        GameObject warnGo = Instantiate(warningG0, new Vector2(10, 0), Quaternion.identity); //发出警告
+        Instantiate(warningG0, new Vector2(10, 0), Quaternion.identity); //发出警告
         GameObject wheelgo = Instantiate(wheelGO, new Vector2(32, 6), Quaternion.identity);
         wheelgo.GetComponent<moveWheel>().right = false;
     }

@@ -167,7 +167,7 @@ public class atBE01 : atFighter {
                 break;
             case 2:
                 Instantiate(smoke, pod3.transform.position, Quaternion.identity); 
-                GameObject missileo = Instantiate(msleG03, pod3.transform.position, Quaternion.Euler(new Vector3(0, 0, 180)));
+                Instantiate(msleG03, pod3.transform.position, Quaternion.Euler(new Vector3(0, 0, 180)));
                 Instantiate(warning4, new Vector2(5, -9.75f), Quaternion.identity);
                 break;
         }

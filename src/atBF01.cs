@@ -202,8 +202,8 @@ public class atBF01 : atFighter {
         canCall = false;
         Invoke("refreshCall", cd4);
         // Both helpers share the same height, picked from 8 or 7.
-        GameObject guard1 = Instantiate(guardBot, new Vector2(7, posY[rdm]), Quaternion.identity);
-        GameObject guard2 = Instantiate(guardBot, new Vector2(13, posY[rdm]), Quaternion.identity);
+        Instantiate(guardBot, new Vector2(7, posY[rdm]), Quaternion.identity);
+        Instantiate(guardBot, new Vector2(13, posY[rdm]), Quaternion.identity);
     }
 
     void refreshCall(){

@@ -190,7 +190,7 @@ public class atBG01 : atFighter
 
     void chaserLaser()
     {
-        GameObject newChaser = Instantiate(chaserMsleGO, transform.position, Quaternion.identity);
+        Instantiate(chaserMsleGO, transform.position, Quaternion.identity);
     }
 
     void sideGuns()

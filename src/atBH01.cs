@@ -130,12 +130,12 @@ public class atBH01 : atFighter
         {
             // The warning is placed at x = 0 or x = 10 at the bottom of the screen, and the
             // matching side fires 2 seconds later.
-            GameObject currentWarning = Instantiate(warningGO, new Vector2(0f, -9.75f), Quaternion.identity);
+            Instantiate(warningGO, new Vector2(0f, -9.75f), Quaternion.identity);
             Invoke("clawAttackL", 2f);
         }
         else
         {
-            GameObject currentWarning = Instantiate(warningGO, new Vector2(10f, -9.75f), Quaternion.identity);
+            Instantiate(warningGO, new Vector2(10f, -9.75f), Quaternion.identity);
             Invoke("clawAttackR", 2f);
         }
     }

@@ -161,7 +161,7 @@ public class atBJ01 : atFighter
         Invoke("refreshThunder", cd4);
         Invoke("releaseThunder", thunderTime);
         // The warning is placed at a fixed world point rather than near the boss.
-        GameObject currentWarning = Instantiate(warning, new Vector2(10f, 20f), Quaternion.identity);
+        Instantiate(warning, new Vector2(10f, 20f), Quaternion.identity);
     }
 
     void releaseThunder()

@@ -117,7 +117,7 @@ public class atBT01 : atFighter {
         temp.transform.SetParent(warnPod.transform, true);
         if (mode == 1) {
             canWingA = false;
-            GameObject temp2 = Instantiate(wingAGO, wingPod1.transform.position, Quaternion.Euler(0f, 180, 0f));
+            Instantiate(wingAGO, wingPod1.transform.position, Quaternion.Euler(0f, 180, 0f));
             Invoke("refreshWingAttackA", cd1);
             // The docked wing's sprite is hidden while the launched copy is in flight. wingRestore
             // makes it visible again.
@@ -125,7 +125,7 @@ public class atBT01 : atFighter {
         }
         else {
             canWingB = false;
-            GameObject temp2 = Instantiate(wingBGO, wingPod2.transform.position, Quaternion.identity);
+            Instantiate(wingBGO, wingPod2.transform.position, Quaternion.identity);
             Invoke("refreshWingAttackB", cd2);
             baseWingB.GetComponent<SpriteRenderer>().color = new Color(255, 255, 255, 0);
         }

@@ -212,7 +212,7 @@ public class atBU01 : atFighter {
 		canFlameBall = true;
 	}
 	private void flameSpark() {
-		GameObject newFSpark = Instantiate (flameSparkGO, flameSparkPnt.transform.position, Quaternion.identity);
+		Instantiate (flameSparkGO, flameSparkPnt.transform.position, Quaternion.identity);
 		canFlameSpark = false;
 		Invoke("refreshFlameSpark", cd2);
 	}
