@@ -8,12 +8,12 @@ public class OrbDisablerR : MonoBehaviour {
     public GameObject orb;
 
     bool orderBuild;
-    OrbRed bShoulder;
+    OrbRed rShoulder;
     atBY01 bossY;
 
     // Use this for initialization
     void Start () {
-        bShoulder = FindObjectOfType<OrbRed>();
+        rShoulder = FindObjectOfType<OrbRed>();
         bossY = FindObjectOfType<atBY01>();
     }
 	
@@ -23,8 +23,8 @@ public class OrbDisablerR : MonoBehaviour {
             // Set before the calls so the rebuild is ordered once, even if Destroy takes effect
             // later.
             orderBuild = true;
-            if (bShoulder && bossY) {
-                bShoulder.gameObject.SetActive(false);
+            if (rShoulder && bossY) {
+                rShoulder.gameObject.SetActive(false);
                 bossY.buildRedOrb();
             }
             Destroy(gameObject);

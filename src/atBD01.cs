@@ -167,8 +167,8 @@ public class atBD01 : atFighter {
     }
     //发射炸弹
     void fireBomb(){
-            GameObject laserBullet = Instantiate (bombGO, transform.position, Quaternion.identity);
-            laserBullet.GetComponent<Rigidbody2D>().velocity = new Vector3 (0, -bombGO.GetComponent<enemyProjectile>().speed, 0);
+            GameObject bomb = Instantiate (bombGO, transform.position, Quaternion.identity);
+            bomb.GetComponent<Rigidbody2D>().velocity = new Vector3 (0, -bombGO.GetComponent<enemyProjectile>().speed, 0);
     }
 
     //发射右边轮

@@ -98,15 +98,15 @@ public class atBE01 : atFighter {
         if(attack1){
             // attackRate is per-second odds; at a 0.02 s step and rate 5, each step has a 0.1
             // chance to fire.
-            float speed = Time.deltaTime * attackRate;
-            if(Random.value < speed){
+            float fireCheck = Time.deltaTime * attackRate;
+            if(Random.value < fireCheck){
                 mineAttack();
             }
         }
 
         if(attack2){
-            float speed = Time.deltaTime * attackRate2;
-            if(Random.value < speed){
+            float fireCheck = Time.deltaTime * attackRate2;
+            if(Random.value < fireCheck){
                 arcAttack();
             }
         }

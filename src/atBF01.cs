@@ -113,8 +113,8 @@ public class atBF01 : atFighter {
         }
 
         if(attack3){
-            float speed = Time.deltaTime * attackRate3;
-            if(Random.value < speed){
+            float fireCheck = Time.deltaTime * attackRate3;
+            if(Random.value < fireCheck){
                 rocketAttack();
             }
         }

@@ -9,20 +9,20 @@ public class bombardManager : MonoBehaviour
 
     void OnTriggerEnter2D(Collider2D collision)
     {
-        atBK01 new1 = collision.gameObject.GetComponent<atBK01>();
+        atBK01 boss = collision.gameObject.GetComponent<atBK01>();
 
-        if (new1)
+        if (boss)
         {
             // beginBombing is consumed here, so each bombing order activates the module at most
             // once. Any later contact switches it off and resets the boss rotation.
-            if (new1.beginBombing)
+            if (boss.beginBombing)
             {
-                new1.bombMod.SetActive(true);
-                new1.beginBombing = false;
+                boss.bombMod.SetActive(true);
+                boss.beginBombing = false;
             }
             else
             {
-                new1.bombMod.SetActive(false);
+                boss.bombMod.SetActive(false);
                 collision.gameObject.transform.eulerAngles = dftRotation;
             }
         }

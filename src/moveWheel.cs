@@ -11,14 +11,14 @@ public class moveWheel : MonoBehaviour{
     public float duration;	//用于设置移动暂停的时间几点
     public float speed; //用于设置移动速度
     public bool right; //检查是否方向朝右
-    private Vector2 currentPos; //用来在移动到目标之后返回当前位置以消除
+    private Vector2 startPos; //用来在移动到目标之后返回当前位置以消除
     public bool move; //用于表示是否应该移动
     public bool goBack; //用于表示是否应该返回初始位置
     private Vector2 rightTarget = new Vector2 (0f, 6f); //用来报导目标从左往右移动
     private Vector2 leftTarget = new Vector2 (20f, 6f); //用来报导目标从右往左移动
 
     private void Start() {
-        currentPos = transform.position; //初始化初始位置
+        startPos = transform.position; //初始化初始位置
         goBack = false; //最开始不返回
         move = true; //最开始可以移动
     }
@@ -42,7 +42,7 @@ public class moveWheel : MonoBehaviour{
             }
         }
         if(goBack == true){
-            transform.position = Vector2.MoveTowards(transform.position, currentPos, speed*Time.deltaTime); //使用插值来慢慢移动到起点
+            transform.position = Vector2.MoveTowards(transform.position, startPos, speed*Time.deltaTime); //使用插值来慢慢移动到起点
             // After stay moves the targets to the spawn edges, this checks against the new target;
             // with a -12 spawn, the wheel is destroyed once x reaches -12.
             if(transform.position.x <= rightTarget.x){
@@ -60,7 +60,7 @@ public class moveWheel : MonoBehaviour{
         }
         
         if(goBack == true){
-            transform.position = Vector2.MoveTowards(transform.position, currentPos, speed*Time.deltaTime);
+            transform.position = Vector2.MoveTowards(transform.position, startPos, speed*Time.deltaTime);
             if(transform.position.x >= leftTarget.x){
                 Destroy(gameObject);
             }

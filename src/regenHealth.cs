@@ -11,11 +11,11 @@ public class regenHealth : MonoBehaviour
 
     private void OnTriggerEnter2D(Collider2D collision)
     {
-        playerProjectile player = collision.GetComponent<playerProjectile>();
+        playerProjectile projectile = collision.GetComponent<playerProjectile>();
 
-        if (player)
+        if (projectile)
         {
-            healFactor = player.damage;
+            healFactor = projectile.damage;
             // Each hit heals twice the shot's damage, so a shot doing 5 damage restores 10 health.
             GetComponentInParent<enHealth>().health += healFactor * 2;
             newHeart = Instantiate(heart, collision.transform.position, Quaternion.identity);
