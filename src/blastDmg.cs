@@ -7,9 +7,6 @@ public class blastDmg : MonoBehaviour
 {
 
     public int dmg;
-    public blastDmg()
-    {
-    }
     void OnTriggerEnter2D(Collider2D collision)
     {
         if (collision.gameObject.GetComponent<PlayerShip>() && collision.gameObject.GetComponent<playerHealth>())

@@ -2,10 +2,6 @@ using UnityEngine;
 
 public class laserAttack : MonoBehaviour
 {
-    public laserAttack()
-    {
-    }
-
     /// <summary>
     /// Meant to be called as an animation event; does nothing without an atBA01 parent.
     /// </summary>
