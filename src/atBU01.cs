@@ -163,7 +163,7 @@ public class atBU01 : atFighter {
 	}
 	private void dspLaserWarning(float[] origins) {
 		float warnPosY = 1.75f;
-		GameObject newWarning = Instantiate(warningGO, new Vector2(10f, 18f), Quaternion.identity) as GameObject;
+		GameObject newWarning = Instantiate(warningGO, new Vector2(10f, 18f), Quaternion.identity);
 		newWarning.GetComponent<warningSnd>().isSingle = true;
 		foreach (float i in origins) {
 			Instantiate(basicWarnGO, new Vector2(i, warnPosY), Quaternion.identity);
@@ -212,7 +212,7 @@ public class atBU01 : atFighter {
 		canFlameBall = true;
 	}
 	private void flameSpark() {
-		GameObject newFSpark = Instantiate (flameSparkGO, flameSparkPnt.transform.position, Quaternion.identity);
+		Instantiate (flameSparkGO, flameSparkPnt.transform.position, Quaternion.identity);
 		canFlameSpark = false;
 		Invoke("refreshFlameSpark", cd2);
 	}
