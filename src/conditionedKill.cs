@@ -6,9 +6,6 @@ using UnityEngine;
 public class conditionedKill : MonoBehaviour
 {
     public GameObject dependantGO;
-    public conditionedKill()
-    {
-    }
     void FixedUpdate()
     {
         if (dependantGO == null)

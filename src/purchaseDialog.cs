@@ -7,7 +7,7 @@ using UnityEngine;
 public class purchaseDialog : MonoBehaviour
 {
     private GameObject screenShield;                    //Reference to the screen shield
-    private MusicManager musicaManager;                 //Reference to the music manager
+    private MusicManager musicManager;                 //Reference to the music manager
     private PlayerManager playerManager;                //Reference to the player manager
     private WpnDataManager wpnDataManager;              //Reference to the weapon data manager
     private upgradesManager upgradesManager;            //Reference to the upgrades manager
@@ -50,7 +50,7 @@ public class purchaseDialog : MonoBehaviour
         // prepPurchase enables it before instantiating this dialog.
         screenShield = FindObjectOfType<ScreenShield>().gameObject;
         screenShield.SetActive(true);
-        musicaManager = FindObjectOfType<MusicManager>();
+        musicManager = FindObjectOfType<MusicManager>();
         playerManager = FindObjectOfType<PlayerManager>();
         wpnDataManager = FindObjectOfType<WpnDataManager>();
         upgradesManager = FindObjectOfType<upgradesManager>();
@@ -128,7 +128,7 @@ public class purchaseDialog : MonoBehaviour
         }
 
         //Play the purchase sound
-        musicaManager.playSE("SFX", purchaseSnd);
+        musicManager.playSE("SFX", purchaseSnd);
         //Disable the screen shield
         disableScreenShield();
         // Every shop button re-reads its cost label, so items whose price has dropped to 0 switch
